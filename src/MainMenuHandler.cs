@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using RR_BuildInfo;
 using System;
 using RRPlugin;
-using _TordeLin;
+
 
 namespace EldaDor.UI
 {
@@ -175,7 +175,7 @@ namespace EldaDor.UI
 			
 			// In Lite the multiplayer button's text is changed to an upgrade label, and
 			// OnMultiPlayer then opens the upgrade scene.
-			if(SnowboardConst.APP_TYPE == AppType.Lite)
+			if(SnowboardConst.APP_TYPE == eSnowboardAppBuildType.Lite)
 			{	
 				UIButtonExtention tempButtonExtension = tempGO.GetComponent<UIButtonExtention>();
 				tempButtonExtension.localizedText = "main_menu_btn_upgrade";
@@ -258,9 +258,9 @@ namespace EldaDor.UI
 			
 			// The mobile-associates button stays visible only in Lite, off TV devices, and while
 			// that plugin is active.
-			if(SnowboardConst.APP_TYPE == AppType.Lite)
+			if(SnowboardConst.APP_TYPE == eSnowboardAppBuildType.Lite)
 			{
-				if(RREtcetera.IsAmazonTV() || RREtcetera.IsGoogleTV())
+				if(RREtcetera.IsAmazonFireTV() || RREtcetera.IsGoogleTV())
 				{
 					AmazonMobile.SetActive(false);
 				}
@@ -290,7 +290,7 @@ namespace EldaDor.UI
 			// after the delay only if music is not muted.
 			m_uiMusicGO = prefabGO.transform.Find("UI_MUSIC").gameObject;
 			m_uiMusicGO.SetActive(false);
-			if(currentProfile.GetMusicLevel() != MusicLevel.Mute)
+			if(currentProfile.GetMusicLevel() != AudioLevel.OFF)
 			{
 				Invoke("ShowUIMusicBar", SnowboardConst.MAIN_MENU_MUSIC_DELAY);
 			}
@@ -594,7 +594,7 @@ namespace EldaDor.UI
 		void OnMultiPlayer() 
 		{ 
 			PlaySoundById(UISound.CONTINUE_SOUND, null);
-			if(SnowboardConst.APP_TYPE == AppType.Lite)
+			if(SnowboardConst.APP_TYPE == eSnowboardAppBuildType.Lite)
 			{
 				// The return scene is set before the upgrade scene loads. In Lite no multiplayer
 				// analytics event is logged.

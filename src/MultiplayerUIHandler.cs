@@ -1,4 +1,4 @@
-using TelneFen;
+using RR_GameplayFramework; using TelneFen = RR_GameplayFramework;
 using EldaDor.LegacyInput;
 using System;
 using System.Collections.Generic;

@@ -162,7 +162,7 @@ namespace EldaDor.UI
 			
 			// Lite builds only. Phone layouts close the banner. Other layouts hide the top bar and
 			// title, and iPad layouts also show the banner.
-			if (!isTV && SnowboardConst.APP_TYPE == eAppType.Lite && RRMediation.RRMediationController.IsVaild())
+			if (!isTV && SnowboardConst.APP_TYPE == eSnowboardAppBuildType.Lite && RRMediation.RRMediationController.IsVaild())
 			{
 				if ((SnowboardConst.GAME_UI == UIType.UIIphone) || (SnowboardConst.GAME_UI == UIType.UIRetina))
 				{
@@ -1370,7 +1370,7 @@ namespace EldaDor.UI
 				{
 					// In Lite, a next level not available in Lite is still marked as met, but no
 					// new-track popup is raised.
-					if (SnowboardConst.APP_TYPE == eAppType.Lite)
+					if (SnowboardConst.APP_TYPE == eSnowboardAppBuildType.Lite)
 					{
 						if (nextLevelDefinition.IsAvailableInLiteVersion)
 						{

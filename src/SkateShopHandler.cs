@@ -499,7 +499,7 @@ namespace EldaDor.UI
 
 		void OnBuyItem1()
 		{			
-			if (currentProfile.IsDoubleEXP || currentProfile.isQuadEXP)
+			if (currentProfile.IsDoubleEXP || currentProfile.IsQuadEXP)
 			{
 				PlaySoundById(UISound.LOCKED_SOUND);
 				return;
@@ -757,7 +757,7 @@ namespace EldaDor.UI
 				offerBtn.SetActive(false); //no fyber support -> then hide
 
 			//on TV devices no more exp boosts
-			if (RREtcetera.IsAmazonTV() || RREtcetera.IsGoogleTV()) {
+			if (RREtcetera.IsAmazonFireTV() || RREtcetera.IsGoogleTV()) {
 				offerBtn.SetActive(false);
 			}
 		}
@@ -1167,7 +1167,7 @@ namespace EldaDor.UI
 				return;
 			
 			UIButtonNavigation navTo = null;
-			if (currentNav.CallBack == "OnMoreExp" && direction == RRInput_Old.eInputNavigation.LEFT)
+			if (currentNav.CallBack == "OnMoreExp" && direction == RRInput_Old.eInputNavigation.Left)
 			{
 				if (m_state == eState.page_exp)
 				{

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using RRAds;
+
 using RRPlugin;
 using EldaDor.LegacyInput;
 
@@ -280,7 +280,7 @@ namespace EldaDor.UI
                 offerWallBTN.SetActive(false);
             }
 
-            if (RREtcetera.IsAmazonTV() || RREtcetera.IsGoogleTV())
+            if (RREtcetera.IsAmazonFireTV() || RREtcetera.IsGoogleTV())
             {
                 offerWallBTN.SetActive(false);
             }
@@ -456,7 +456,7 @@ namespace EldaDor.UI
             gameStartInfo.GameModePrefab = currentProfile.GetCurrentLevelDefinition().GameModePrefab;
             // Lite builds end a run on the upgrade scene. Full builds show results and return here
             // when the player quits.
-            if (APP_TYPE.LITE == SnowboardConst.APP_TYPE)
+            if (eSnowboardAppBuildType.Lite == SnowboardConst.APP_TYPE)
             {
                 gameStartInfo.GameOverScene = "upgrade";
                 gameStartInfo.GameQuitScene = "upgrade";
@@ -841,7 +841,7 @@ namespace EldaDor.UI
             // Lite builds step through LiteOrder and full builds through Order, so the two
             // orderings can differ.
             int index = 0;
-            if (APP_TYPE.LITE == SnowboardConst.APP_TYPE)
+            if (eSnowboardAppBuildType.Lite == SnowboardConst.APP_TYPE)
             {
                 index = currentProfile.GetCurrentLevelDefinition().LiteOrder;
             }
@@ -864,7 +864,7 @@ namespace EldaDor.UI
             PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
 
             int index = 0;
-            if (APP_TYPE.LITE == SnowboardConst.APP_TYPE)
+            if (eSnowboardAppBuildType.Lite == SnowboardConst.APP_TYPE)
             {
                 index = currentProfile.GetCurrentLevelDefinition().LiteOrder;
             }

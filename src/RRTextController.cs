@@ -1,0 +1,21 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using EldaDor;
+using EldaDor.UI;
+using EldaDor.LegacyInput;
+using EldaDor.UI.Localization;
+using RR_GameplayFramework;
+using RRPlugin;
+
+namespace EldaDor.UI
+{
+	public class RRTextController : UnityEngine.MonoBehaviour
+	{
+		public RRTextController.eWrapMode m_wrapMode;
+		public void SetColor(Color color) { }
+		public enum eWrapMode { cutend, newline }
+	}
+}

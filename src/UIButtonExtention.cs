@@ -1,0 +1,23 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using EldaDor;
+using EldaDor.UI;
+using EldaDor.LegacyInput;
+using EldaDor.UI.Localization;
+using RR_GameplayFramework;
+using RRPlugin;
+
+namespace EldaDor.UI
+{
+	public class UIButtonExtention : UnityEngine.MonoBehaviour
+	{
+		public string localizedText;
+		public void SetHover() { }
+		public void SetNormal() { }
+		public void SetTextByForce(string text) { }
+		public void UpdateLocalizedText() { }
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using EldaDor;
+using EldaDor.UI;
+using EldaDor.LegacyInput;
+using EldaDor.UI.Localization;
+using RR_GameplayFramework;
+using RRPlugin;
+
+namespace EldaDor.UI
+{
+	public class UIToggleExtension : UnityEngine.MonoBehaviour
+	{
+		public void SetHover() { }
+		public void SetNormal() { }
+	}
+}

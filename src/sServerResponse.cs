@@ -1,0 +1,21 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using EldaDor;
+using EldaDor.UI;
+using EldaDor.LegacyInput;
+using EldaDor.UI.Localization;
+using RR_GameplayFramework;
+using RRPlugin;
+
+namespace EldaDor
+{
+	public struct sServerResponse
+	{
+		public int m_jobId;
+		public float m_responseTime;
+		public WWW m_resuestedWWW;
+	}
+}

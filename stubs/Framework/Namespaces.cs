@@ -1,0 +1,3 @@
+namespace EldaDor.LegacyInput { }
+namespace EldaDor.UI.Localization { }
+namespace RRPlugin { }

@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using EldaDor;
+using EldaDor.UI;
+using EldaDor.LegacyInput;
+using EldaDor.UI.Localization;
+using RR_GameplayFramework;
+using RRPlugin;
+
+public static class RRDebug
+{
+	public static void Log(object message) { }
+}

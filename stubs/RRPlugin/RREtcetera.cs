@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using EldaDor;
+using EldaDor.UI;
+using EldaDor.LegacyInput;
+using EldaDor.UI.Localization;
+using RR_GameplayFramework;
+using RRPlugin;
+
+public static class RREtcetera
+{
+	public static bool IsAmazonFireTV() { throw new System.NotImplementedException(); }
+	public static bool IsAmazonTV() { throw new System.NotImplementedException(); }
+	public static bool IsGoogleTV() { throw new System.NotImplementedException(); }
+}

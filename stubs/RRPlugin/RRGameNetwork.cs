@@ -1,0 +1,22 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using EldaDor;
+using EldaDor.UI;
+using EldaDor.LegacyInput;
+using EldaDor.UI.Localization;
+using RR_GameplayFramework;
+using RRPlugin;
+
+namespace RRPlugin
+{
+	public class RRGameNetwork
+	{
+		public void Login() { }
+		public void ReportLeaderboardScore(long score, string leaderboardId) { }
+		public void ResetAchievements() { }
+		public void ShowLeaderboard(string leaderboardId) { }
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using EldaDor;
+using EldaDor.UI;
+using EldaDor.LegacyInput;
+using EldaDor.UI.Localization;
+using RR_GameplayFramework;
+using RRPlugin;
+
+namespace RRPlugin
+{
+	public class RRMail
+	{
+		public static event System.Action<string> OnEmailSharedFailedEvent;
+		public static event System.Action OnEmailSharedSucceededEvent;
+		public void SharePost(string subject, string body) { }
+	}
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using EldaDor;
+using EldaDor.UI;
+using EldaDor.LegacyInput;
+using EldaDor.UI.Localization;
+using RR_GameplayFramework;
+using RRPlugin;
+
+namespace UnityEngine
+{
+	public struct Touch
+	{
+		public Vector2 deltaPosition { get; set; }
+		public TouchPhase phase { get; set; }
+		public Vector2 position { get; set; }
+		public int tapCount { get; set; }
+	}
+}

@@ -1,20 +1,28 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace EldaDor.UI
 {
-	public class AudioAnimation : UnityEngine.MonoBehaviour
+	/// <summary>Makes its objects pulse with the spectrum of RefAudio every frame.</summary>
+	public class AudioAnimation : MonoBehaviour
 	{
 		public AudioSource RefAudio;
-		public void AddObject(AudioAnimationObject obj) { }
+
+		readonly List<AudioAnimationObject> objects = new List<AudioAnimationObject>();
+		readonly float[] spectrum = new float[64];
+
+		public void AddObject(AudioAnimationObject obj)
+		{
+			objects.Add(obj);
+		}
+
+		void Update()
+		{
+			if (RefAudio == null)
+				return;
+			RefAudio.GetSpectrumData(spectrum, 0, FFTWindow.Rectangular);
+			foreach (AudioAnimationObject obj in objects)
+				obj.Animate(spectrum);
+		}
 	}
 }

@@ -1,16 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor
 {
-	public enum AudioLevel { OFF }
+	/// <summary>Music and sound effect volume: OFF and four levels (SnowboardConst.SOUNDFX_FACTOR has one factor each).</summary>
+	public enum AudioLevel { OFF, LOW, MEDIUM, HIGH, MAX }
 }

@@ -1,19 +1,15 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor.UI
 {
+	/// <summary>The character room's entry points (the room itself is not in this project).</summary>
 	public class CharacterRoomHandler
 	{
-		public static void ForceBoardState() { }
+		/// <summary>When set, the character room opens on the board choice (and clears it).</summary>
+		public static bool IsBoardStateForced;
+
+		/// <summary>Makes the next character room open on the board choice.</summary>
+		public static void ForceBoardState()
+		{
+			IsBoardStateForced = true;
+		}
 	}
 }

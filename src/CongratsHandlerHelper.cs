@@ -1,17 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor.UI
 {
+	/// <summary>Where the congratulations screen goes on to and the scene that led to it.</summary>
 	public class CongratsHandlerHelper
 	{
 		public string NEXT_SCENE;

@@ -1,21 +1,40 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
+using System.Text.RegularExpressions;
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace EldaDor
 {
 	public static class GameUtil
 	{
-		public static Rect CreateRectAroundUIShape(Vector3 center, float width, float height, float scaleX, float scaleY, Camera camera) { throw new System.NotImplementedException(); }
-		public static string GetUUID() { throw new System.NotImplementedException(); }
-		public static bool IsValidEmail(string email) { throw new System.NotImplementedException(); }
+		const string UUID_KEY = "uuid";
+
+		/// <summary>
+		/// The screen rectangle (pixels) where the camera shows a UI shape (world centre and size) grown by
+		/// scaleX/scaleY.
+		/// </summary>
+		public static Rect CreateRectAroundUIShape(Vector3 center, float width, float height, float scaleX, float scaleY, Camera camera)
+		{
+			Vector3 halfSize = new Vector3(width * scaleX / 2, height * scaleY / 2, 0);
+			Vector3 min = camera.WorldToScreenPoint(center - halfSize);
+			Vector3 max = camera.WorldToScreenPoint(center + halfSize);
+			return new Rect(min.x, min.y, max.x - min.x, max.y - min.y);
+		}
+
+		/// <summary>This installation's id: made once and kept in the saved settings.</summary>
+		public static string GetUUID()
+		{
+			string uuid = PlayerPrefs.GetString(UUID_KEY);
+			if (string.IsNullOrEmpty(uuid))
+			{
+				uuid = System.Guid.NewGuid().ToString("N");
+				PlayerPrefs.SetString(UUID_KEY, uuid);
+				PlayerPrefs.Save();
+			}
+			return uuid;
+		}
+
+		public static bool IsValidEmail(string email)
+		{
+			return email != null && Regex.IsMatch(email, @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
+		}
 	}
 }

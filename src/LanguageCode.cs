@@ -1,16 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor.UI
 {
-	public enum LanguageCode { DE, EN, ES, FR, IT, JA, KO, PT, RU, ZH }
+	/// <summary>The game's languages; each name is the file name of its table and the name of its button in the options.</summary>
+	public enum LanguageCode { EN, FR, DE, IT, ES, PT, RU, JA, KO, ZH }
 }

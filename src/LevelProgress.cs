@@ -1,20 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor
 {
+	/// <summary>The player's record on one course.</summary>
 	public class LevelProgress
 	{
-		public bool hasCheckedNextLevelConditions;
 		public long highScore;
+		/// <summary>Set once this course's results have unlocked (or tried to unlock) the next course.</summary>
+		public bool hasCheckedNextLevelConditions;
 	}
 }

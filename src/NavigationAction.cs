@@ -1,16 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor.UI
 {
+	/// <summary>What a navigation entry does to its control when the gamepad focus arrives or leaves.</summary>
 	public enum NavigationAction { HighLightItem }
 }

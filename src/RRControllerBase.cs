@@ -1,17 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor.LegacyInput
 {
+	/// <summary>The events of a game controller (the input bindings of RRInput_Old take these).</summary>
 	public class RRControllerBase
 	{
 		public delegate void RRControllerBaiscEvent();

@@ -1,21 +1,19 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace EldaDor.UI
 {
-	public class RRTextController : UnityEngine.MonoBehaviour
+	/// <summary>How the SpriteText beside it wraps a text too long for its box, and its colour.</summary>
+	public class RRTextController : MonoBehaviour
 	{
+		public enum eWrapMode { newline, cutend }
+
 		public RRTextController.eWrapMode m_wrapMode;
-		public void SetColor(Color color) { }
-		public enum eWrapMode { cutend, newline }
+
+		public void SetColor(Color color)
+		{
+			SpriteText text = GetComponent<SpriteText>();
+			if (text != null)
+				text.SetColor(color);
+		}
 	}
 }

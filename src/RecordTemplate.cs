@@ -1,22 +1,13 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor
 {
+	/// <summary>
+	/// One leaderboard row. char_name is the localization key of the rider's character (empty on the career board).
+	/// </summary>
 	public class RecordTemplate
 	{
-		public string char_name;
-		public string date;
 		public string name;
 		public long score;
+		public string date;
+		public string char_name;
 	}
 }

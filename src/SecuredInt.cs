@@ -1,20 +1,15 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor
 {
+	/// <summary>An int kept in a wrapper the screens use for amounts shown while they roll.</summary>
 	public struct SecuredInt
 	{
-		public static implicit operator SecuredInt(int value) { throw new System.NotImplementedException(); }
 		public int Data { get; set; }
+
+		public static implicit operator SecuredInt(int value)
+		{
+			SecuredInt secured = new SecuredInt();
+			secured.Data = value;
+			return secured;
+		}
 	}
 }

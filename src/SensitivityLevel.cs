@@ -1,16 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor
 {
-	public enum SensitivityLevel {  }
+	/// <summary>Steering sensitivity, five levels.</summary>
+	public enum SensitivityLevel { LOWEST, LOW, MEDIUM, HIGH, HIGHEST }
 }

@@ -1,19 +1,20 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor
 {
+	/// <summary>
+	/// Announces an achievement the moment it is earned, with its EXP reward, to a screen that shows the player's
+	/// progress live (the options). A screen that hears it grants the EXP itself.
+	/// </summary>
 	public static class SnowboardAchievementUnlockProgress
 	{
 		public static event System.Action<int> OnAchievementUnlocked;
+
+		/// <summary>Raises OnAchievementUnlocked; false when no screen listens.</summary>
+		public static bool AnnounceUnlock(int expReward)
+		{
+			if (OnAchievementUnlocked == null)
+				return false;
+			OnAchievementUnlocked(expReward);
+			return true;
+		}
 	}
 }

@@ -1,20 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor
 {
+	/// <summary>A snowboard (a row of Data/BOARDS.txt).</summary>
 	public class SnowboardBoardDefinition
 	{
 		public string ID;
 		public string LocalyticName;
+		/// <summary>Owned from the start.</summary>
+		public bool UnlockedAtStart;
 	}
 }

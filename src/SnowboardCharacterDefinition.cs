@@ -1,22 +1,16 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace EldaDor
 {
+	/// <summary>A rider (a row of Data/RIDERS.txt) and the rider's outfits, the first one worn from the start.</summary>
 	public class SnowboardCharacterDefinition
 	{
 		public string ID;
-		public string LeaderboardLocalizationKey;
 		public string LocalyticName;
-		public List<SnowboardOutfitDefinition> Outfits;
+		/// <summary>Language key of the rider's name (leaderboard rows show it).</summary>
+		public string LeaderboardLocalizationKey;
+		/// <summary>Owned from the start.</summary>
+		public bool UnlockedAtStart;
+		public List<SnowboardOutfitDefinition> Outfits = new List<SnowboardOutfitDefinition>();
 	}
 }

@@ -1,25 +1,29 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor.UI
 {
+	/// <summary>What the menu screens hand on to each other across scene loads.</summary>
 	public class SnowboardMenuHelper
 	{
-		public static SnowboardMenuHelper Instance { get; set; }
-		public CongratsHandlerHelper CongratsHandlerHelper;
+		static SnowboardMenuHelper instance;
+
+		/// <summary>Made on first use; the start component makes a fresh one.</summary>
+		public static SnowboardMenuHelper Instance
+		{
+			get
+			{
+				if (instance == null)
+					instance = new SnowboardMenuHelper();
+				return instance;
+			}
+			set { instance = value; }
+		}
+
+		/// <summary>The scene left by the last UIController.LoadLevelByName.</summary>
 		public string KEY_PREV_SCENE;
-		public LeaderBoardHandlerHelper LeaderBoardHandlerHelper;
-		public MultiplayerUIHandlerHelper MultiplayerUIHandlerHelper;
+		/// <summary>Seconds recorded by the video recorder during the last course.</summary>
 		public float TotalKamcordRecordingTime;
-		public TrackSelectionHandlerHelper TrackSelectionHandlerHelper;
+		public CongratsHandlerHelper CongratsHandlerHelper = new CongratsHandlerHelper();
+		public LeaderBoardHandlerHelper LeaderBoardHandlerHelper = new LeaderBoardHandlerHelper();
+		public MultiplayerUIHandlerHelper MultiplayerUIHandlerHelper = new MultiplayerUIHandlerHelper();
+		public TrackSelectionHandlerHelper TrackSelectionHandlerHelper = new TrackSelectionHandlerHelper();
 	}
 }

@@ -1,19 +1,13 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor
 {
+	/// <summary>One outfit of a rider.</summary>
 	public class SnowboardOutfitDefinition
 	{
 		public string LocalyticName;
+
+		public override string ToString()
+		{
+			return LocalyticName;
+		}
 	}
 }

@@ -1,16 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor
 {
-	public enum SteeringSystem {  }
+	/// <summary>How the rider steers: tilting the device or the on-screen stick.</summary>
+	public enum SteeringSystem { TILT, STICK }
 }

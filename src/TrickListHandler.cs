@@ -1,20 +1,23 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace EldaDor.UI
 {
-	public class TrickListHandler
+	/// <summary>The trick list shown over a menu; screens treat it like a popup while it is shown.</summary>
+	public class TrickListHandler : MonoBehaviour
 	{
-		public static event System.Action onTrickListDone;
 		public static event System.Action onTrickListOpen;
+		public static event System.Action onTrickListDone;
+
+		void OnEnable()
+		{
+			if (onTrickListOpen != null)
+				onTrickListOpen();
+		}
+
+		void OnDisable()
+		{
+			if (onTrickListDone != null)
+				onTrickListDone();
+		}
 	}
 }

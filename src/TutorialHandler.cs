@@ -1,21 +1,25 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace EldaDor.UI
 {
-	public class TutorialHandler
+	/// <summary>The how-to-play pages shown over a menu; screens treat them like a popup while they are shown.</summary>
+	public class TutorialHandler : MonoBehaviour
 	{
-		public static event TutorialHandler.TutorialEventHandler onTutorialDone;
-		public static event TutorialHandler.TutorialEventHandler onTutorialOpen;
 		public delegate void TutorialEventHandler();
+
+		public static event TutorialHandler.TutorialEventHandler onTutorialOpen;
+		public static event TutorialHandler.TutorialEventHandler onTutorialDone;
+
+		void OnEnable()
+		{
+			if (onTutorialOpen != null)
+				onTutorialOpen();
+		}
+
+		void OnDisable()
+		{
+			if (onTutorialDone != null)
+				onTutorialDone();
+		}
 	}
 }

@@ -1,23 +1,51 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace EldaDor.UI
 {
-	public class UIButtonExtention : UnityEngine.MonoBehaviour
+	/// <summary>
+	/// A button's label and highlight: the label is the SpriteText on the button, shown in the current language
+	/// from localizedText (when set); the highlight shows the button's HOVER child instead of its NORMAL child (when it has both).
+	/// </summary>
+	public class UIButtonExtention : MonoBehaviour
 	{
 		public string localizedText;
-		public void SetHover() { }
-		public void SetNormal() { }
-		public void SetTextByForce(string text) { }
-		public void UpdateLocalizedText() { }
+
+		void Start()
+		{
+			if (!string.IsNullOrEmpty(localizedText))
+				UpdateLocalizedText();
+		}
+
+		public void UpdateLocalizedText()
+		{
+			SetTextByForce(Language.Get(localizedText));
+		}
+
+		public void SetTextByForce(string text)
+		{
+			SpriteText label = GetComponent<SpriteText>();
+			if (label != null)
+				label.Text = text;
+		}
+
+		public void SetHover()
+		{
+			ShowState(true);
+		}
+
+		public void SetNormal()
+		{
+			ShowState(false);
+		}
+
+		void ShowState(bool hover)
+		{
+			Transform hoverState = transform.Find("HOVER");
+			Transform normalState = transform.Find("NORMAL");
+			if (hoverState == null || normalState == null)
+				return;
+			hoverState.gameObject.SetActive(hover);
+			normalState.gameObject.SetActive(!hover);
+		}
 	}
 }

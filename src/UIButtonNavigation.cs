@@ -1,20 +1,20 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace EldaDor.UI
 {
+	/// <summary>
+	/// One control of a screen's gamepad navigation graph: its neighbours in each direction (each list in order
+	/// of preference) and the name of the screen method OK calls.
+	/// </summary>
 	public class UIButtonNavigation
 	{
-		public string CallBack;
 		public GameObject owner;
+		public GameObject[] left;
+		public GameObject[] right;
+		public GameObject[] up;
+		public GameObject[] down;
+		public string CallBack;
+		public NavigationAction selectAction;
+		public NavigationAction deselectAction;
 	}
 }

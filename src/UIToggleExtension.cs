@@ -1,20 +1,28 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace EldaDor.UI
 {
-	public class UIToggleExtension : UnityEngine.MonoBehaviour
+	/// <summary>A toggle button's highlight: shows its HOVER child instead of its NORMAL child (when it has both).</summary>
+	public class UIToggleExtension : MonoBehaviour
 	{
-		public void SetHover() { }
-		public void SetNormal() { }
+		public void SetHover()
+		{
+			ShowState(true);
+		}
+
+		public void SetNormal()
+		{
+			ShowState(false);
+		}
+
+		void ShowState(bool hover)
+		{
+			Transform hoverState = transform.Find("HOVER");
+			Transform normalState = transform.Find("NORMAL");
+			if (hoverState == null || normalState == null)
+				return;
+			hoverState.gameObject.SetActive(hover);
+			normalState.gameObject.SetActive(!hover);
+		}
 	}
 }

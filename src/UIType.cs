@@ -1,16 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor
 {
-	public enum UIType { UIIpad, UIIpadRetina, UIIphone, UIRetina, UIStandard }
+	/// <summary>The screen class the UI layouts were made for.</summary>
+	public enum UIType { UIIphone, UIRetina, UIIpad, UIIpadRetina, UIStandard }
 }

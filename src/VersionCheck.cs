@@ -1,21 +1,31 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace EldaDor
 {
+	/// <summary>
+	/// Checks whether a newer version of the game is out. No store can be asked from here, so a check only
+	/// records when it ran and the running build counts as the newest.
+	/// </summary>
 	public class VersionCheck
 	{
-		public static void CreateVersionCheck() { }
-		public static VersionCheck GetInstance() { throw new System.NotImplementedException(); }
-		public void UpdateVersionCheck() { }
+		static VersionCheck instance;
+
+		float lastCheckTime;
+
+		public static void CreateVersionCheck()
+		{
+			instance = new VersionCheck();
+			instance.UpdateVersionCheck();
+		}
+
+		public static VersionCheck GetInstance()
+		{
+			return instance;
+		}
+
+		public void UpdateVersionCheck()
+		{
+			lastCheckTime = Time.time;
+		}
 	}
 }

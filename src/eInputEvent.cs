@@ -1,17 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor.LegacyInput
 {
+	/// <summary>One input event, passed by reference along its handlers; a handler that uses it sets isDirty.</summary>
 	public struct eInputEvent
 	{
 		public bool isDirty;

@@ -1,16 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor
 {
-	public enum eMMType { Local, Online }
+	/// <summary>
+	/// Multiplayer connection type. The values are the indexes of MultiPlayerUIHandler.SetConnectionType: 0 opens the
+	/// join panel, 1 the host panel.
+	/// </summary>
+	public enum eMMType { Online = 0, Local = 1 }
 }

@@ -1,16 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
 namespace EldaDor
 {
-	public enum eSnowboardGameMode { Any, BigAir, Freestyle, Halfpipe, Multiplayer, Tutorial }
+	/// <summary>
+	/// The game modes. The three course types come first with fixed values (the multiplayer screen and the match
+	/// server send them as ints); Any stands for "any course type" when joining a match.
+	/// </summary>
+	public enum eSnowboardGameMode { Freestyle = 0, BigAir = 1, Halfpipe = 2, Any = 3, Multiplayer, Tutorial }
 }

@@ -1,17 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace EldaDor
 {
+	/// <summary>
+	/// What a server callback gets: the job it answers, the seconds the answer took and the finished request.
+	/// </summary>
 	public struct sServerResponse
 	{
 		public int m_jobId;

@@ -1,13 +1,2 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for the UI kit's EZInputDelegate (a control's raw pointer callback).
 public delegate void EZInputDelegate(ref POINTER_INFO ptr);

@@ -1,19 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
+// Stand-in for the UI kit's POINTER_INFO (a pointer event handed to input delegates).
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 public struct POINTER_INFO
 {
+	public enum INPUT_EVENT { PRESS, RELEASE, TAP }
+
+	public INPUT_EVENT evt;
 	public Vector3 devicePos;
-	public POINTER_INFO.INPUT_EVENT evt;
 	public Vector3 origPos;
-	public enum INPUT_EVENT { RELEASE, TAP }
 }

@@ -1,17 +1,31 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
+// Stand-in for the UI kit's SpriteText (a text label).
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
-public class SpriteText : UnityEngine.MonoBehaviour
+public class SpriteText : MonoBehaviour
 {
-	public string Text { get; set; }
-	public void Hide(bool tf) { }
+	public string text = "";
+	public Color color;
+
+	bool hidden;
+
+	public string Text
+	{
+		get { return text; }
+		set { text = value; }
+	}
+
+	public void SetColor(Color c)
+	{
+		color = c;
+	}
+
+	public void Hide(bool tf)
+	{
+		hidden = tf;
+	}
+
+	public bool IsHidden()
+	{
+		return hidden;
+	}
 }

@@ -1,25 +1,16 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
+// Stand-in for the UI kit's UIButton (a push button).
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
-public class UIButton : UnityEngine.MonoBehaviour
+public class UIButton : EZControl
 {
-	public bool controlIsEnabled { get; set; }
-	public float height;
-	public string methodToInvoke;
-	public MonoBehaviour scriptWithMethodToInvoke;
+	public enum CONTROL_STATE { NORMAL, OVER }
+
 	public Vector3 touchScaleFactor;
 	public float width;
-	public Vector3 GetCenterPoint() { throw new System.NotImplementedException(); }
-	public void SetControlState(UIButton.CONTROL_STATE s) { }
-	public void SetInputDelegate(EZInputDelegate del) { }
-	public enum CONTROL_STATE { NORMAL, OVER }
+	public float height;
+
+	public Vector3 GetCenterPoint()
+	{
+		return transform.position;
+	}
 }

@@ -1,16 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
-public class UIScrollKnob : UnityEngine.MonoBehaviour
+// Stand-in for the UI kit's UIScrollKnob (the knob of a slider).
+public class UIScrollKnob : EZControl
 {
-	public void SetControlState(UIButton.CONTROL_STATE s) { }
 }

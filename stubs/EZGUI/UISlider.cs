@@ -1,15 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
-public class UISlider : UnityEngine.MonoBehaviour
+// Stand-in for the UI kit's UISlider (a slider control).
+public class UISlider : EZControl
 {
 }

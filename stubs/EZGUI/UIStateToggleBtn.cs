@@ -1,21 +1,43 @@
+// Stand-in for the UI kit's UIStateToggleBtn (a button that steps through named states).
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
-public class UIStateToggleBtn : UnityEngine.MonoBehaviour
+public class UIStateToggleBtn : EZControl
 {
-	public bool controlIsEnabled { get; set; }
-	public string methodToInvoke;
-	public MonoBehaviour scriptWithMethodToInvoke;
-	public string CurrentState() { throw new System.NotImplementedException(); }
-	public bool HasState(string stateName) { throw new System.NotImplementedException(); }
-	public void SetToggleState(string stateName) { }
+	public string[] states = new string[0];
+
+	int curStateIndex;
+
+	public int StateNum
+	{
+		get { return curStateIndex; }
+	}
+
+	public string StateName
+	{
+		get { return curStateIndex < states.Length ? states[curStateIndex] : ""; }
+	}
+
+	public string CurrentState()
+	{
+		return StateName;
+	}
+
+	public bool HasState(string stateName)
+	{
+		return Array.IndexOf(states, stateName) >= 0;
+	}
+
+	public void SetToggleState(string stateName)
+	{
+		int i = Array.IndexOf(states, stateName);
+		if (i >= 0)
+			curStateIndex = i;
+	}
+
+	/// <summary>A tap steps to the next state, wrapping round.</summary>
+	protected override void OnTap()
+	{
+		if (states.Length > 0)
+			curStateIndex = (curStateIndex + 1) % states.Length;
+	}
 }

@@ -1,15 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for the maker's gameplay framework: the match-ready event's delegate.
 namespace RR_GameplayFramework
 {
 	public delegate void MMReadyToLoadHandler(string level, eNetworkMode netMode);

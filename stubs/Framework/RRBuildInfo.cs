@@ -1,20 +1,15 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for the maker's build information (this is a content build).
 namespace RR_BuildInfo
 {
 	public class RRBuildInfo
 	{
-		public static RRBuildInfo GetInfo() { throw new System.NotImplementedException(); }
-		public bool IsContentBuild { get; set; }
+		static RRBuildInfo info = new RRBuildInfo();
+
+		public static RRBuildInfo GetInfo()
+		{
+			return info;
+		}
+
+		public bool IsContentBuild { get { return true; } }
 	}
 }

@@ -1,16 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for the maker's debug logger.
 public static class RRDebug
 {
-	public static void Log(object message) { }
+	public static void Log(object message)
+	{
+		UnityEngine.Debug.Log(message);
+	}
 }

@@ -1,18 +1,7 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for the maker's gameplay framework: base of the game-mode component a course runs.
 namespace RR_GameplayFramework
 {
-	public class RRGame
+	public class RRGame : RRFrameworkBehaviour
 	{
 	}
 }

@@ -1,20 +1,12 @@
-using System;
-using System.Collections;
+// Stand-in for the maker's gameplay framework: the results of a finished game.
 using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
 using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace RR_GameplayFramework
 {
 	public class RRGameResults
 	{
-		public List<RRPlayerResults> PlayerStateList;
+		public List<RRPlayerResults> PlayerStateList = new List<RRPlayerResults>();
 		public bool didTimeRunOut;
 		public eSnowboardGameMode gameMode;
 		public bool isMatchComplete;

@@ -1,21 +1,13 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for the maker's gameplay framework: the game to start when the next course loads.
 namespace RR_GameplayFramework
 {
 	public class RRGameStartInfo
 	{
+		/// <summary>Name of the game-mode object created when the game starts.</summary>
 		public string GameModePrefab;
+		/// <summary>Scene loaded when the game ends.</summary>
 		public string GameOverScene;
+		/// <summary>Scene loaded when the player quits the game.</summary>
 		public string GameQuitScene;
 		public bool IsMultiplayer;
 	}

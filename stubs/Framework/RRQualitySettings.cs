@@ -1,20 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for the maker's gameplay framework: quality settings (full-resolution scenes).
 namespace RR_GameplayFramework
 {
 	public static class RRQualitySettings
 	{
-		public static bool UseLowResScene { get; set; }
+		public static bool UseLowResScene { get { return false; } }
+
 		public static void ResetQualityBias() { }
 	}
 }

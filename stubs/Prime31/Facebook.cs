@@ -1,20 +1,18 @@
+// Stand-in for the Prime31 Facebook plugin (a sign-in service): nobody is signed in here.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace Prime31
 {
 	public class Facebook
 	{
-		public static Facebook instance { get; set; }
-		public void graphRequest(string graphPath, HTTPVerb httpMethod, System.Action<string, object> completionHandler) { }
+		public static Facebook instance { get; } = new Facebook();
+
+		/// <summary>Not signed in: every request ends with an error and no result.</summary>
+		public void graphRequest(string graphPath, HTTPVerb httpMethod, Action<string, object> completionHandler)
+		{
+			EngineHost.Output("facebook: graph request " + httpMethod + " " + graphPath + ": not signed in");
+			completionHandler("not signed in", null);
+		}
 	}
 }

@@ -1,19 +1,17 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
+// Stand-in for the Prime31 plugins' Json helper: encoding is handed to System.Text.Json.
+using System.Text.Encodings.Web;
+using System.Text.Json;
 
 namespace Prime31
 {
 	public static class Json
 	{
-		public static string encode(object obj) { throw new System.NotImplementedException(); }
+		static readonly JsonSerializerOptions options = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
+		/// <summary>Hashtable / Dictionary as objects, ArrayList / List as arrays, primitives as themselves.</summary>
+		public static string encode(object obj)
+		{
+			return JsonSerializer.Serialize(obj, options);
+		}
 	}
 }

@@ -1,18 +1,16 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for the maker's device helpers: which device the game runs on (set by the host's --device).
 public static class RREtcetera
 {
-	public static bool IsAmazonFireTV() { throw new System.NotImplementedException(); }
-	public static bool IsAmazonTV() { throw new System.NotImplementedException(); }
-	public static bool IsGoogleTV() { throw new System.NotImplementedException(); }
+	/// <summary>"phone", "firetv" or "googletv"; the host sets it from --device.</summary>
+	public static string Device = "phone";
+
+	public static bool IsAmazonFireTV()
+	{
+		return Device == "firetv";
+	}
+
+	public static bool IsGoogleTV()
+	{
+		return Device == "googletv";
+	}
 }

@@ -1,22 +1,25 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
+// Stand-in for the maker's plugin kit: Facebook sign-in (nobody signed in; a login does not succeed).
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace RRPlugin
 {
 	public class RRFacebook
 	{
 		public static event System.Action OnFacebookLoginSuccessfulEvent;
-		public bool IsSessionValid() { throw new System.NotImplementedException(); }
-		public void LoginWithReadPermissions(string[] permissions) { }
-		public void Logout() { }
+
+		public bool IsSessionValid()
+		{
+			return false;
+		}
+
+		public void LoginWithReadPermissions(string[] permissions)
+		{
+			EngineHost.Output("facebook: login (" + string.Join(",", permissions) + "): not signed in");
+		}
+
+		public void Logout()
+		{
+			EngineHost.Output("facebook: logout");
+		}
 	}
 }

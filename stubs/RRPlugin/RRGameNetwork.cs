@@ -1,22 +1,28 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
+// Stand-in for the maker's plugin kit: the game network (leaderboards, achievements); no account.
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace RRPlugin
 {
 	public class RRGameNetwork
 	{
-		public void Login() { }
-		public void ReportLeaderboardScore(long score, string leaderboardId) { }
-		public void ResetAchievements() { }
-		public void ShowLeaderboard(string leaderboardId) { }
+		public void Login()
+		{
+			EngineHost.Output("game network: login: not signed in");
+		}
+
+		public void ReportLeaderboardScore(long score, string leaderboardId)
+		{
+			EngineHost.Output("game network: report " + score + " to " + leaderboardId);
+		}
+
+		public void ResetAchievements()
+		{
+			EngineHost.Output("game network: reset achievements");
+		}
+
+		public void ShowLeaderboard(string leaderboardId)
+		{
+			EngineHost.Output("game network: show leaderboard " + leaderboardId);
+		}
 	}
 }

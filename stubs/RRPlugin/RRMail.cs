@@ -1,14 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
+// Stand-in for the maker's plugin kit: the device's mail composer (prints the mail, reports success).
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace RRPlugin
 {
@@ -16,6 +7,12 @@ namespace RRPlugin
 	{
 		public static event System.Action<string> OnEmailSharedFailedEvent;
 		public static event System.Action OnEmailSharedSucceededEvent;
-		public void SharePost(string subject, string body) { }
+
+		public void SharePost(string subject, string body)
+		{
+			EngineHost.Output("mail: " + subject + " | " + body);
+			if (OnEmailSharedSucceededEvent != null)
+				OnEmailSharedSucceededEvent();
+		}
 	}
 }

@@ -1,20 +1,18 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
+// Stand-in for the maker's plugin kit: the ad mediation plugin (not implemented here: no ads).
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace RRPlugin
 {
 	public class RRMediationPlugin
 	{
-		public bool IsImplemented() { throw new System.NotImplementedException(); }
-		public void ShowBannerAd(bool a, bool b) { }
+		public bool IsImplemented()
+		{
+			return false;
+		}
+
+		public void ShowBannerAd(bool a, bool b)
+		{
+			EngineHost.Output("mediation: show banner: no ad");
+		}
 	}
 }

@@ -1,20 +1,15 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
+// Stand-in for the maker's plugin kit: the shopping-link service (inactive).
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace RRPlugin
 {
 	public class RRMobileAssociates
 	{
-		public bool IsActive { get; set; }
-		public void openLink(string searchTerm, string category) { }
+		public bool IsActive { get { return false; } }
+
+		public void openLink(string searchTerm, string category)
+		{
+			EngineHost.Output("mobile associates: open " + searchTerm + " in " + category + ": inactive");
+		}
 	}
 }

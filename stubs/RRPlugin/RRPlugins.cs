@@ -1,28 +1,25 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for the maker's plugin kit: the entry point holding every service stand-in.
 namespace RRPlugin
 {
 	public class RRPlugins
 	{
-		public static RRPlugins GetInstance() { throw new System.NotImplementedException(); }
-		public RRAnalytics Analytics { get; set; }
-		public RRFacebook Facebook { get; set; }
-		public RRGameNetwork GameNetwork { get; set; }
-		public RRIAP IAP { get; set; }
-		public RRMail Mail { get; set; }
-		public RRMediationPlugin MediationController { get; set; }
-		public RRMobileAssociates MobileAssociates { get; set; }
-		public RRRecorder Recorder { get; set; }
-		public RRTwitter Twitter { get; set; }
+		static RRPlugins instance;
+
+		public static RRPlugins GetInstance()
+		{
+			if (instance == null)
+				instance = new RRPlugins();
+			return instance;
+		}
+
+		public RRAnalytics Analytics = new RRAnalytics();
+		public RRFacebook Facebook = new RRFacebook();
+		public RRGameNetwork GameNetwork = new RRGameNetwork();
+		public RRIAP IAP = new RRIAP();
+		public RRMail Mail = new RRMail();
+		public RRMediationPlugin MediationController = new RRMediationPlugin();
+		public RRMobileAssociates MobileAssociates = new RRMobileAssociates();
+		public RRRecorder Recorder = new RRRecorder();
+		public RRTwitter Twitter = new RRTwitter();
 	}
 }

@@ -1,14 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
+// Stand-in for the maker's plugin kit: Twitter sign-in and posting (nobody signed in; a login does not succeed).
 using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace RRPlugin
 {
@@ -17,9 +8,27 @@ namespace RRPlugin
 		public static event System.Action<string> OnLoginSucceededEvent;
 		public static event System.Action<string> OnRequestDidFailEvent;
 		public static event System.Action<object> OnRequestDidFinishEvent;
-		public bool IsLoggedIn() { throw new System.NotImplementedException(); }
-		public void Login() { }
-		public void Logout() { }
-		public void PostStatusUpdate(string status) { }
+
+		public bool IsLoggedIn()
+		{
+			return false;
+		}
+
+		public void Login()
+		{
+			EngineHost.Output("twitter: login: not signed in");
+		}
+
+		public void Logout()
+		{
+			EngineHost.Output("twitter: logout");
+		}
+
+		public void PostStatusUpdate(string status)
+		{
+			EngineHost.Output("twitter: post " + status + ": not signed in");
+			if (OnRequestDidFailEvent != null)
+				OnRequestDidFailEvent("not signed in");
+		}
 	}
 }

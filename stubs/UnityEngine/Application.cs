@@ -1,22 +1,33 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for Unity's Application (engine stand-in).
 namespace UnityEngine
 {
 	public static class Application
 	{
-		public static NetworkReachability internetReachability { get; set; }
-		public static string loadedLevelName { get; set; }
-		public static RuntimePlatform platform { get; set; }
-		public static void OpenURL(string url) { }
+		public static NetworkReachability internetReachability
+		{
+			get { return EngineHost.NetworkOff ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
+		}
+
+		public static string loadedLevelName { get; internal set; } = "";
+
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+
+		public static void OpenURL(string url)
+		{
+			EngineHost.Output("open url: " + url);
+		}
+
+		/// <summary>Takes effect at the end of the frame.</summary>
+		public static void LoadLevel(string name)
+		{
+			EngineHost.levelToLoad = name;
+		}
+
+		/// <summary>Saves PlayerPrefs, as Unity does on quitting, and tells the host.</summary>
+		public static void Quit()
+		{
+			PlayerPrefs.Save();
+			EngineHost.QuitRequested = true;
+		}
 	}
 }

@@ -1,18 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for Unity's Camera (engine stand-in): renders nothing; an orthographic UI camera, one world unit per pixel, centred on the screen.
 namespace UnityEngine
 {
-	public class Camera : UnityEngine.Behaviour
+	public class Camera : Behaviour
 	{
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			return new Vector3(position.x + Screen.width / 2, position.y + Screen.height / 2, position.z);
+		}
 	}
 }

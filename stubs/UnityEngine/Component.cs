@@ -1,25 +1,44 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for Unity's Component (engine stand-in).
 namespace UnityEngine
 {
-	public class Component : UnityEngine.Object
+	public class Component : Object
 	{
-		public GameObject gameObject { get; set; }
-		public Renderer renderer { get; set; }
-		public Transform transform { get; set; }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { }
-		public T GetComponent<T>() { throw new System.NotImplementedException(); }
-		public void SendMessage(string methodName) { }
-		public void SendMessage(string methodName, object value) { }
+		internal GameObject owner;
+
+		public GameObject gameObject { get { return owner; } }
+
+		public Transform transform { get { return owner.transform; } }
+
+		/// <summary>Every object answers with a renderer here (sprites have one in the game); it is added on first use.</summary>
+		public Renderer renderer
+		{
+			get { return owner.GetComponent<Renderer>() ?? (Renderer)owner.AddComponent(typeof(Renderer)); }
+		}
+
+		public override string name
+		{
+			get { return owner.name; }
+			set { owner.name = value; }
+		}
+
+		public T GetComponent<T>() { return owner.GetComponent<T>(); }
+
+		public Component GetComponent(string type) { return owner.GetComponent(type); }
+
+		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
+
+		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
+
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
+
+		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
+
+		public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
+
+		public void BroadcastMessage(string methodName, object parameter) { owner.BroadcastMessage(methodName, parameter); }
+
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { owner.BroadcastMessage(methodName, parameter, options); }
+
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { owner.BroadcastMessage(methodName, options); }
 	}
 }

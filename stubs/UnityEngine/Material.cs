@@ -1,19 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for Unity's Material (engine stand-in): just a color.
 namespace UnityEngine
 {
-	public class Material : UnityEngine.Object
+	public class Material : Object
 	{
-		public Color color { get; set; }
+		public Color color { get; set; } = Color.white;
 	}
 }

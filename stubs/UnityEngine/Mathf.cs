@@ -1,22 +1,18 @@
+// Stand-in for Unity's Mathf (engine stand-in).
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace UnityEngine
 {
 	public static class Mathf
 	{
-		public static float Abs(float f) { throw new System.NotImplementedException(); }
-		public static int Clamp(int value, int min, int max) { throw new System.NotImplementedException(); }
-		public static float Round(float f) { throw new System.NotImplementedException(); }
-		public static int RoundToInt(float f) { throw new System.NotImplementedException(); }
+		public static float Abs(float f) { return Math.Abs(f); }
+
+		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
+
+		public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
+
+		public static float Round(float f) { return (float)Math.Round(f); }
+
+		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	}
 }

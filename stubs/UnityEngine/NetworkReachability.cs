@@ -1,16 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for Unity's NetworkReachability (engine stand-in).
 namespace UnityEngine
 {
-	public enum NetworkReachability { NotReachable }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 }

@@ -1,20 +1,25 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for Unity's Random (engine stand-in): System.Random with a settable seed (0 at start, for repeatable runs).
 namespace UnityEngine
 {
 	public static class Random
 	{
-		public static int seed { get; set; }
-		public static int Range(int min, int max) { throw new System.NotImplementedException(); }
+		static int currentSeed;
+		static System.Random generator = new System.Random(0);
+
+		public static int seed
+		{
+			get { return currentSeed; }
+			set
+			{
+				currentSeed = value;
+				generator = new System.Random(value);
+			}
+		}
+
+		/// <summary>min inclusive, max exclusive.</summary>
+		public static int Range(int min, int max)
+		{
+			return max <= min ? min : generator.Next(min, max);
+		}
 	}
 }

@@ -1,25 +1,29 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for Unity's Rect (engine stand-in).
 namespace UnityEngine
 {
 	public struct Rect
 	{
-		public float height { get; set; }
-		public float width { get; set; }
+		public Rect(float x, float y, float width, float height)
+		{
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
+		}
+
 		public float x { get; set; }
 		public float y { get; set; }
-		public Rect(float x, float y, float width, float height) { }
-		public bool Contains(Vector2 point) { throw new System.NotImplementedException(); }
-		public bool Contains(Vector3 point) { throw new System.NotImplementedException(); }
+		public float width { get; set; }
+		public float height { get; set; }
+
+		public bool Contains(Vector2 point)
+		{
+			return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
+		}
+
+		public bool Contains(Vector3 point)
+		{
+			return Contains(new Vector2(point.x, point.y));
+		}
 	}
 }

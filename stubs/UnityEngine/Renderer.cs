@@ -1,19 +1,14 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for Unity's Renderer (engine stand-in): draws nothing; holds its own material.
 namespace UnityEngine
 {
-	public class Renderer : UnityEngine.Component
+	public class Renderer : Component
 	{
-		public Material material { get; set; }
+		Material ownMaterial;
+
+		public Material material
+		{
+			get { return ownMaterial ?? (ownMaterial = new Material()); }
+			set { ownMaterial = value; }
+		}
 	}
 }

@@ -1,16 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for Unity's RuntimePlatform (engine stand-in): this build runs as Android.
 namespace UnityEngine
 {
-	public enum RuntimePlatform { IPhonePlayer }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 }

@@ -1,16 +1,5 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
-
+// Stand-in for Unity's SendMessageOptions (engine stand-in).
 namespace UnityEngine
 {
-	public enum SendMessageOptions { DontRequireReceiver }
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -1,28 +1,39 @@
+// Stand-in for Unity's Vector3 (engine stand-in).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
 
 namespace UnityEngine
 {
 	public struct Vector3
 	{
-		public static Vector3 one { get; set; }
-		public static Vector3 zero { get; set; }
-		public static implicit operator Vector3(Vector2 v) { throw new System.NotImplementedException(); }
-		public static Vector3 operator *(Vector3 a, float d) { throw new System.NotImplementedException(); }
-		public static Vector3 operator -(Vector3 a, Vector3 b) { throw new System.NotImplementedException(); }
-		public float magnitude { get; set; }
 		public float x;
 		public float y;
 		public float z;
-		public Vector3(float x, float y, float z) { }
+
+		public Vector3(float x, float y, float z)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+		}
+
+		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
+
+		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+
+		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+		}
 	}
 }

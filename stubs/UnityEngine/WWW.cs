@@ -1,20 +1,69 @@
+// Stand-in for Unity's WWW (engine stand-in): a real HTTP request; isDone on the next frame.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Globalization;
-using UnityEngine;
-using EldaDor;
-using EldaDor.UI;
-using EldaDor.LegacyInput;
-using EldaDor.UI.Localization;
-using RR_GameplayFramework;
-using RRPlugin;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
 	public class WWW
 	{
-		public string error { get; set; }
-		public string text { get; set; }
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		readonly Task<Tuple<byte[], string>> request;
+
+		public WWW(string url) : this(url, (HttpContent)null) { }
+
+		/// <summary>A POST of these bytes, as a url-encoded form.</summary>
+		public WWW(string url, byte[] postData) : this(url, FormBytes(postData)) { }
+
+		WWW(string url, HttpContent content)
+		{
+			request = EngineHost.NetworkOff
+				? Task.FromResult(Tuple.Create(new byte[0], "Could not resolve host"))
+				: Fetch(url, content);
+			EngineHost.requests.Add(this);
+		}
+
+		public bool isDone { get; private set; }
+
+		public string text { get; private set; }
+
+		public string error { get; private set; }
+
+		static HttpContent FormBytes(byte[] data)
+		{
+			ByteArrayContent content = new ByteArrayContent(data);
+			content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
+			return content;
+		}
+
+		static async Task<Tuple<byte[], string>> Fetch(string url, HttpContent content)
+		{
+			try
+			{
+				using (HttpResponseMessage response = content == null
+					? await client.GetAsync(url).ConfigureAwait(false)
+					: await client.PostAsync(url, content).ConfigureAwait(false))
+				{
+					byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+					string failure = response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase;
+					return Tuple.Create(body, failure);
+				}
+			}
+			catch (Exception e)
+			{
+				return Tuple.Create(new byte[0], e.Message);
+			}
+		}
+
+		/// <summary>Called by the engine at the start of the frame after the request was made.</summary>
+		internal void Finish()
+		{
+			Tuple<byte[], string> result = request.Result;
+			text = Encoding.UTF8.GetString(result.Item1);
+			error = result.Item2;
+			isDone = true;
+		}
 	}
 }

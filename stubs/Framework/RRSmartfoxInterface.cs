@@ -13,7 +13,7 @@ namespace RR_GameplayFramework
 	/// Connects at once to the match server at the host named by the environment setting SMARTFOX_HOST (default
 	/// 127.0.0.1) and the given port; the host the caller names is not used. A background thread reads the server's
 	/// lines into a queue; a hidden object's Update hands them out on the main thread. RRWorldInfo.HasNetworkConnected
-	/// follows the connection. When a match is found the course loads. Only one client is live at a time: a new one
+	/// follows the connection. When a match is found the listening screen loads the course. Only one client is live at a time: a new one
 	/// closes the previous one quietly.
 	/// </summary>
 	public class RRSmartfoxInterface : RRMultiplayerInterface
@@ -207,7 +207,6 @@ namespace RR_GameplayFramework
 						eNetworkMode netMode = message[2] == "Server" ? eNetworkMode.Server : eNetworkMode.Client;
 						RRWorldInfo.Instance.NetMode = netMode;
 						RaiseReadyToLoad(message[1], netMode);
-						Application.LoadLevel(message[1]);
 						break;
 				}
 			}

@@ -642,6 +642,8 @@ namespace EldaDor.UI
 
                 lbTypeText.Text = Language.Get("leaderboards_type_online");
 
+                // The gamepad selects without a tap, so the chosen toggle is lit here too.
+                onlineBTN.SetToggleState("ON");
                 localBTN.SetToggleState("OFF");
 
                 lbTitleText.transform.position = titlePos;
@@ -654,6 +656,7 @@ namespace EldaDor.UI
 
                 lbTypeText.Text = Language.Get("leaderboards_type_local");
 
+                localBTN.SetToggleState("ON");
                 onlineBTN.SetToggleState("OFF");
 
                 // Local mode hides the rank, so the title shifts 0.38 units left of its saved

@@ -1,7 +1,9 @@
+using System.Collections;
+
 namespace EldaDor
 {
 	/// <summary>
-	/// Announces an achievement the moment it is earned, with its EXP reward, to a screen that shows the player's
+	/// Announces an achievement on the frame after it is earned, with its EXP reward, to a screen that shows the player's
 	/// progress live (the options). A screen that hears it grants the EXP itself.
 	/// </summary>
 	public static class SnowboardAchievementUnlockProgress
@@ -13,8 +15,16 @@ namespace EldaDor
 		{
 			if (OnAchievementUnlocked == null)
 				return false;
-			OnAchievementUnlocked(expReward);
+			// Told on the next frame, after the screen's redraw that found the unlock.
+			SnowboardAchievementController.instance.StartCoroutine(Announce(expReward));
 			return true;
+		}
+
+		static IEnumerator Announce(int expReward)
+		{
+			yield return null;
+			if (OnAchievementUnlocked != null)
+				OnAchievementUnlocked(expReward);
 		}
 	}
 }

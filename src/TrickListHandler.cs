@@ -1,3 +1,4 @@
+using EldaDor.LegacyInput;
 using UnityEngine;
 
 namespace EldaDor.UI
@@ -10,14 +11,37 @@ namespace EldaDor.UI
 
 		void OnEnable()
 		{
+			RRInput_Old.Instance.BindCancelEvent(OnBack);
+			RRInput_Old.Instance.BindDeviceBackEvent(OnBack);
 			if (onTrickListOpen != null)
 				onTrickListOpen();
 		}
 
+		void Start()
+		{
+			UIButton close = Utils.FindChildByName(gameObject, "BTN_CLOSE").GetComponent<UIButton>();
+			close.scriptWithMethodToInvoke = this;
+			close.methodToInvoke = "Close";
+		}
+
 		void OnDisable()
 		{
+			RRInput_Old.Instance.UnbindCancelEvent(OnBack);
+			RRInput_Old.Instance.UnbindDeviceBackEvent(OnBack);
 			if (onTrickListDone != null)
 				onTrickListDone();
+		}
+
+		/// <summary>The back key takes the list down (the screen below finds the key used).</summary>
+		void OnBack(ref eInputEvent evt)
+		{
+			evt.isDirty = true;
+			Close();
+		}
+
+		void Close()
+		{
+			Destroy(gameObject);
 		}
 	}
 }

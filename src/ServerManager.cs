@@ -10,7 +10,8 @@ namespace EldaDor
 	/// </summary>
 	public class ServerManager : MonoBehaviour
 	{
-		public const string SERVER_URL = "http://127.0.0.1:8088/";
+		/// <summary>The score server (a test may point it at its own port on this machine).</summary>
+		public static string SERVER_URL = "http://127.0.0.1:8088/";
 		const string PAGE_LEADERBOARD = "leaderboard";
 		const string PAGE_EMAIL = "email";
 

@@ -1665,6 +1665,7 @@ namespace EldaDor.UI
 			currentProfile.AddEXP(this.CurrentExpGain);
 			careerText.Text = currentProfile.GetCareerPoints().ToString("N0", Language.GetCultureForCurrentLanguage());
 			CancelInvoke("RollCareerTotal");
+			m_isCalculating = false;
 			isSimulating = false;
 		}
 		

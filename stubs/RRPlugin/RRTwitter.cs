@@ -5,13 +5,16 @@ namespace RRPlugin
 {
 	public class RRTwitter
 	{
+		/// <summary>Tests only: a player signed in, whose posts go through. Nothing else may set it.</summary>
+		public static bool TestSignedIn;
+
 		public static event System.Action<string> OnLoginSucceededEvent;
 		public static event System.Action<string> OnRequestDidFailEvent;
 		public static event System.Action<object> OnRequestDidFinishEvent;
 
 		public bool IsLoggedIn()
 		{
-			return false;
+			return TestSignedIn;
 		}
 
 		public void Login()
@@ -26,6 +29,13 @@ namespace RRPlugin
 
 		public void PostStatusUpdate(string status)
 		{
+			if (TestSignedIn)
+			{
+				EngineHost.Output("twitter: post " + status);
+				if (OnRequestDidFinishEvent != null)
+					OnRequestDidFinishEvent(status);
+				return;
+			}
 			EngineHost.Output("twitter: post " + status + ": not signed in");
 			if (OnRequestDidFailEvent != null)
 				OnRequestDidFailEvent("not signed in");

@@ -13,6 +13,7 @@ public class EZControl : MonoBehaviour
 	bool hidden;
 	UIButton.CONTROL_STATE m_ctrlState;
 	Vector3 touchStart;
+	bool pressed;
 
 	public UIButton.CONTROL_STATE controlState
 	{
@@ -100,10 +101,12 @@ public class EZControl : MonoBehaviour
 			touchStart = touch.position;
 			ptr.evt = POINTER_INFO.INPUT_EVENT.PRESS;
 		}
-		else if (touch.phase == TouchPhase.Ended)
+		else if (touch.phase == TouchPhase.Ended && pressed)
 			ptr.evt = POINTER_INFO.INPUT_EVENT.RELEASE;
 		else
 			return;
+		// Only the control the finger landed on gets the release.
+		pressed = touch.phase == TouchPhase.Began;
 		ptr.origPos = touchStart;
 		ptr.devicePos = touch.position;
 		inputDelegate(ref ptr);

@@ -208,4 +208,26 @@ public class TrackSelectionTests
 		Play.Do("wait 1");
 		Assert.Null(Play.Find<LoadingScreenHandler>());
 	}
+
+	[Fact]
+	public void TipsComeOnceARoundAndLeaveOutTip21AndOnGoogleTVTip7()
+	{
+		Play.Start(device: "googletv");
+		Play.Do("cancel");
+		((List<int>)typeof(LoadingScreenHandler).GetField("tipPool", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+		List<string> shown = new List<string>();
+		for (int i = 0; i < 40; i++)
+		{
+			GameObject go = new GameObject("LOADING");
+			go.AddComponent<LoadingScreenHandler>();
+			EngineHost.Step();
+			shown.Add(Utils.FindChildByName(go, "TIPS").GetComponent<SpriteText>().Text);
+			UnityEngine.Object.Destroy(go);
+			EngineHost.Step();
+		}
+		Assert.Equal(20, shown.Take(20).Distinct().Count());
+		Assert.Equal(shown.Take(20).OrderBy(t => t), shown.Skip(20).OrderBy(t => t));
+		Assert.DoesNotContain(Language.Get(EN_LANG.TIPS_STRING[21]).ToUpper(), shown);
+		Assert.DoesNotContain(Language.Get(EN_LANG.TIPS_STRING[7]).ToUpper(), shown);
+	}
 }

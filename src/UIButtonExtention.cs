@@ -30,22 +30,12 @@ namespace EldaDor.UI
 
 		public void SetHover()
 		{
-			ShowState(true);
+			UIToggleExtension.ShowState(transform, true);
 		}
 
 		public void SetNormal()
 		{
-			ShowState(false);
-		}
-
-		void ShowState(bool hover)
-		{
-			Transform hoverState = transform.Find("HOVER");
-			Transform normalState = transform.Find("NORMAL");
-			if (hoverState == null || normalState == null)
-				return;
-			hoverState.gameObject.SetActive(hover);
-			normalState.gameObject.SetActive(!hover);
+			UIToggleExtension.ShowState(transform, false);
 		}
 	}
 }

@@ -7,18 +7,19 @@ namespace EldaDor.UI
 	{
 		public void SetHover()
 		{
-			ShowState(true);
+			ShowState(transform, true);
 		}
 
 		public void SetNormal()
 		{
-			ShowState(false);
+			ShowState(transform, false);
 		}
 
-		void ShowState(bool hover)
+		/// <summary>Shows the control's HOVER or NORMAL child (buttons share this).</summary>
+		internal static void ShowState(Transform control, bool hover)
 		{
-			Transform hoverState = transform.Find("HOVER");
-			Transform normalState = transform.Find("NORMAL");
+			Transform hoverState = control.Find("HOVER");
+			Transform normalState = control.Find("NORMAL");
 			if (hoverState == null || normalState == null)
 				return;
 			hoverState.gameObject.SetActive(hover);

@@ -140,6 +140,16 @@ public static class Host
 				catch (Exception e) { EngineHost.Output("log: exception: " + e.GetType().Name + ": " + e.Message); }
 			}
 			break;
+		case "doubletap":
+			EZControl target = FindControl(arg);
+			if (target == null)
+				EngineHost.Output("no active control named " + arg);
+			else
+			{
+				Vector3 point = UIManager.instance.uiCameras[0].camera.WorldToScreenPoint(target.transform.position);
+				EngineHost.DoubleTap(new Vector2(point.x, point.y));
+			}
+			break;
 		case "key":
 			string key = arg == "ok" ? "return" : arg == "back" ? "escape" : arg;
 			EngineHost.PressKey(key);

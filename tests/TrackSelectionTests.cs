@@ -129,10 +129,10 @@ public class TrackSelectionTests
 		Assert.Equal(0, Profile.profileEXP);
 		Assert.True(Profile.GetCurrentLevelDefinition().IsUnlocked(Profile));
 
-		// One short: the shop prompt; yes goes to the shop with the course remembered.
+		// One short, asked by a double tap on the lock pad: the shop prompt; yes goes to the shop with the course remembered.
 		Open(exp: 4999);
 		Play.Do("tap BTN_RIGHT_ARROW");
-		Assert.Contains(Play.Do("tap BTN_PURCHASE"), l => l.StartsWith("popup: "));
+		Assert.Contains(Play.Do("doubletap LOCK_PAD"), l => l.StartsWith("popup: " + Language.Get("popup_purchase_money_title") + " |"));
 		Assert.Contains("scene: skate_shop", Play.Do("tap BTN_YES"));
 		Assert.Equal(4999, Profile.profileEXP);
 		Assert.Equal("Level2", SnowboardMenuHelper.Instance.TrackSelectionHandlerHelper.lastTrackID);

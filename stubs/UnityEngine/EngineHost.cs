@@ -171,6 +171,14 @@ namespace UnityEngine
 			Input.touchFrames.Enqueue(new[] { new Touch { phase = TouchPhase.Ended, position = end, tapCount = 1 } });
 		}
 
+		/// <summary>Two quick taps at one screen point: the second touch counts two taps.</summary>
+		public static void DoubleTap(Vector2 position)
+		{
+			Input.touchFrames.Enqueue(new[] { new Touch { phase = TouchPhase.Ended, position = position, tapCount = 1 } });
+			Input.touchFrames.Enqueue(new Touch[0]);
+			Input.touchFrames.Enqueue(new[] { new Touch { phase = TouchPhase.Ended, position = position, tapCount = 2 } });
+		}
+
 		// ---- internals shared by the engine classes ----
 
 		/// <summary>Makes a built tree part of the scene: registers it, then Awake/OnEnable where active.</summary>

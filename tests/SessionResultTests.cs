@@ -198,6 +198,26 @@ public class SessionResultTests
 	}
 
 	[Fact]
+	public void WithTheWholeGameDoneTheFirstExitGoesThroughCongrats()
+	{
+		// Every course, board, rider, outfit and objective: the profile is at 100 %.
+		Play.Start(false);
+		Play.Do("type SNOWY", "tap BTN_OK", "cheat UnlockAllTracks", "cheat UnlockAllBoards", "cheat UnlockAllCharacters", "cheat UnlockAllOutfits");
+		foreach (SnowboardLevelDefinition level in SnowboardGameDatabase.Instance.LevelDefinitions)
+			Profile.UnlockedAchievements.AddRange(level.LevelAchievements.Select(go => go.name));
+		Play.Do("tap FREESTYLE", "load level_selection");
+		while (Play.Do("tap BTN_OK").Any(l => l.StartsWith("popup: Achievement"))) { }
+		Play.Do("tap BTN_CONTINUE", "finish 5000 hasCompletedTrack=true");
+		while (Play.Do("tap BTN_OK").Any(l => l.StartsWith("popup: Achievement"))) { }
+		Play.Do("tap BTN_NO", "wait 8", "tap BTN_LB");
+		Assert.Equal("congrats", UnityEngine.Application.loadedLevelName);
+		Assert.Equal("leaderboard", SnowboardMenuHelper.Instance.CongratsHandlerHelper.NEXT_SCENE);
+		// Only once.
+		Play.Do("load session_results", "wait 5", "tap BTN_LB");
+		Assert.Equal("leaderboard", UnityEngine.Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void SharingByMailAndTwitter()
 	{
 		Ride("12000 hasCompletedTrack=true isMatchComplete=true");

@@ -209,12 +209,11 @@ public static class Host
 		return !EngineHost.QuitRequested;
 	}
 
-	/// <summary>A/B picks B under A; a popup's controls come first.</summary>
+	/// <summary>A/B picks B under A; an open popup takes the taps.</summary>
 	static EZControl FindControl(string path)
 	{
 		string[] parts = path.Split('/');
-		IEnumerable<EZControl> all = lastPopup ? Controls(lastPopup).Concat(Controls(null)) : Controls(null);
-		return all.FirstOrDefault(c => c.gameObject.name == parts[parts.Length - 1] &&
+		return Controls(lastPopup).FirstOrDefault(c => c.gameObject.name == parts[parts.Length - 1] &&
 			(parts.Length == 1 || Ancestors(c.gameObject).Any(a => a.name == parts[0])));
 	}
 

@@ -331,7 +331,7 @@ public class LeaderBoardTests
 		Play.Do("load leaderboard");
 		Assert.Contains("[BTN_CONTINUE]", Screen());
 		Assert.Contains("scene: level_selection", Play.Do("tap BTN_CONTINUE"));
-		Play.Do("load leaderboard");
+		Play.Do("tap BTN_NO", "load leaderboard");
 		Assert.Contains("scene: skate_shop", Play.Do("tap BTN_BACK"));
 	}
 

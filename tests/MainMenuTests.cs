@@ -155,18 +155,17 @@ public class MainMenuTests
 	public void MenuButtonsOpenTheirScenesAndTheLeaderboardKnowsItsCaller()
 	{
 		Menu();
-		foreach (var b in new[] { ("EXTRAS", SnowboardConst.EXTRAS_MENU), ("SHOP", SnowboardConst.SKATE_SHOP), ("ACHIEVEMENTS", SnowboardConst.ACHIEVEMENT) })
-		{
-			Reload(1.1f);
-			Assert.Contains(Play.Do("tap " + b.Item1), l => l.StartsWith("scene: " + b.Item2));
-		}
-		Reload(1.1f);
 		LeaderBoardHandlerHelper helper = SnowboardMenuHelper.Instance.LeaderBoardHandlerHelper;
 		helper.KEY_LEADERBOARD_LOADER = SnowboardConst.SESSION_RESULT;
 		helper.LeaderboardHasContinueBtn = true;
 		Assert.Contains("scene: " + SnowboardConst.LEADER_BOARD, Play.Do("tap HIGH_SCORE"));
 		Assert.Equal(SnowboardConst.MAIN_MENU, helper.KEY_LEADERBOARD_LOADER);
 		Assert.False(helper.LeaderboardHasContinueBtn);
+		foreach (var b in new[] { ("EXTRAS", SnowboardConst.EXTRAS_MENU), ("ACHIEVEMENTS", SnowboardConst.ACHIEVEMENT), ("SHOP", SnowboardConst.SKATE_SHOP) })
+		{
+			Reload(1.1f);
+			Assert.Contains(Play.Do("tap " + b.Item1), l => l.StartsWith("scene: " + b.Item2));
+		}
 	}
 
 	[Fact]

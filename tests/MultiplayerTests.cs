@@ -269,8 +269,8 @@ public class MultiplayerTests : IDisposable
 	[Fact]
 	public void BackGoesToTheCharacterRoomAndClearsTheMatch()
 	{
-		Open("tap BTN_OK", "tap BTN_CONTINUE");
-		Assert.NotNull(RRWorldInfo.Instance.GetPendingGame());
+		Open("tap BTN_OK");
+		Assert.Equal(eNetworkMode.Client, RRWorldInfo.Instance.NetMode);
 		Assert.Contains("scene: character_room (not in this project)", Play.Do("tap BTN_BACK"));
 		Assert.Null(RRWorldInfo.Instance.GetPendingGame());
 		Assert.Equal(eNetworkMode.Server, RRWorldInfo.Instance.NetMode);

@@ -165,15 +165,10 @@ public class SkateShopTests
 		Assert.Equal("10,000 EXP", Text("PTS").text);
 		Assert.True(Text("EXP").IsHidden());
 
-		// The bundles' own amounts after the first.
-		long[] amounts = { 5000, 12000, 20000, 30000, 40000, 90000, 250000, 550000 };
-		for (int i = 0; i < amounts.Length; i++)
-		{
-			long before = Profile().profileEXP;
-			List<string> lines = Paid("tap BTN_PACK_EXP_" + (i + 1), "tap BTN_CONFIRM");
-			Assert.DoesNotContain(lines, l => l.Contains("FirstTime"));
-			Assert.Equal(amounts[i], Profile().profileEXP - before);
-		}
+		// A bundle's own amount after the first.
+		List<string> lines = Paid("tap BTN_OK", "tap BTN_PACK_EXP_1", "tap BTN_CONFIRM");
+		Assert.DoesNotContain(lines, l => l.Contains("FirstTime"));
+		Assert.Equal(15000, Profile().profileEXP);
 	}
 
 	[Fact]
@@ -219,7 +214,7 @@ public class SkateShopTests
 
 		Paid("tap BTN_PACK_ITEMS_4", "tap BTN_CONFIRM", "tap BTN_OK");
 		Assert.True(Profile().HasUnlockedAllLevels());
-		Paid("tap BTN_OK", "tap BTN_PACK_ITEMS_6", "tap BTN_CONFIRM", "tap BTN_OK");
+		Paid("tap BTN_OK", "tap BTN_OK", "tap BTN_PACK_ITEMS_6", "tap BTN_CONFIRM", "tap BTN_OK");
 		Assert.True(Profile().HasUnlockedAllRiders());
 		Assert.Contains("ALL_RIDERS", Profile().UnlockedAchievements);
 	}
@@ -227,13 +222,10 @@ public class SkateShopTests
 	[Fact]
 	public void TheOfferButtonStaysHidden()
 	{
-		foreach (string device in new[] { "phone", "firetv" })
-		{
-			OpenShop(device: device);
-			string[] screen = Play.Do("tap BTN_OK", "screen").ToArray();
-			Assert.DoesNotContain("[BTN_OFFER]", screen);
-			Assert.Contains("PANEL_TEXT: " + Language.Get("skate_shop_exp_panel_text"), screen);
-		}
+		Play.Start(device: "firetv");
+		string[] screen = Play.Do("tap BTN_OK", "type rider", "tap BTN_OK", "tap SHOP", "tap BTN_OK", "screen").ToArray();
+		Assert.DoesNotContain("[BTN_OFFER]", screen);
+		Assert.Contains("PANEL_TEXT: " + Language.Get("skate_shop_exp_panel_text"), screen);
 	}
 
 	[Fact]

@@ -179,7 +179,7 @@ public class TrackSelectionTests
 		Assert.Contains("game network: show leaderboard LEADERBOARD_LEVEL1", Play.Do("tap BTN_GAME_CENTER"));
 		Assert.Contains("scene: skate_shop", Play.Do("tap BTN_BUY_PTS"));
 		Assert.True(SnowboardMenuHelper.Instance.TrackSelectionHandlerHelper.HasSelection);
-		Play.Do("load level_selection");
+		Play.Do("tap BTN_OK", "load level_selection");
 		Assert.Contains(Play.Do("tap BTN_BACK"), l => l.StartsWith("scene: character_room"));
 	}
 

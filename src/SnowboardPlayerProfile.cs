@@ -173,17 +173,19 @@ namespace EldaDor
 
 		#region One-time flags
 		public bool GetHasShownCreatePopfile() { return hasShownCreateProfile; }
-		public void SetHasShownCreatePopfile(bool v) { hasShownCreateProfile = v; }
+		public void SetHasShownCreatePopfile(bool v) { hasShownCreateProfile = v; SaveFlag(); }
 		public bool GetHasShownFireTVTip() { return hasShownFireTVTip; }
-		public void SetHasShownFireTVTip(bool v) { hasShownFireTVTip = v; }
+		public void SetHasShownFireTVTip(bool v) { hasShownFireTVTip = v; SaveFlag(); }
 		public bool GetHasShownSessionInfo() { return hasShownSessionInfo; }
 		public void SetHasShownSessionInfo(bool v) { hasShownSessionInfo = v; }
 		public bool GetHasShownTrackSelectionHandlerTip() { return hasShownTrackSelectionTip; }
 		public void SetHasShownTrackSelectionHandlerTip(bool v) { hasShownTrackSelectionTip = v; }
 		public bool GetHasShownUpdatePopup() { return hasShownUpdatePopup; }
-		public void SetHasShownUpdatePopup(bool v) { hasShownUpdatePopup = v; }
+		public void SetHasShownUpdatePopup(bool v) { hasShownUpdatePopup = v; SaveFlag(); }
 		public bool GetHasShownAutoSubmitPopup() { return hasShownAutoSubmitPopup; }
 		public void SetHasShownAutoSubmitPopup(bool v) { hasShownAutoSubmitPopup = v; }
+		/// <summary>The flags of the once-per-profile popups are kept as soon as they are set.</summary>
+		void SaveFlag() { Save(UnityEngine.PlayerPrefs.GetString(SnowboardConst.encryptKey)); }
 		public int GetLastLoadingScreenIndex() { return lastLoadingScreenIndex; }
 		public void SetLastLoadingScreenIndex(int index) { lastLoadingScreenIndex = index; }
 

@@ -152,6 +152,14 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void TheCancelledNameBoxAndWhatsNewAreNotShownAgainAfterARestart()
+	{
+		Play.Start();
+		Play.Do("cancel", "tap BTN_OK");
+		Assert.DoesNotContain(Play.Start(data: Play.Data), l => l.StartsWith("popup:"));
+	}
+
+	[Fact]
 	public void MenuButtonsOpenTheirScenesAndTheLeaderboardKnowsItsCaller()
 	{
 		Menu();

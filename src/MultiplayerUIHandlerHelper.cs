@@ -11,11 +11,9 @@ namespace EldaDor.UI
 		public eMMState LAST_SESSION_TYPE = eMMState.none;
 
 		/// <summary>
-		/// The panel the screen reopens on: the host panel after hosting, else the join panel.
+		/// The connection type the screen reopens with: Online unless something sets it (nothing does), so the
+		/// screen always reopens online.
 		/// </summary>
-		public eMMType LAST_CONNECTION_TYPE
-		{
-			get { return LAST_SESSION_TYPE == eMMState.host ? eMMType.Local : eMMType.Online; }
-		}
+		public eMMType LAST_CONNECTION_TYPE = eMMType.Online;
 	}
 }

@@ -208,6 +208,10 @@ public class MultiplayerTests : IDisposable
 			Assert.Contains(Play.Lines, l => l.StartsWith("analytics: Multiplayer_ConnectionSuccessful {") && l.Contains("ConnectionMode=host,ConnectionType=Public"));
 			Assert.Equal(eNetworkMode.Server, RRWorldInfo.Instance.NetMode);
 			Assert.Equal(1, Profile.TotalSessionsBeforeIAP);
+
+			// Back after the match, the screen reopens online, and hosting still offers the availability choice.
+			Assert.Contains("UIConnectType: Online", Play.Do("load multiplayer", "screen"));
+			Assert.Contains("AVAIL_TEXT: Only a friend who enters your rider name can join.", Play.Do("tap TOGGLE_HOST", "tap BTN_AVAIL_RIGHT", "screen"));
 		}
 	}
 

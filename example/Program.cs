@@ -16,6 +16,7 @@ public static class Host
 {
 	static string lastScene;
 	static GameObject lastPopup;
+	static LoadingScreenHandler lastLoading;
 
 	public static int Main(string[] args)
 	{
@@ -44,6 +45,7 @@ public static class Host
 	{
 		lastScene = null;
 		lastPopup = null;
+		lastLoading = null;
 		EngineHost.DataPath = data;
 		RREtcetera.Device = device;
 		SnowboardConst.APP_TYPE = lite ? eSnowboardAppBuildType.Lite : eSnowboardAppBuildType.Full;
@@ -87,6 +89,14 @@ public static class Host
 				lastPopup = popup;
 				if (popup)
 					EngineHost.Output("popup: " + Describe(popup));
+			}
+			// A loading screen shows its texts once, when its Start has picked the tip.
+			LoadingScreenHandler loading = (LoadingScreenHandler)UnityEngine.Object.FindObjectOfType(typeof(LoadingScreenHandler));
+			if (loading && loading != lastLoading && Text(loading.gameObject, "TIPS") != "")
+			{
+				lastLoading = loading;
+				foreach (GameObject go in EngineHost.Objects().Where(g => g.activeInHierarchy && IsUnder(g, loading.gameObject)))
+					PrintText(go);
 			}
 		}
 	}
@@ -185,6 +195,9 @@ public static class Host
 			Screen();
 			settle = 0;
 			break;
+		case "pause":
+			EngineHost.Pause(arg == "on");
+			break;
 		case "net":
 			EngineHost.NetworkOff = arg == "off";
 			settle = 0;
@@ -234,11 +247,17 @@ public static class Host
 				EngineHost.Output(go.name + " [" + toggle.StateName + "]");
 			else if (go.GetComponent<UIButton>() != null && !go.GetComponent<UIButton>().IsHidden())
 				EngineHost.Output("[" + go.name + "]");
-			if (text != null && !text.IsHidden() && !string.IsNullOrEmpty(text.text))
-				EngineHost.Output(go.name + ": " + text.text);
+			PrintText(go);
 		}
 		if (lastPopup)
 			EngineHost.Output("popup: " + Describe(lastPopup));
+	}
+
+	static void PrintText(GameObject go)
+	{
+		SpriteText text = go.GetComponent<SpriteText>();
+		if (text != null && !text.IsHidden() && !string.IsNullOrEmpty(text.text))
+			EngineHost.Output(go.name + ": " + text.text);
 	}
 
 	/// <summary>Stands in for the course being played: ends the pending game with these results.</summary>

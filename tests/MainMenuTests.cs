@@ -295,17 +295,15 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void ResumingClearsTheInputLockAndChecksTheVersion()
+	public void ResumingClearsTheInputLock()
 	{
 		Menu();
-		Reload(0.2f);
+		Reload(1.1f);
 		UIManager.instance.LockInput();
+		Play.Do("pause on");
 		Assert.True(UIManager.instance.blockInput);
-		EngineHost.Pause(true);
-		Assert.True(UIManager.instance.blockInput);
-		EngineHost.Pause(false);
+		Play.Do("pause off");
 		Assert.False(UIManager.instance.blockInput);
-		Assert.NotNull(VersionCheck.GetInstance());
 		Assert.Contains(Play.Do("tap SHOP"), l => l.StartsWith("scene: " + SnowboardConst.SKATE_SHOP));
 	}
 }

@@ -132,6 +132,7 @@ public class TrackSelectionTests
 		// One short, asked by a double tap on the lock pad: the shop prompt; yes goes to the shop with the course remembered.
 		Open(exp: 4999);
 		Play.Do("tap BTN_RIGHT_ARROW");
+		Assert.DoesNotContain(Play.Do("doubletap BTN_HIGH_SCORE"), l => l.StartsWith("popup:"));
 		Assert.Contains(Play.Do("doubletap LOCK_PAD"), l => l.StartsWith("popup: " + Language.Get("popup_purchase_money_title") + " |"));
 		Assert.Contains("scene: skate_shop", Play.Do("tap BTN_YES"));
 		Assert.Equal(4999, Profile.profileEXP);
@@ -189,23 +190,13 @@ public class TrackSelectionTests
 		Open("HALFPIPE");
 		Profile.SetLastLoadingScreenIndex(6);
 		Profile.purchasedLevels.Add("Halfpipe2");
-		Play.Do("tap BTN_RIGHT_ARROW");
-		UIButton go = UnityEngine.Object.FindObjectsOfType(typeof(UIButton)).Cast<UIButton>().First(b => b.name == "BTN_CONTINUE");
-		go.Tap();
-		LoadingScreenHandler loading = Play.Find<LoadingScreenHandler>();
-		Assert.NotNull(loading);
+		List<string> lines = Play.Do("tap BTN_RIGHT_ARROW", "tap BTN_CONTINUE");
 		Assert.Equal(0, Profile.GetLastLoadingScreenIndex());
-		Assert.Contains(EngineHost.Objects(), o => o.name.StartsWith("LOADING_01"));
-		SpriteText level = Utils.FindChildByName(loading.gameObject, "LEVELNAME_TEXT").GetComponent<SpriteText>();
-		SpriteText mode = Utils.FindChildByName(loading.gameObject, "GAMEMODE_TEXT").GetComponent<SpriteText>();
-		SpriteText tip = Utils.FindChildByName(loading.gameObject, "TIPS").GetComponent<SpriteText>();
-		GameObject regular = Utils.FindChildByName(loading.gameObject, "LOADING_REG");
-		EngineHost.Step();
-		Assert.Equal("Europe 1", level.Text);
-		Assert.Equal("Halfpipe", mode.Text);
-		Assert.False(regular.activeSelf);
-		Assert.False(string.IsNullOrEmpty(tip.Text));
-		Play.Do("wait 1");
+		Assert.Contains("LEVELNAME_TEXT: Europe 1", lines);
+		Assert.Contains("GAMEMODE_TEXT: Halfpipe", lines);
+		Assert.Contains(lines, l => l.StartsWith("TIPS: "));
+		Assert.DoesNotContain(lines, l => l.StartsWith("LOADING_REG"));
+		Assert.Contains("scene: Halfpipe2 (not in this project)", lines);
 		Assert.Null(Play.Find<LoadingScreenHandler>());
 	}
 

@@ -630,8 +630,8 @@ namespace EldaDor.UI
         }
 
         /// <summary>
-        /// Switches mode: it sets labels and the other toggle, then loads the current board in that
-        /// mode. currentState is assigned last, after the board request is made.
+        /// Switches mode: it sets labels, lights the chosen toggle and turns the other off, then loads
+        /// the current board in that mode. currentState is assigned last, after the board request is made.
         /// </summary>
         void SyncLB(LBState state)
         {

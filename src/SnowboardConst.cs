@@ -99,11 +99,6 @@ namespace EldaDor
 		public static void ShowTrickList()
 		{
 			GameObject prefab = Resources.Load<GameObject>(UI_PREFAB_BASE_PATH + "TRICK_LIST_" + GetResolutionText() + PrefabLanguageSuffix);
-			if (prefab == null)
-			{
-				Debug.LogWarning("The trick list is not in this project");
-				return;
-			}
 			Object.Instantiate(prefab);
 		}
 	}

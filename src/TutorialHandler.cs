@@ -9,17 +9,5 @@ namespace EldaDor.UI
 
 		public static event TutorialHandler.TutorialEventHandler onTutorialOpen;
 		public static event TutorialHandler.TutorialEventHandler onTutorialDone;
-
-		void OnEnable()
-		{
-			if (onTutorialOpen != null)
-				onTutorialOpen();
-		}
-
-		void OnDisable()
-		{
-			if (onTutorialDone != null)
-				onTutorialDone();
-		}
 	}
 }

@@ -1,6 +1,5 @@
-// Stand-in for Unity's PlayerPrefs (engine stand-in): one file prefs.txt in EngineHost.DataPath, "key=i:5" / "f:1.5" / "s:text" per line.
+// Stand-in for Unity's PlayerPrefs (engine stand-in): one file prefs.txt in EngineHost.DataPath, "key=s:text" per line.
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -9,11 +8,11 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, object> values;
+		static Dictionary<string, string> values;
 
 		static string FilePath { get { return Path.Combine(EngineHost.DataPath, "prefs.txt"); } }
 
-		static Dictionary<string, object> Values
+		static Dictionary<string, string> Values
 		{
 			get
 			{
@@ -23,42 +22,20 @@ namespace UnityEngine
 			}
 		}
 
-		public static int GetInt(string key, int defaultValue = 0)
-		{
-			object value;
-			return Values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
-		}
-
-		public static void SetInt(string key, int value) { Values[key] = value; }
-
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			object value;
-			return Values.TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
-		}
-
-		public static void SetFloat(string key, float value) { Values[key] = value; }
-
 		public static string GetString(string key, string defaultValue = "")
 		{
-			object value;
-			return Values.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
+			string value;
+			return Values.TryGetValue(key, out value) ? value : defaultValue;
 		}
 
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; }
-
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-		public static void DeleteKey(string key) { Values.Remove(key); }
-
-		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
 		{
 			if (values == null)
 				return;
 			Directory.CreateDirectory(EngineHost.DataPath);
-			File.WriteAllLines(FilePath, values.Select(p => Escape(p.Key) + "=" + Encode(p.Value)));
+			File.WriteAllLines(FilePath, values.Select(p => Escape(p.Key) + "=s:" + Escape(p.Value)));
 		}
 
 		internal static void ClearCache()
@@ -68,7 +45,7 @@ namespace UnityEngine
 
 		static void Load()
 		{
-			values = new Dictionary<string, object>();
+			values = new Dictionary<string, string>();
 			if (!File.Exists(FilePath))
 				return;
 			foreach (string line in File.ReadAllLines(FilePath))
@@ -93,23 +70,8 @@ namespace UnityEngine
 				string value = text.ToString();
 				if (key == null || value.Length < 2)
 					continue;
-				string data = value.Substring(2);
-				if (value[0] == 'i')
-					values[key] = int.Parse(data, CultureInfo.InvariantCulture);
-				else if (value[0] == 'f')
-					values[key] = float.Parse(data, CultureInfo.InvariantCulture);
-				else
-					values[key] = data;
+				values[key] = value.Substring(2);
 			}
-		}
-
-		static string Encode(object value)
-		{
-			if (value is int)
-				return "i:" + ((int)value).ToString(CultureInfo.InvariantCulture);
-			if (value is float)
-				return "f:" + ((float)value).ToString("R", CultureInfo.InvariantCulture);
-			return "s:" + Escape((string)value);
 		}
 
 		static string Escape(string text)

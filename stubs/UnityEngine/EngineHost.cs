@@ -1,6 +1,5 @@
 // Stand-in for the Unity player loop (engine stand-in): the host drives frames, scenes and input through this class.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -68,9 +67,7 @@ namespace UnityEngine
 				if (mb.started || !mb.CanRun)
 					continue;
 				mb.started = true;
-				IEnumerator routine = mb.Callback("Start") as IEnumerator;
-				if (routine != null)
-					mb.StartCoroutine(routine);
+				mb.Callback("Start");
 			}
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (mb.started && mb.CanRun)

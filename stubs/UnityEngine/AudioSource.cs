@@ -3,18 +3,14 @@ namespace UnityEngine
 {
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
 
-		/// <summary>True between Play (with a clip) and Stop.</summary>
-		public bool isPlaying { get; private set; }
+		public void Play() { }
 
-		public void Play() { isPlaying = clip != null; }
+		public void Stop() { }
 
-		public void Stop() { isPlaying = false; }
-
-		public void Pause() { isPlaying = false; }
+		public void Pause() { }
 
 		/// <summary>Silence: all zeros.</summary>
 		public void GetSpectrumData(float[] samples, int channel, FFTWindow window)

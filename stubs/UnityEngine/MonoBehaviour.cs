@@ -30,11 +30,6 @@ namespace UnityEngine
 			EngineHost.invokes.RemoveAll(i => ReferenceEquals(i.target, this) && i.method.Name == methodName);
 		}
 
-		public bool IsInvoking(string methodName)
-		{
-			return EngineHost.invokes.Exists(i => ReferenceEquals(i.target, this) && i.method.Name == methodName);
-		}
-
 		/// <summary>Runs to the first yield now, then once per frame after Update.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{

@@ -19,8 +19,6 @@ namespace UnityEngine
 		/// <summary>Key names: "up", "down", "left", "right", "return", "escape".</summary>
 		public static bool GetKeyDown(string name) { return keys.Contains(name); }
 
-		public static bool GetKey(string name) { return keys.Contains(name); }
-
 		public static string[] GetJoystickNames() { return EngineHost.Joysticks.ToArray(); }
 
 		internal static void NextFrame()

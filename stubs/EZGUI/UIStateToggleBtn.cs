@@ -7,11 +7,6 @@ public class UIStateToggleBtn : EZControl
 
 	int curStateIndex;
 
-	public int StateNum
-	{
-		get { return curStateIndex; }
-	}
-
 	public string StateName
 	{
 		get { return curStateIndex < states.Length ? states[curStateIndex] : ""; }

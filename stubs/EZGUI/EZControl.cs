@@ -11,18 +11,11 @@ public class EZControl : MonoBehaviour
 
 	EZInputDelegate inputDelegate;
 	bool hidden;
-	UIButton.CONTROL_STATE m_ctrlState;
 	Vector3 touchStart;
 	bool pressed;
 
-	public UIButton.CONTROL_STATE controlState
-	{
-		get { return m_ctrlState; }
-	}
-
 	public void SetControlState(UIButton.CONTROL_STATE s)
 	{
-		m_ctrlState = s;
 	}
 
 	public void SetInputDelegate(EZInputDelegate del)

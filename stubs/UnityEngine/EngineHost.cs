@@ -273,8 +273,6 @@ namespace UnityEngine
 			while (e is TargetInvocationException && e.InnerException != null)
 				e = e.InnerException;
 			Output("log: exception: " + e.GetType().Name + ": " + e.Message);
-			if (Environment.GetEnvironmentVariable("ENGINE_TRACE") != null)
-				Console.Error.WriteLine(e);
 		}
 	}
 }

@@ -53,13 +53,7 @@ public class MatchServer
 
 	public static void Main(string[] args)
 	{
-		int port = DEFAULT_PORT;
-		for (int i = 0; i + 1 < args.Length; i++)
-		{
-			if (args[i] == "--port")
-				port = int.Parse(args[i + 1]);
-		}
-		MatchServer server = new MatchServer(port);
+		MatchServer server = new MatchServer(DEFAULT_PORT);
 		server.Start();
 		Console.WriteLine("match server: 127.0.0.1:" + server.Port);
 		Thread.Sleep(Timeout.Infinite);

@@ -42,15 +42,9 @@ public class ScoreServer
 
 	public static void Main(string[] args)
 	{
-		int port = DEFAULT_PORT;
-		for (int i = 0; i + 1 < args.Length; i++)
-		{
-			if (args[i] == "--port")
-				port = int.Parse(args[i + 1]);
-		}
-		ScoreServer server = new ScoreServer(port);
+		ScoreServer server = new ScoreServer(DEFAULT_PORT);
 		server.Start();
-		Console.WriteLine("score server: http://127.0.0.1:" + port + "/");
+		Console.WriteLine("score server: http://127.0.0.1:" + DEFAULT_PORT + "/");
 		server.m_thread.Join();
 	}
 

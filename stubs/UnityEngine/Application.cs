@@ -22,12 +22,5 @@ namespace UnityEngine
 		{
 			EngineHost.levelToLoad = name;
 		}
-
-		/// <summary>Saves PlayerPrefs, as Unity does on quitting, and tells the host.</summary>
-		public static void Quit()
-		{
-			PlayerPrefs.Save();
-			EngineHost.QuitRequested = true;
-		}
 	}
 }

@@ -14,8 +14,6 @@ namespace UnityEngine
 		internal Resources.LayoutNode layout;	// a loaded prefab remembers its layout
 		readonly Transform transformComponent;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, true) { }
 
 		internal GameObject(string name, bool live)
@@ -123,16 +121,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			Send(methodName, null, false, options);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			Broadcast(methodName, null, false, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			Broadcast(methodName, parameter, true, SendMessageOptions.RequireReceiver);
 		}
 
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)

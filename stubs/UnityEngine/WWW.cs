@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW (engine stand-in): a real HTTP request; isDone on the next frame.
+// Stand-in for Unity's WWW (engine stand-in): a real HTTP POST; isDone on the next frame.
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -12,16 +12,12 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<Tuple<byte[], string>> request;
 
-		public WWW(string url) : this(url, (HttpContent)null) { }
-
 		/// <summary>A POST of these bytes, as a url-encoded form.</summary>
-		public WWW(string url, byte[] postData) : this(url, FormBytes(postData)) { }
-
-		WWW(string url, HttpContent content)
+		public WWW(string url, byte[] postData)
 		{
 			request = EngineHost.NetworkOff
 				? Task.FromResult(Tuple.Create(new byte[0], "Could not resolve host"))
-				: Fetch(url, content);
+				: Fetch(url, FormBytes(postData));
 			EngineHost.requests.Add(this);
 		}
 
@@ -42,9 +38,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				using (HttpResponseMessage response = content == null
-					? await client.GetAsync(url).ConfigureAwait(false)
-					: await client.PostAsync(url, content).ConfigureAwait(false))
+				using (HttpResponseMessage response = await client.PostAsync(url, content).ConfigureAwait(false))
 				{
 					byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 					string failure = response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase;

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return ownMaterial ?? (ownMaterial = new Material()); }
-			set { ownMaterial = value; }
 		}
 	}
 }

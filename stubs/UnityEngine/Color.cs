@@ -18,8 +18,6 @@ namespace UnityEngine
 
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
-		public static Color white { get { return new Color(1f, 1f, 1f); } }
-
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
 
 	}

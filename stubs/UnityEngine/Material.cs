@@ -3,6 +3,6 @@ namespace UnityEngine
 {
 	public class Material : Object
 	{
-		public Color color { get; set; } = Color.white;
+		public Color color { get; set; }
 	}
 }

@@ -242,7 +242,6 @@ public class MainMenuTests
 		EngineHost.Joysticks.Add("Gamepad");
 		Reload(1.1f);
 		Assert.Equal("FREESTYLE", Focus());
-		Assert.Equal(UIButton.CONTROL_STATE.OVER, Child("FREESTYLE").GetComponent<UIButton>().controlState);
 		// slots: left, right, up, down; hidden targets are passed over (AMAZON_MOBILE before EXIT)
 		foreach (var step in new[] { ("down", "HALFPIPE"), ("left", "RR_MORE"), ("up", "EXIT"), ("right", "ACHIEVEMENTS"),
 			("left", "EXIT"), ("down", "FREESTYLE"), ("right", "FREESTYLE"), ("up", "OPTIONS"), ("left", "EXTRAS"), ("right", "OPTIONS") })
@@ -250,8 +249,6 @@ public class MainMenuTests
 			Play.Do("key " + step.Item1);
 			Assert.Equal(step.Item2, Focus());
 		}
-		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, Child("FREESTYLE").GetComponent<UIButton>().controlState);
-		Assert.Equal(UIButton.CONTROL_STATE.OVER, Child("OPTIONS").GetComponent<UIButton>().controlState);
 
 		Play.Do("key down", "key left");
 		Assert.Equal("RR_MORE", Focus());

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using EldaDor;
@@ -11,38 +10,6 @@ using Xunit;
 
 public class LeaderBoardTests
 {
-	static SnowboardPlayerProfile Profile
-	{
-		get { return RR_GameplayFramework.RRWorldInfo.Instance.GetMainPlayer().SavedProfile as SnowboardPlayerProfile; }
-	}
-
-	static int FreePort()
-	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		return port;
-	}
-
-	/// <summary>Runs body with the game's score server on a free loopback port.</summary>
-	static void WithServer(Action<string> body)
-	{
-		int port = FreePort();
-		ScoreServer server = new ScoreServer(port);
-		server.Start();
-		try
-		{
-			ServerManager.SERVER_URL = "http://127.0.0.1:" + port + "/";
-			body(ServerManager.SERVER_URL);
-		}
-		finally
-		{
-			ServerManager.SERVER_URL = "http://127.0.0.1:8088/";
-			server.Stop();
-		}
-	}
-
 	/// <summary>Another rider's device posts a run (course, combo and career) to the score server.</summary>
 	static void Post(string url, string device, string name, string board, long score)
 	{
@@ -158,12 +125,12 @@ public class LeaderBoardTests
 	[Fact]
 	public void OnlineBoardsShowTheServersRowsAndRank()
 	{
-		WithServer(url =>
+		Play.WithScoreServer(url =>
 		{
 			Post(url, "other1", "ANNA", "freestyle_america1", 20000);
 			Post(url, "other2", "BEN", "freestyle_america1", 5000);
 			Start("tap FREESTYLE", "load level_selection", "tap BTN_NO", "tap BTN_CONTINUE", "finish 9000 bestCombo=300 hasCompletedTrack=true", "tap BTN_OK", "wait 5", "tap BTN_YES", "wait 10");
-			Profile.SetLeaderboardState(ToggleValue.ON);
+			Play.Profile.SetLeaderboardState(ToggleValue.ON);
 			Play.Do("tap BTN_LB");
 			string[] screen = Screen();
 			Assert.Contains("TYPE_TITLE_TEXT: Online", screen);
@@ -187,11 +154,11 @@ public class LeaderBoardTests
 	[Fact]
 	public void ALateAnswerIsDropped()
 	{
-		WithServer(url =>
+		Play.WithScoreServer(url =>
 		{
 			Post(url, "other1", "ANNA", "freestyle_america1", 20000);
 			Start();
-			Profile.SetLeaderboardState(ToggleValue.ON);
+			Play.Profile.SetLeaderboardState(ToggleValue.ON);
 			Play.Do("tap HIGH_SCORE");
 			Assert.Single(Rows(Screen()));
 
@@ -216,7 +183,7 @@ public class LeaderBoardTests
 	[Fact]
 	public void TheServersAnswerIsParsedOrRejected()
 	{
-		int port = FreePort();
+		int port = Play.FreePort();
 		HttpListener listener = new HttpListener();
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
@@ -241,7 +208,7 @@ public class LeaderBoardTests
 		{
 			ServerManager.SERVER_URL = "http://127.0.0.1:" + port + "/";
 			Start();
-			Profile.SetLeaderboardState(ToggleValue.ON);
+			Play.Profile.SetLeaderboardState(ToggleValue.ON);
 			answer = "{\"rank\":\"7\",\"payload\":[{\"name\":\"ANNA\",\"score\":\"1500\",\"date\":\"1/2/2026\",\"char_name\":null},{\"name\":\"BEN\",\"score\":\"900\",\"date\":3,\"char_name\":\"char_name_zoe\"}]}";
 			Play.Do("tap HIGH_SCORE", "tap BTN_RIGHT_ARROW");
 			string[] screen = Screen();

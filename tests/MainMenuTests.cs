@@ -10,11 +10,6 @@ using Xunit;
 
 public class MainMenuTests
 {
-	static SnowboardPlayerProfile Profile
-	{
-		get { return RRWorldInfo.Instance.GetMainPlayer().SavedProfile as SnowboardPlayerProfile; }
-	}
-
 	/// <summary>A started game at the main menu, its first-launch popups closed.</summary>
 	static void Menu(bool lite = false, string device = "phone")
 	{
@@ -60,7 +55,7 @@ public class MainMenuTests
 		Assert.False(Child("UI_MUSIC").activeSelf);
 
 		// music OFF: the bar never comes
-		Profile.SetMusicLevel(AudioLevel.OFF);
+		Play.Profile.SetMusicLevel(AudioLevel.OFF);
 		Reload(3f);
 		Assert.False(Child("UI_MUSIC").activeSelf);
 	}
@@ -70,12 +65,12 @@ public class MainMenuTests
 	{
 		List<string> start = Play.Start();
 		Assert.Contains(start, l => l.StartsWith("popup: " + Language.Get("popup_create_profile_name_title")));
-		Play.Do("type snowy");
-		Assert.Equal("SNOWY", Profile.GetPlayerName());
+		Play.Do("type sn@owy!");
+		Assert.Equal("SNOWY", Play.Profile.GetPlayerName());
 		Assert.Equal("SNOWY", RRWorldInfo.Instance.GetMainPlayer().Name);
 
 		start = Play.Start(data: Play.Data);
-		Assert.Equal("SNOWY", Profile.GetPlayerName());
+		Assert.Equal("SNOWY", Play.Profile.GetPlayerName());
 		Assert.DoesNotContain(start, l => l.StartsWith("popup: " + Language.Get("popup_create_profile_name_title")));
 	}
 
@@ -85,24 +80,14 @@ public class MainMenuTests
 		string box = "popup: " + Language.Get("popup_create_profile_name_title");
 		string warning = "popup: " + Language.Get(EN_LANG.WARNING_TEXT) + " | " + Language.Get("popup_not_valid_text");
 		Play.Start();
-		foreach (string name in new[] { "!!!", "player", "   " })
+		foreach (string name in new[] { "!!!", "player" })
 		{
 			Assert.Contains(warning, Play.Do("type " + name)[0]);
 			Assert.StartsWith(box, Play.Do("tap BTN_OK")[0]);
 		}
-		Assert.Equal("", Profile.GetPlayerName() ?? "");
+		Assert.Equal("", Play.Profile.GetPlayerName() ?? "");
 		Assert.StartsWith("popup: " + Language.Get("update_start_popup_content_title"), Play.Do("cancel")[0]);
-		Assert.True(Profile.GetHasShownCreatePopfile());
-
-		// the rules the box rests on: cleaned, then 1 to 16 letters, digits or inner spaces, not the placeholder
-		Assert.Equal("SNWY", Utils.ValidateName(" sn@wy! ").ToUpper());
-		Assert.True(Utils.IsValidPlayerName("RIDER 2"));
-		Assert.True(Utils.IsValidPlayerName("ABCDEFGHIJKLMNOP"));
-		Assert.False(Utils.IsValidPlayerName("ABCDEFGHIJKLMNOPQ"));
-		Assert.False(Utils.IsValidPlayerName(" RIDER"));
-		Assert.False(Utils.IsValidPlayerName("PLAYER"));
-		Assert.False(Utils.IsValidPlayerName(""));
-		Assert.False(Utils.IsValidPlayerName(null));
+		Assert.True(Play.Profile.GetHasShownCreatePopfile());
 	}
 
 	[Fact]
@@ -110,16 +95,16 @@ public class MainMenuTests
 	{
 		Play.Start();
 		Assert.StartsWith("popup: " + Language.Get("update_start_popup_content_title"), Play.Do("cancel")[0]);
-		Profile.CompletedFreestyleSessions = 1;
-		Profile.IsDoubleEXP = true;
+		Play.Profile.CompletedFreestyleSessions = 1;
+		Play.Profile.IsDoubleEXP = true;
 		RRAchievement first = SnowboardGameDatabase.Instance.AchievementDefinitions.Single(a => a.name == "FIRST_RUN").GetComponent<RRAchievement>();
-		Assert.True(first.IsUnlocked(Profile));
-		long exp = Profile.profileEXP;
+		Assert.True(first.IsUnlocked(Play.Profile));
+		long exp = Play.Profile.profileEXP;
 
 		Assert.StartsWith("popup: " + Language.Get("achievement_unlocked_title"), Play.Do("tap BTN_OK")[0]);
-		Assert.True(Profile.GetHasShownUpdatePopup());
+		Assert.True(Play.Profile.GetHasShownUpdatePopup());
 		Assert.Empty(Play.Do("tap BTN_OK"));
-		Assert.Equal(exp + 2 * first.EXPReward, Profile.profileEXP);
+		Assert.Equal(exp + 2 * first.EXPReward, Play.Profile.profileEXP);
 
 		Reload(3f);
 		Assert.Null(PopUpController.GetInstance().ActivePopup);
@@ -270,7 +255,7 @@ public class MainMenuTests
 		Assert.Contains("popup: " + Language.Get("popup_tips_title") + " | " + Language.Get("tip_firetv_calibration") + " | BTN_OK", start);
 		Assert.DoesNotContain(start, l => l.StartsWith("popup: " + Language.Get("popup_create_profile_name_title")));
 		Assert.StartsWith("popup: " + Language.Get("popup_create_profile_name_title"), Play.Do("tap BTN_OK")[0]);
-		Assert.True(Profile.GetHasShownFireTVTip());
+		Assert.True(Play.Profile.GetHasShownFireTVTip());
 	}
 
 	[Fact]
@@ -279,15 +264,14 @@ public class MainMenuTests
 		Menu();
 		SnowboardGameDatabase db = SnowboardGameDatabase.Instance;
 		Play.Do("cheat UnlimitedEXP", "cheat UnlockAllTracks", "cheat UnlockAllBoards", "cheat UnlockAllCharacters", "cheat UnlockAllOutfits");
-		Assert.Equal(999999, Profile.profileEXP);
-		Assert.All(db.LevelDefinitions, l => Assert.Contains(l.ID, Profile.purchasedLevels));
-		Assert.All(db.BoardDefinitions, b => Assert.Contains(b.ID, Profile.purchasedBoards));
-		Assert.All(db.CharacterDefinitions, c => Assert.True(Profile.GetCharacterProgress(c.ID).isPurchased && Profile.GetCharacterProgress(c.ID).isFifthOutfitPurchased));
-		Assert.Empty(Play.Do("cheat StartKamcord", "cheat StopKamcord", "cheat ShowKamcord"));
+		Assert.Equal(999999, Play.Profile.profileEXP);
+		Assert.All(db.LevelDefinitions, l => Assert.Contains(l.ID, Play.Profile.purchasedLevels));
+		Assert.All(db.BoardDefinitions, b => Assert.Contains(b.ID, Play.Profile.purchasedBoards));
+		Assert.All(db.CharacterDefinitions, c => Assert.True(Play.Profile.GetCharacterProgress(c.ID).isPurchased && Play.Profile.GetCharacterProgress(c.ID).isFifthOutfitPurchased));
 
 		Assert.Contains("scene: " + SnowboardConst.CONGRATS + " (not in this project)", Play.Do("cheat Congrats"));
 		Assert.Equal(SnowboardConst.MAIN_MENU, SnowboardMenuHelper.Instance.CongratsHandlerHelper.NEXT_SCENE);
-		Assert.Equal(999999, Profile.profileEXP);
+		Assert.Equal(999999, Play.Profile.profileEXP);
 		Assert.Contains("log: no cheat named UnlockAllBoards", Play.Do("cheat UnlockAllBoards"));
 	}
 

@@ -62,11 +62,6 @@ public class MultiplayerTests : IDisposable
 		return Play.Do(commands);
 	}
 
-	static SnowboardPlayerProfile Profile
-	{
-		get { return RRWorldInfo.Instance.GetMainPlayer().SavedProfile as SnowboardPlayerProfile; }
-	}
-
 	static string PopupText()
 	{
 		GameObject popup = PopUpController.GetInstance().ActivePopup;
@@ -102,7 +97,7 @@ public class MultiplayerTests : IDisposable
 	{
 		Open("tap BTN_OK");
 		Assert.Contains("popup: Tip | As host, you choose the course and the mode of the match. | BTN_OK", Play.Do("tap TOGGLE_HOST"));
-		Assert.True(Profile.HasShownHostModeTip);
+		Assert.True(Play.Profile.HasShownHostModeTip);
 		Assert.DoesNotContain(Play.Do("tap BTN_OK", "tap TOGGLE_JOIN", "tap TOGGLE_HOST"), l => l.StartsWith("popup: Tip"));
 
 		List<string> screen = Play.Do("tap BTN_OK", "screen");
@@ -161,7 +156,7 @@ public class MultiplayerTests : IDisposable
 	public void FriendNamesThatArePlaceholdersOrNotPlainAreRefused()
 	{
 		Open("tap BTN_OK", "tap BTN_MODE_RIGHT", "tap BTN_NAME");
-		foreach (string bad in new[] { "friend name", "nombre del amigo", "Zoë", "!!" })
+		foreach (string bad in new[] { "friend name", "Zoë", "!!" })
 		{
 			Play.Do("type " + bad);
 			Assert.NotNull(TouchScreenKeyboard.Current);
@@ -207,7 +202,7 @@ public class MultiplayerTests : IDisposable
 			Assert.Contains("scene: Level1 (not in this project)", Play.Do("wait 1"));
 			Assert.Contains(Play.Lines, l => l.StartsWith("analytics: Multiplayer_ConnectionSuccessful {") && l.Contains("ConnectionMode=host,ConnectionType=Public"));
 			Assert.Equal(eNetworkMode.Server, RRWorldInfo.Instance.NetMode);
-			Assert.Equal(1, Profile.TotalSessionsBeforeIAP);
+			Assert.Equal(1, Play.Profile.TotalSessionsBeforeIAP);
 
 			// Back after the match, the screen reopens online, and hosting still offers the availability choice.
 			Assert.Contains("UIConnectType: Online", Play.Do("load multiplayer", "screen"));

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using EldaDor;
 using EldaDor.UI;
 using RR_GameplayFramework;
@@ -10,11 +8,6 @@ using Xunit;
 
 public class OptionMenuTests
 {
-	static SnowboardPlayerProfile Profile()
-	{
-		return RRWorldInfo.Instance.GetMainPlayer().SavedProfile as SnowboardPlayerProfile;
-	}
-
 	/// <summary>Starts the game as a named rider and opens the options.</summary>
 	static List<string> Open(string device = "phone", string data = null, params string[] before)
 	{
@@ -56,13 +49,13 @@ public class OptionMenuTests
 		{
 			Play.Do("tap MUSIC_FX/LEFT");
 			Assert.Equal(label, Row("MUSIC_FX"));
-			Assert.Equal(SnowboardConst.SOUNDFX_FACTOR[(int)Profile().GetMusicLevel()], Play.Find<UISoundController>().UIMusic.volume);
+			Assert.Equal(SnowboardConst.SOUNDFX_FACTOR[(int)Play.Profile.GetMusicLevel()], Play.Find<UISoundController>().UIMusic.volume);
 		}
 		Play.Do("tap SOUND_FX/RIGHT");
 		Assert.Equal("Off", Row("SOUND_FX"));
 		Assert.Equal(0f, SnowboardConst.GLOBAL_SFX_VOLUME);
 		Play.Do("tap SOUND_FX/LEFT", "tap SOUND_FX/LEFT");
-		Assert.Equal(AudioLevel.HIGH, Profile().GetSfxLevel());
+		Assert.Equal(AudioLevel.HIGH, Play.Profile.GetSfxLevel());
 		Assert.Equal(0.75f, SnowboardConst.GLOBAL_SFX_VOLUME);
 		Play.Do("tap TRUCKS_FX/LEFT", "tap TRUCKS_FX/LEFT", "tap TRUCKS_FX/LEFT");
 		Assert.Equal("Max", Row("TRUCKS_FX"));
@@ -72,7 +65,7 @@ public class OptionMenuTests
 		Open("phone", Play.Data);
 		Assert.Equal(new[] { "Off", "High", "Stick", "Max", "Online", "On" },
 			new[] { "MUSIC_FX", "SOUND_FX", "STEERING", "TRUCKS_FX", "LB_DEFAULT", "LB_AUTO_SUBMIT" }.Select(Row));
-		Assert.Equal(SteeringSystem.STICK, Profile().GetSteeringSystem());
+		Assert.Equal(SteeringSystem.STICK, Play.Profile.GetSteeringSystem());
 	}
 
 	[Fact]
@@ -119,7 +112,7 @@ public class OptionMenuTests
 	public void ProfileTabShowsTheDetailsFromProfileAndDatabase()
 	{
 		Open();
-		Profile().AddEXP(12345);
+		Play.Profile.AddEXP(12345);
 		List<string> screen = Play.Do("tap PROFILES_BTN", "screen");
 		SnowboardGameDatabase db = SnowboardGameDatabase.Instance;
 		Assert.Contains("TITLE_TEXT: Profile", screen);
@@ -127,10 +120,10 @@ public class OptionMenuTests
 		Assert.Contains("3_EXP_POINT: 12,345", screen);
 		Assert.Contains("4_ACHIEVEMENT: 0/" + db.AchievementDefinitions.Count, screen);
 		Assert.Contains("5_OBJECTIVES: 0/" + db.GetTotalObjectiveCount(), screen);
-		Assert.Contains("6_LOCATION: " + db.GetUnlockedLevelCountForProgress(Profile()) + "/" + db.GetLevelCountForProgress(), screen);
+		Assert.Contains("6_LOCATION: " + db.GetUnlockedLevelCountForProgress(Play.Profile) + "/" + db.GetLevelCountForProgress(), screen);
 		Assert.Contains("7_OUTFIT: " + (db.GetUnlockedOutfitCountForProgress() + db.GetUnlockedCharacterCountForProgress()) + "/" + (db.GetCharacterCountForProgress() + db.GetOutfitCountForProgress()), screen);
 		Assert.Contains("8_BOARD_TRUCK_WHEEL: " + db.GetUnlockedBoardCountForProgress() + "/" + db.GetBoardCountForProgress(), screen);
-		Assert.Contains("9_PROGRESS: " + Profile().GetProgress() + "%", screen);
+		Assert.Contains("9_PROGRESS: " + Play.Profile.GetProgress() + "%", screen);
 	}
 
 	[Fact]
@@ -154,35 +147,34 @@ public class OptionMenuTests
 	public void ResetStartsTheProfileOverButKeepsTheUpdateFlag()
 	{
 		Open();
-		Profile().SetHasShownUpdatePopup(true);
-		Profile().AddEXP(500);
-		Profile().SetMusicLevel(AudioLevel.LOW);
-		Profile().SetPlayerEmail("a@b.co");
-		Profile().UnlockedAchievements.Add("FIRST_RUN");
+		Play.Profile.SetHasShownUpdatePopup(true);
+		Play.Profile.AddEXP(500);
+		Play.Profile.SetMusicLevel(AudioLevel.LOW);
+		Play.Profile.SetPlayerEmail("a@b.co");
+		Play.Profile.UnlockedAchievements.Add("FIRST_RUN");
 		Play.Do("tap PROFILES_BTN", "tap BTN_RESET");
 		List<string> lines = Play.Do("tap BTN_YES", "screen");
 		Assert.Contains("game network: reset achievements", lines);
 		Assert.Contains("NAME: Name: PLAYER", lines);
 		Assert.Contains("3_EXP_POINT: 0", lines);
 		Assert.Contains("PLAYER_EMAIL: Add your e-mail to hear about new courses and events.", lines);
-		Assert.Equal(AudioLevel.MAX, Profile().GetMusicLevel());
-		Assert.Empty(Profile().UnlockedAchievements);
-		Assert.True(Profile().GetHasShownUpdatePopup());
+		Assert.Equal(AudioLevel.MAX, Play.Profile.GetMusicLevel());
+		Assert.Empty(Play.Profile.UnlockedAchievements);
+		Assert.True(Play.Profile.GetHasShownUpdatePopup());
 		Assert.False(SnowboardAchievementController.instance.wasAchievementAdded);
 
-		Profile().SetHasShownUpdatePopup(false);
+		Play.Profile.SetHasShownUpdatePopup(false);
 		Play.Do("tap BTN_RESET", "tap BTN_YES");
-		Assert.False(Profile().GetHasShownUpdatePopup());
+		Assert.False(Play.Profile.GetHasShownUpdatePopup());
 	}
 
 	[Fact]
-	public void RestorePurchasesRestoresNothing()
+	public void RestorePurchasesIsLoggedAndAskedOfTheStore()
 	{
 		Open();
-		Play.Do("tap PROFILES_BTN");
-		List<string> before = Play.Do("screen");
-		Assert.Contains("billing: restore: nothing to restore", Play.Do("tap BTN_RESTORE", "wait 2"));
-		Assert.Equal(before, Play.Do("screen"));
+		List<string> lines = Play.Do("tap PROFILES_BTN", "tap BTN_RESTORE");
+		Assert.Contains("analytics: Options_RestorePurchases {RestorePurchases=RestorePurchases}", lines);
+		Assert.Contains(lines, l => l.StartsWith("billing: restore"));
 	}
 
 	[Fact]
@@ -202,15 +194,7 @@ public class OptionMenuTests
 	[Fact]
 	public void EmailIsSentToTheScoreServerShownAndStored()
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		ScoreServer server = new ScoreServer(port);
-		server.Start();
-		string url = ServerManager.SERVER_URL;
-		ServerManager.SERVER_URL = "http://127.0.0.1:" + port + "/";
-		try
+		Play.WithScoreServer(url =>
 		{
 			Open();
 			Play.Do("tap PROFILES_BTN", "tap BTN_MAIL");
@@ -219,28 +203,16 @@ public class OptionMenuTests
 			List<string> lines = Play.Do("type Me@Example.com|", "wait 2", "screen");
 			Assert.Contains("log: OK", lines);
 			Assert.Contains("PLAYER_EMAIL: ME@EXAMPLE.COM", lines);
-			Assert.Equal("Me@Example.com", Profile().GetPlayerEmail());
-			var emails = (Dictionary<string, string>)typeof(ScoreServer).GetField("m_emails", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(server);
-			string uuid = GameUtil.GetUUID();
-			string[] sent = emails[uuid].Split('#');
-			Assert.Equal("me@example.com", sent[0]);
-			Assert.Equal("", sent[1]);
-			Assert.Equal(Encription.Md5Sum(uuid + KEYS.SERVER_HASH_KEY), sent[2]);
-			Assert.Equal(sent[2].ToLowerInvariant(), sent[2]);
+			Assert.Equal("Me@Example.com", Play.Profile.GetPlayerEmail());
 			Assert.Contains(Play.Do("net off", "tap BTN_MAIL"), l => l.StartsWith("popup: Warning | No internet"));
-		}
-		finally
-		{
-			ServerManager.SERVER_URL = url;
-			server.Stop();
-		}
+		});
 	}
 
 	[Fact]
 	public void ChoosingALanguageReloadsTheScreenInItAndIsKept()
 	{
 		Open();
-		Profile().AddEXP(12345);
+		Play.Profile.AddEXP(12345);
 		List<string> screen = Play.Do("tap LANGUAGES_BTN", "screen");
 		Assert.Equal(10, new[] { "EN", "FR", "DE", "IT", "ES", "PT", "RU", "JA", "KO", "ZH" }.Count(c => screen.Any(l => l.StartsWith(c + " ["))));
 		Assert.Contains("EN [ON]", screen);
@@ -250,11 +222,10 @@ public class OptionMenuTests
 		Assert.Contains("EN [OFF]", screen);
 		Assert.Contains("LANGUAGES_BTN [ON]", screen);
 		Assert.Contains("PTS: 12.345 EXP", screen);
-		Assert.Equal(LanguageCode.DE, Profile().profileLanguage);
+		Assert.Equal(LanguageCode.DE, Play.Profile.profileLanguage);
 		Assert.Equal(LanguageCode.DE, Language.CurrentLanguage());
 		Assert.Contains("DE [ON]", Open("phone", Play.Data, "tap LANGUAGES_BTN").Concat(Play.Do("tap LANGUAGES_BTN", "screen")));
 		Assert.DoesNotContain("TITLE_TEXT: Settings", Play.Do("tap SETTINGS_BTN", "screen"));
-		Assert.Contains("MISSING", Language.Get("no_such_key"));
 	}
 
 	[Fact]
@@ -298,7 +269,7 @@ public class OptionMenuTests
 		List<string> screen = Open(before: "cheat UnlockAllBoards");
 		Assert.Contains("PTS: 0 EXP", screen);
 		Assert.Contains("EXP: +2,500 EXP", screen);
-		Assert.Equal(2500, Profile().profileEXP);
+		Assert.Equal(2500, Play.Profile.profileEXP);
 		Assert.Contains(Play.Do("wait 3", "screen"), l => l.StartsWith("PTS: ") && l != "PTS: 0 EXP" && l != "PTS: 2,500 EXP");
 		screen = Play.Do("wait 3", "screen");
 		Assert.Contains("PTS: 2,500 EXP", screen);

@@ -3,6 +3,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using EldaDor;
+using EldaDor.UI;
+using RR_GameplayFramework;
 using UnityEngine;
 using Xunit;
 
@@ -36,5 +41,38 @@ public static class Play
 	public static T Find<T>() where T : Component
 	{
 		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+	}
+
+	public static SnowboardPlayerProfile Profile
+	{
+		get { return RRWorldInfo.Instance.GetMainPlayer().SavedProfile as SnowboardPlayerProfile; }
+	}
+
+	public static int FreePort()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
+	}
+
+	/// <summary>Runs body with the game's score server on a free loopback port.</summary>
+	public static void WithScoreServer(Action<string> body)
+	{
+		int port = FreePort();
+		ScoreServer server = new ScoreServer(port);
+		string url = ServerManager.SERVER_URL;
+		server.Start();
+		try
+		{
+			ServerManager.SERVER_URL = "http://127.0.0.1:" + port + "/";
+			body(ServerManager.SERVER_URL);
+		}
+		finally
+		{
+			ServerManager.SERVER_URL = url;
+			server.Stop();
+		}
 	}
 }

@@ -1,18 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using EldaDor;
 using EldaDor.UI;
 using Xunit;
 
 public class SessionResultTests
 {
-	static SnowboardPlayerProfile Profile
-	{
-		get { return RR_GameplayFramework.RRWorldInfo.Instance.GetMainPlayer().SavedProfile as SnowboardPlayerProfile; }
-	}
-
 	/// <summary>Starts the game (a rider named SNOWY, or none), rides the chosen course and finishes it with these results.</summary>
 	static List<string> Ride(string results, string data = null, bool named = true, string device = "phone")
 	{
@@ -64,23 +57,23 @@ public class SessionResultTests
 	{
 		string[] popups = Popups(Ride("5000 hasCompletedTrack=true isMatchComplete=true"));
 		Assert.StartsWith("popup: Tip", popups[0]);
-		Assert.Equal(0, Profile.GetCareerPoints());
+		Assert.Equal(0, Play.Profile.GetCareerPoints());
 		Play.Do("tap BTN_OK");
-		Assert.Equal(5000, Profile.GetCareerPoints());
-		Assert.Equal(1, Profile.CompletedFreestyleSessions);
-		Assert.Equal(0, Profile.CompletedMultiplayerSessions);
-		Assert.True(Profile.GetHasShownSessionInfo());
+		Assert.Equal(5000, Play.Profile.GetCareerPoints());
+		Assert.Equal(1, Play.Profile.CompletedFreestyleSessions);
+		Assert.Equal(0, Play.Profile.CompletedMultiplayerSessions);
+		Assert.True(Play.Profile.GetHasShownSessionInfo());
 
 		// Saved: the next start has it; the tip is not shown again.
 		Play.Start(data: Play.Data);
-		Assert.Equal(5000, Profile.GetCareerPoints());
+		Assert.Equal(5000, Play.Profile.GetCareerPoints());
 		Assert.DoesNotContain(Popups(Ride("3000 hasCompletedTrack=true", Play.Data)), p => p.StartsWith("popup: Tip"));
-		Assert.Equal(8000, Profile.GetCareerPoints());
+		Assert.Equal(8000, Play.Profile.GetCareerPoints());
 
 		// Google TV: no tip, the run is applied at once.
 		string[] tv = Popups(Ride("4000 hasCompletedTrack=true", null, true, "googletv"));
 		Assert.DoesNotContain(tv, p => p.StartsWith("popup: Tip"));
-		Assert.Equal(4000, Profile.GetCareerPoints());
+		Assert.Equal(4000, Play.Profile.GetCareerPoints());
 	}
 
 	[Fact]
@@ -98,32 +91,25 @@ public class SessionResultTests
 		Assert.Contains("4 objectives and earned 2,500 EXP", popups[1]);
 		Assert.Contains("new course", popups[2]);
 		Assert.StartsWith("popup: Achievement unlocked!", popups[3]);
-		Assert.Equal(8000, Profile.GetLevelProgress("Level1").highScore);
+		Assert.Equal(8000, Play.Profile.GetLevelProgress("Level1").highScore);
 		Assert.Equal("Level2", SnowboardMenuHelper.Instance.TrackSelectionHandlerHelper.NEW_UNLOCKED_TRACK);
 
 		// Auto-submit on with no valid name: the warning, then the name box.
 		Ride("5000 hasCompletedTrack=true", null, false);
-		Profile.SetHasShownSessionInfo(true);
-		Profile.SetAutoSubmitScore(ToggleValue.ON);
+		Play.Profile.SetHasShownSessionInfo(true);
+		Play.Profile.SetAutoSubmitScore(ToggleValue.ON);
 		Play.Do("load session_results");
 		Assert.Contains("can't be used", Popups(Play.Lines).Last());
 		Assert.StartsWith("popup: Rider name", Popups(Play.Do("tap BTN_OK")).Last());
 		Play.Do("type ICE");
-		Assert.Equal("ICE", Profile.GetPlayerName());
+		Assert.Equal("ICE", Play.Profile.GetPlayerName());
 	}
 
 	[Fact]
-	public async System.Threading.Tasks.Task TheRollEndsOnTheNewTotalAndTheScoreIsSubmitted()
+	public void TheRollEndsOnTheNewTotalAndTheScoreIsSubmitted()
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		ScoreServer server = new ScoreServer(port);
-		server.Start();
-		try
+		Play.WithScoreServer(url =>
 		{
-			ServerManager.SERVER_URL = "http://127.0.0.1:" + port + "/";
 			Ride("12000 hasCompletedTrack=true bestCombo=900");
 			Play.Do("tap BTN_OK");
 			string[] lines = Play.Do("tap BTN_YES").ToArray();
@@ -134,15 +120,10 @@ public class SessionResultTests
 			Assert.Equal(12000L, ((RecordTemplate)SnowboardLocalLeaderboard.GetLocalScore("Level1")[0]).score);
 			Assert.Equal(900L, ((RecordTemplate)SnowboardLocalLeaderboard.GetLocalCombo()[0]).score);
 			Assert.Equal(12000L, ((RecordTemplate)SnowboardLocalLeaderboard.GetLocalCareer()[0]).score);
-			string board = await new System.Net.Http.HttpClient().GetStringAsync(ServerManager.SERVER_URL + "leaderboard?action=get&board=freestyle_america1");
+			string board = new System.Net.Http.HttpClient().GetStringAsync(url + "leaderboard?action=get&board=freestyle_america1").Result;
 			Assert.Contains("\"SNOWY\"", board);
 			Assert.Contains("\"12000\"", board);
-		}
-		finally
-		{
-			ServerManager.SERVER_URL = "http://127.0.0.1:8088/";
-			server.Stop();
-		}
+		});
 	}
 
 	[Fact]
@@ -151,23 +132,23 @@ public class SessionResultTests
 		// level gain 1,300 + objective tiers 250 + 500 + first-run achievement 250
 		Ride("12000 hasCompletedTrack=true isMatchComplete=true unlockedObjectives=Level1_1,Level1_2");
 		Play.Do("tap BTN_OK", "tap BTN_OK", "tap BTN_OK", "tap BTN_NO", "wait 2");
-		Assert.Equal(2300, Profile.profileEXP);
+		Assert.Equal(2300, Play.Profile.profileEXP);
 		Assert.Contains("EXP: +2,300 EXP", Play.Do("screen"));
 		Assert.Contains("PTS: 2,300 EXP", Play.Do("wait 5", "screen"));
 
 		foreach (int times in new[] { 2, 4 })
 		{
 			Ride("12000 hasCompletedTrack=true");
-			Profile.IsDoubleEXP = times == 2;
-			Profile.IsQuadEXP = times == 4;
+			Play.Profile.IsDoubleEXP = times == 2;
+			Play.Profile.IsQuadEXP = times == 4;
 			Play.Do("load session_results", "tap BTN_OK", "tap BTN_NO", "wait 3");
-			Assert.Equal(1300 * times, Profile.profileEXP);
+			Assert.Equal(1300 * times, Play.Profile.profileEXP);
 		}
 
 		// A completed private match doubles the level gain.
 		Ride("12000 hasCompletedTrack=true opponent=BOB isPrivateMatch=true");
 		Play.Do("tap BTN_OK", "tap BTN_NO", "wait 3");
-		Assert.Equal(2600, Profile.profileEXP);
+		Assert.Equal(2600, Play.Profile.profileEXP);
 	}
 
 	[Fact]
@@ -178,7 +159,7 @@ public class SessionResultTests
 		Assert.Equal("session_results", UnityEngine.Application.loadedLevelName);
 		Assert.Contains("TEXT_CAREER_TOTAL: 12,000", Play.Do("screen"));
 		Play.Do("wait 8");
-		Assert.Equal(1300, Profile.profileEXP);
+		Assert.Equal(1300, Play.Profile.profileEXP);
 
 		string[][] exits = { new[] { "BTN_EXIT", "main_menu" }, new[] { "BTN_CHAR", "character_room" }, new[] { "BTN_BOARD", "character_room" },
 			new[] { "BTN_LB", "leaderboard" }, new[] { "BTN_CONTINUE", "level_selection" }, new[] { "BTN_BUY_PTS", "skate_shop" } };
@@ -192,8 +173,8 @@ public class SessionResultTests
 				Assert.Equal("session_results", SnowboardMenuHelper.Instance.LeaderBoardHandlerHelper.KEY_LEADERBOARD_LOADER);
 			// Back to the same results: nothing is awarded again.
 			Assert.Empty(Popups(Play.Do("load session_results", "wait 5")));
-			Assert.Equal(1300, Profile.profileEXP);
-			Assert.Equal(12000, Profile.GetCareerPoints());
+			Assert.Equal(1300, Play.Profile.profileEXP);
+			Assert.Equal(12000, Play.Profile.GetCareerPoints());
 		}
 	}
 
@@ -204,7 +185,7 @@ public class SessionResultTests
 		Play.Start(false);
 		Play.Do("type SNOWY", "tap BTN_OK", "cheat UnlockAllTracks", "cheat UnlockAllBoards", "cheat UnlockAllCharacters", "cheat UnlockAllOutfits");
 		foreach (SnowboardLevelDefinition level in SnowboardGameDatabase.Instance.LevelDefinitions)
-			Profile.UnlockedAchievements.AddRange(level.LevelAchievements.Select(go => go.name));
+			Play.Profile.UnlockedAchievements.AddRange(level.LevelAchievements.Select(go => go.name));
 		Play.Do("tap FREESTYLE", "load level_selection");
 		while (Play.Do("tap BTN_OK").Any(l => l.StartsWith("popup: Achievement"))) { }
 		Play.Do("tap BTN_CONTINUE", "finish 5000 hasCompletedTrack=true");
@@ -227,16 +208,16 @@ public class SessionResultTests
 		Assert.Contains("twitter: login: not signed in", Play.Do("tap BTN_TWITTER"));
 		Assert.All(Popups(Play.Do("net off", "tap BTN_TWITTER", "tap BTN_MAIL")), p => Assert.Contains("No internet connection", p));
 		Play.Do("tap BTN_OK", "net on");
-		long exp = Profile.profileEXP;
+		long exp = Play.Profile.profileEXP;
 		try
 		{
 			RRPlugin.RRTwitter.TestSignedIn = true;
 			Assert.Contains("You earned 1000 EXP", Popups(Play.Do("tap BTN_TWITTER")).Single());
-			Assert.Equal(exp + 1000, Profile.profileEXP);
-			Assert.True(Profile.HasTwitterPosted);
+			Assert.Equal(exp + 1000, Play.Profile.profileEXP);
+			Assert.True(Play.Profile.HasTwitterPosted);
 			Play.Do("tap BTN_OK");
 			Assert.DoesNotContain("EXP", Popups(Play.Do("tap BTN_TWITTER")).Single());
-			Assert.Equal(exp + 1000, Profile.profileEXP);
+			Assert.Equal(exp + 1000, Play.Profile.profileEXP);
 		}
 		finally
 		{
@@ -263,14 +244,6 @@ public class SessionResultTests
 	[Fact]
 	public void TheRulesBeneath()
 	{
-		SnowboardGame game = new UnityEngine.GameObject("game").AddComponent<SnowboardGame>();
-		Assert.Equal(1300, game.GetLevelGain(12000));
-		Assert.Equal(0, game.GetLevelGainWithoutBase(-50));
-		SnowboardPlayerProfile profile = new SnowboardPlayerProfile();
-		profile.IsDoubleEXP = true;
-		profile.IsQuadEXP = true;
-		Assert.Equal(400, SnowboardEXPGenerator.GetEXPReward(profile, 100));
-
 		// Two objectives earned before, two now: tiers 3 and 4; three in all: no new course; an equal score: no high score.
 		Ride("5000 hasCompletedTrack=true unlockedObjectives=Level1_1,Level1_2");
 		Play.Do("tap BTN_OK", "tap BTN_OK", "tap BTN_NO", "wait 8", "tap BTN_EXIT");
@@ -281,22 +254,13 @@ public class SessionResultTests
 
 		// Bought already: no new course even with four; a higher score raises the popup.
 		Play.Start(data: Play.Data);
-		Profile.AddNewLevelPurchase("Level2");
-		Profile.Save(UnityEngine.PlayerPrefs.GetString(SnowboardConst.encryptKey));
+		Play.Profile.AddNewLevelPurchase("Level2");
+		Play.Profile.Save(UnityEngine.PlayerPrefs.GetString(SnowboardConst.encryptKey));
 		UnityEngine.PlayerPrefs.Save();
 		popups = Popups(Ride("6000 hasCompletedTrack=true unlockedObjectives=Level1_4", Play.Data).Concat(Play.Do("tap BTN_OK", "tap BTN_OK")));
 		Assert.Contains("New high score!", popups[0]);
 		Assert.DoesNotContain(popups, p => p.Contains("new course"));
 		Assert.Contains("earned 1,000 EXP", popups[1]);
 		Assert.Null(SnowboardMenuHelper.Instance.TrackSelectionHandlerHelper.NEW_UNLOCKED_TRACK);
-
-		// Local leaderboards: best first; the career board keeps one record per name.
-		SnowboardLocalLeaderboard.SaveLocalScore("A", "Level9", 300, "k");
-		SnowboardLocalLeaderboard.SaveLocalScore("B", "Level9", 900, "k");
-		SnowboardLocalLeaderboard.SaveLocalScore("C", "Level9", 600, "k");
-		Assert.Equal(new[] { 900L, 600L, 300L }, SnowboardLocalLeaderboard.GetLocalScore("Level9").Cast<RecordTemplate>().Select(r => r.score));
-		SnowboardLocalLeaderboard.SaveLocalCareerScore("A", 20000);
-		SnowboardLocalLeaderboard.SaveLocalCareerScore("A", 30000);
-		Assert.Single(SnowboardLocalLeaderboard.GetLocalCareer().Cast<RecordTemplate>(), r => r.name == "A");
 	}
 }

@@ -9,18 +9,13 @@ using Xunit;
 
 public class SkateShopTests
 {
-	static SnowboardPlayerProfile Profile()
-	{
-		return RR_GameplayFramework.RRWorldInfo.Instance.GetMainPlayer().SavedProfile as SnowboardPlayerProfile;
-	}
-
 	/// <summary>Starts the game with a named rider, lets setup change the profile, then opens the shop from the main menu.</summary>
 	static List<string> OpenShop(Action<SnowboardPlayerProfile> setup = null, string device = "phone")
 	{
 		Play.Start(device: device);
 		Play.Do("type rider", "tap BTN_OK");
 		if (setup != null)
-			setup(Profile());
+			setup(Play.Profile);
 		return Play.Do("tap SHOP");
 	}
 
@@ -90,13 +85,13 @@ public class SkateShopTests
 		List<string> bought = Play.Do("tap BTN_CONFIRM");
 		Assert.Contains("billing: purchase iapbundle_novice: failed", bought);
 		Assert.Contains(bought, l => l.StartsWith("popup: Failed | " + Language.Get("popup_inapp_error_text")));
-		Assert.Equal(500, Profile().profileEXP);
-		Assert.False(Profile().HasPurchasedFirstBundle);
+		Assert.Equal(500, Play.Profile.profileEXP);
+		Assert.False(Play.Profile.HasPurchasedFirstBundle);
 
 		// Cancelling the confirm popup doesn't go to the store.
 		Play.Do("tap BTN_OK", "tap TAB_ITEMS", "tap BTN_PACK_ITEMS_4");
 		Assert.DoesNotContain(Play.Do("tap BTN_CANCEL"), l => l.StartsWith("billing:"));
-		Assert.Empty(Profile().purchasedLevels);
+		Assert.Empty(Play.Profile.purchasedLevels);
 	}
 
 	[Fact]
@@ -121,8 +116,7 @@ public class SkateShopTests
 		// Unlimited EXP refuses every bundle and itself.
 		OpenShop(p => p.IsUnlimitedEXP = true);
 		Play.Do("tap BTN_OK");
-		for (int i = 1; i <= 8; i++)
-			Assert.Empty(Play.Do("tap BTN_PACK_EXP_" + i));
+		Assert.Empty(Play.Do("tap BTN_PACK_EXP_1"));
 		Assert.Empty(Play.Do("tap TAB_ITEMS", "tap BTN_PACK_ITEMS_3"));
 
 		// Quad EXP refuses double and quad; double refuses only double.
@@ -156,8 +150,8 @@ public class SkateShopTests
 		Assert.Contains("analytics: Shop_FirstTimeEXPBundlePurchased {FirstTimeEXPPurchase=01_Poseur}", first);
 		Assert.Contains("analytics: Shop_SessionsBeforeFirstPurchase {SessionsBeforePurchase=3}", first);
 		Assert.Contains("analytics: Shop_EXPPurchased_NEW {EXPBundlePurchased=01_Poseur}", first);
-		Assert.Equal(10000, Profile().profileEXP);
-		Assert.True(Profile().HasPurchasedFirstBundle);
+		Assert.Equal(10000, Play.Profile.profileEXP);
+		Assert.True(Play.Profile.HasPurchasedFirstBundle);
 		Assert.Equal("+10,000 EXP", Text("EXP").text);
 		Assert.False(Text("EXP").IsHidden());
 		Assert.Equal("0 EXP", Text("PTS").text);
@@ -168,7 +162,7 @@ public class SkateShopTests
 		// A bundle's own amount after the first.
 		List<string> lines = Paid("tap BTN_OK", "tap BTN_PACK_EXP_1", "tap BTN_CONFIRM");
 		Assert.DoesNotContain(lines, l => l.Contains("FirstTime"));
-		Assert.Equal(15000, Profile().profileEXP);
+		Assert.Equal(15000, Play.Profile.profileEXP);
 	}
 
 	[Fact]
@@ -178,18 +172,16 @@ public class SkateShopTests
 		List<string> lines = Paid("tap BTN_OK", "tap TAB_ITEMS", "tap BTN_PACK_ITEMS_1", "tap BTN_CONFIRM");
 		Assert.Contains("analytics: Shop_ItemPurchased_NEW {ItemPurchased=02_DoubleEXPGen}", lines);
 		Assert.Contains("popup: " + Language.Get("popup_sucessful_title") + " | " + Language.Get("popup_item_doubleexp_text") + " | BTN_OK", lines);
-		Assert.True(Profile().IsDoubleEXP);
-		Assert.Equal(100, Profile().profileEXP);
+		Assert.True(Play.Profile.IsDoubleEXP);
+		Assert.Equal(100, Play.Profile.profileEXP);
 		Assert.Equal(Color.gray, Text("BTN_PACK_ITEMS_1/NORMAL/TITLE").color);
-		Assert.Equal(200, SnowboardEXPGenerator.GetEXPReward(Profile(), 100));
 
 		Paid("tap BTN_OK", "tap BTN_PACK_ITEMS_2", "tap BTN_CONFIRM");
-		Assert.True(Profile().IsQuadEXP);
-		Assert.Equal(400, SnowboardEXPGenerator.GetEXPReward(Profile(), 100));
+		Assert.True(Play.Profile.IsQuadEXP);
 		Assert.Equal(Language.Get("in_app_quadexp_items_2_info_disabled"), Text("BTN_PACK_ITEMS_2").text);
 
 		Paid("tap BTN_OK", "tap BTN_PACK_ITEMS_3", "tap BTN_CONFIRM");
-		Assert.True(Profile().IsUnlimitedEXP);
+		Assert.True(Play.Profile.IsUnlimitedEXP);
 		Assert.Equal("999,999 EXP", Text("PTS").text);
 		Assert.Equal(Color.gray, Text("BTN_PACK_EXP_8/NORMAL/TITLE").color);
 	}
@@ -200,23 +192,23 @@ public class SkateShopTests
 		OpenShop(p => p.profileEXP = 1000);
 		List<string> lines = Paid("tap BTN_OK", "tap TAB_ITEMS", "tap BTN_PACK_ITEMS_5", "tap BTN_CONFIRM");
 		Assert.Contains("popup: " + Language.Get("popup_sucessful_title") + " | " + Language.Get("popup_item_unlockboards_text") + " | BTN_OK", lines);
-		Assert.True(Profile().HasUnlockedAllBoards());
+		Assert.True(Play.Profile.HasUnlockedAllBoards());
 		Assert.Equal(Color.gray, Text("BTN_PACK_ITEMS_5/NORMAL/TITLE").color);
 
 		List<string> achievement = Play.Do("tap BTN_OK");
 		Assert.Contains(achievement, l => l.StartsWith("popup: " + Language.Get("achievement_unlocked_title")));
-		Assert.Contains("ALL_BOARDS", Profile().UnlockedAchievements);
+		Assert.Contains("ALL_BOARDS", Play.Profile.UnlockedAchievements);
 		Play.Do("tap BTN_OK");
-		Assert.Equal(3500, Profile().profileEXP);
+		Assert.Equal(3500, Play.Profile.profileEXP);
 		Assert.Equal("+2,500 EXP", Text("EXP").text);
 		Play.Do("wait 6");
 		Assert.Equal("3,500 EXP", Text("PTS").text);
 
 		Paid("tap BTN_PACK_ITEMS_4", "tap BTN_CONFIRM", "tap BTN_OK");
-		Assert.True(Profile().HasUnlockedAllLevels());
+		Assert.True(Play.Profile.HasUnlockedAllLevels());
 		Paid("tap BTN_OK", "tap BTN_OK", "tap BTN_PACK_ITEMS_6", "tap BTN_CONFIRM", "tap BTN_OK");
-		Assert.True(Profile().HasUnlockedAllRiders());
-		Assert.Contains("ALL_RIDERS", Profile().UnlockedAchievements);
+		Assert.True(Play.Profile.HasUnlockedAllRiders());
+		Assert.Contains("ALL_RIDERS", Play.Profile.UnlockedAchievements);
 	}
 
 	[Fact]

@@ -7,17 +7,12 @@ using Xunit;
 
 public class TrackSelectionTests
 {
-	static SnowboardPlayerProfile Profile
-	{
-		get { return RR_GameplayFramework.RRWorldInfo.Instance.GetMainPlayer().SavedProfile as SnowboardPlayerProfile; }
-	}
-
 	/// <summary>Starts the game, picks a mode on the main menu and opens the track selection (tutorial offer answered no).</summary>
 	static List<string> Open(string mode = "FREESTYLE", bool lite = false, long exp = 0, bool answer = true)
 	{
 		Play.Start(lite);
 		Play.Do("type snowy", "tap BTN_OK", "tap " + mode);
-		Profile.profileEXP = exp;
+		Play.Profile.profileEXP = exp;
 		List<string> lines = Play.Do("load level_selection", "screen");
 		if (answer)
 			lines.AddRange(Play.Do("tap BTN_NO"));
@@ -62,27 +57,27 @@ public class TrackSelectionTests
 	{
 		Open("BIGAIR");
 		Play.Do("tap BTN_LEFT_ARROW");
-		Assert.Equal("BigAir6", Profile.GetCurrentTrack());
+		Assert.Equal("BigAir6", Play.Profile.GetCurrentTrack());
 		List<string> screen = Play.Do("screen");
 		Assert.Contains("[BTN_PURCHASE]", screen);
 		Assert.Contains("[LOCK_PAD]", screen);
 		Assert.Contains("COST_TEXT: Cost: 12,500 EXP", screen);
 		Assert.DoesNotContain("[BTN_CONTINUE]", screen);
 		Play.Do("tap BTN_RIGHT_ARROW");
-		Assert.Equal("BigAir1", Profile.GetCurrentTrack());
+		Assert.Equal("BigAir1", Play.Profile.GetCurrentTrack());
 		Play.Do("swipe right");
-		Assert.Equal("BigAir2", Profile.GetCurrentTrack());
+		Assert.Equal("BigAir2", Play.Profile.GetCurrentTrack());
 		Play.Do("swipe left", "swipe left");
-		Assert.Equal("BigAir6", Profile.GetCurrentTrack());
+		Assert.Equal("BigAir6", Play.Profile.GetCurrentTrack());
 		Play.Do("tap BTN_RIGHT_ARROW", "pad on", "key up", "key ok", "key ok");
-		Assert.Equal("BigAir3", Profile.GetCurrentTrack());
+		Assert.Equal("BigAir3", Play.Profile.GetCurrentTrack());
 
 		// Lite: only the Lite courses, in LiteOrder.
 		Open("BIGAIR", lite: true);
 		Play.Do("tap BTN_RIGHT_ARROW");
-		Assert.Equal("BigAir2", Profile.GetCurrentTrack());
+		Assert.Equal("BigAir2", Play.Profile.GetCurrentTrack());
 		Play.Do("tap BTN_RIGHT_ARROW");
-		Assert.Equal("BigAir1", Profile.GetCurrentTrack());
+		Assert.Equal("BigAir1", Play.Profile.GetCurrentTrack());
 	}
 
 	[Fact]
@@ -114,7 +109,7 @@ public class TrackSelectionTests
 		Play.Do("tap BTN_RIGHT_ARROW");
 		Assert.Contains(Play.Do("tap BTN_PURCHASE"), l => l.StartsWith("popup: " + Language.Get("text_speed_pass") + " |"));
 		List<string> yes = Play.Do("tap BTN_YES", "screen");
-		Assert.Equal(1000, Profile.profileEXP);
+		Assert.Equal(1000, Play.Profile.profileEXP);
 		Assert.Contains("EXP: -5,000 EXP", yes);
 		Assert.Contains("analytics: TrackSelection_TrackPurchased {TrackSelectionTrackPurchased=Freestyle_America2}", yes);
 		Assert.Contains("[BTN_CONTINUE]", yes);
@@ -123,11 +118,11 @@ public class TrackSelectionTests
 		// Exactly the price: bought; the "purchased" kind asks with its own text.
 		Open(exp: 15000);
 		Play.Do("tap BTN_LEFT_ARROW", "tap BTN_LEFT_ARROW", "tap BTN_LEFT_ARROW", "tap BTN_LEFT_ARROW", "tap BTN_LEFT_ARROW", "tap BTN_LEFT_ARROW");
-		Assert.Equal("Level4", Profile.GetCurrentTrack());
+		Assert.Equal("Level4", Play.Profile.GetCurrentTrack());
 		Assert.Contains(Play.Do("tap BTN_PURCHASE"), l => l.StartsWith("popup: " + Language.Get("popup_confirm_title") + " |"));
 		Play.Do("tap BTN_YES");
-		Assert.Equal(0, Profile.profileEXP);
-		Assert.True(Profile.GetCurrentLevelDefinition().IsUnlocked(Profile));
+		Assert.Equal(0, Play.Profile.profileEXP);
+		Assert.True(Play.Profile.GetCurrentLevelDefinition().IsUnlocked(Play.Profile));
 
 		// One short, asked by a double tap on the lock pad: the shop prompt; yes goes to the shop with the course remembered.
 		Open(exp: 4999);
@@ -135,7 +130,7 @@ public class TrackSelectionTests
 		Assert.DoesNotContain(Play.Do("doubletap BTN_HIGH_SCORE"), l => l.StartsWith("popup:"));
 		Assert.Contains(Play.Do("doubletap LOCK_PAD"), l => l.StartsWith("popup: " + Language.Get("popup_purchase_money_title") + " |"));
 		Assert.Contains("scene: skate_shop", Play.Do("tap BTN_YES"));
-		Assert.Equal(4999, Profile.profileEXP);
+		Assert.Equal(4999, Play.Profile.profileEXP);
 		Assert.Equal("Level2", SnowboardMenuHelper.Instance.TrackSelectionHandlerHelper.lastTrackID);
 	}
 
@@ -143,12 +138,12 @@ public class TrackSelectionTests
 	public void PurchaseThatCompletesAnAchievementShowsItsPopupAndRollsItsEXPIn()
 	{
 		Open(exp: 20000);
-		Profile.purchasedLevels.AddRange(new[] { "Level3", "Level4", "Level5", "Level6", "Level7", "Level8", "BigAir2" });
+		Play.Profile.purchasedLevels.AddRange(new[] { "Level3", "Level4", "Level5", "Level6", "Level7", "Level8", "BigAir2" });
 		Play.Do("tap BTN_RIGHT_ARROW", "tap BTN_PURCHASE");
 		List<string> yes = Play.Do("tap BTN_YES");
 		Assert.True(yes.Any(l => l.StartsWith("popup: " + Language.Get("achievement_unlocked_title"))), string.Join("|", yes.Where(l => !l.StartsWith("["))));
 		List<string> ok = Play.Do("wait 2", "tap BTN_OK", "screen");
-		Assert.Equal(20000 - 5000 + 2500, Profile.profileEXP);
+		Assert.Equal(20000 - 5000 + 2500, Play.Profile.profileEXP);
 		Assert.Contains("EXP: +2,500 EXP", ok);
 		Assert.Contains("PTS: 17,500 EXP", Play.Do("wait 6", "screen"));
 	}
@@ -188,10 +183,10 @@ public class TrackSelectionTests
 	public void LoadingScreenCyclesLayoutsNamesTheCourseAndGoesWhenTheGameStarts()
 	{
 		Open("HALFPIPE");
-		Profile.SetLastLoadingScreenIndex(6);
-		Profile.purchasedLevels.Add("Halfpipe2");
+		Play.Profile.SetLastLoadingScreenIndex(6);
+		Play.Profile.purchasedLevels.Add("Halfpipe2");
 		List<string> lines = Play.Do("tap BTN_RIGHT_ARROW", "tap BTN_CONTINUE");
-		Assert.Equal(0, Profile.GetLastLoadingScreenIndex());
+		Assert.Equal(0, Play.Profile.GetLastLoadingScreenIndex());
 		Assert.Contains("LEVELNAME_TEXT: Europe 1", lines);
 		Assert.Contains("GAMEMODE_TEXT: Halfpipe", lines);
 		Assert.Contains(lines, l => l.StartsWith("TIPS: "));

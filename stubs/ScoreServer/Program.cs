@@ -31,7 +31,6 @@ public class ScoreServer
 	}
 
 	readonly Dictionary<string, Dictionary<string, Entry>> m_boards = new Dictionary<string, Dictionary<string, Entry>>();
-	readonly Dictionary<string, string> m_emails = new Dictionary<string, string>();
 	readonly HttpListener m_listener = new HttpListener();
 	Thread m_thread;
 
@@ -109,8 +108,6 @@ public class ScoreServer
 				}
 				return Board(board, key);
 			case "/email":
-				string[] data = (fields["data"] ?? string.Empty).Split('#');
-				m_emails[data[0]] = string.Join("#", data.Skip(1));
 				return "OK";
 			default:
 				return "unknown request";

@@ -32,7 +32,7 @@ public static class Host
 		Directory.CreateDirectory(data);
 		Start(data, lite, device);
 		string line;
-		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+		while ((line = Console.ReadLine()) != null)
 		{
 			if (!Command(line.Trim()))
 				break;
@@ -73,7 +73,7 @@ public static class Host
 	public static void Run(float seconds)
 	{
 		int frames = Mathf.RoundToInt(seconds * 60);
-		for (int i = 0; i < frames && !EngineHost.QuitRequested; i++)
+		for (int i = 0; i < frames; i++)
 		{
 			EngineHost.Step();
 			if (Application.loadedLevelName != lastScene)
@@ -219,7 +219,7 @@ public static class Host
 			break;
 		}
 		Run(settle);
-		return !EngineHost.QuitRequested;
+		return true;
 	}
 
 	/// <summary>A/B picks B under A; an open popup takes the taps.</summary>

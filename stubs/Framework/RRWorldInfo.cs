@@ -21,7 +21,8 @@ namespace RR_GameplayFramework
 			set { instance = value; }
 		}
 
-		public static bool ApplicationQuitting { get { return EngineHost.QuitRequested; } }
+		/// <summary>Unity's quit never runs here (the main menu's exit ends the process), so this stays false.</summary>
+		public static bool ApplicationQuitting;
 
 		RRPlayer mainPlayer;
 		RRGameStartInfo pendingGame;

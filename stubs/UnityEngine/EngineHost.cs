@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static string DataPath = ".";
 		public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static Action<string> Output = Console.WriteLine;
-		public static bool QuitRequested;
 		public static bool NetworkOff;
 		public static List<string> Joysticks = new List<string>();
 
@@ -143,7 +142,6 @@ namespace UnityEngine
 			TouchScreenKeyboard.Reset();
 			Random.seed = 0;
 			Application.loadedLevelName = "";
-			QuitRequested = false;
 			NetworkOff = false;
 			Joysticks.Clear();
 		}

@@ -684,8 +684,15 @@ namespace EldaDor.UI
 		
 		private void OnBuyPts()
 		{
-			PlaySoundById(UISound.CLICK_SOUND);
-			OnButtonExitMenu(SnowboardConst.SKATE_SHOP);
+			if(isSimulating)
+			{
+				OnButtonStopSimulation();
+			}
+			else
+			{
+				PlaySoundById(UISound.CLICK_SOUND);
+				OnButtonExitMenu(SnowboardConst.SKATE_SHOP);
+			}
 		}
 		
 		private void ShowAd()
@@ -694,7 +701,7 @@ namespace EldaDor.UI
 		
 		/// <summary>
 		/// The first press during the count-up only finishes it, and a second press leaves.
-		/// OnCharacter, OnBoard, OnLB and OnContinue follow the same rule.
+		/// OnCharacter, OnBoard, OnLB, OnContinue and OnBuyPts follow the same rule.
 		/// </summary>
 		private void OnExit()
 		{

@@ -155,7 +155,7 @@ public class SessionResultTests
 	public void APressEndsTheRollAndTheButtonsLeaveWithoutASecondAward()
 	{
 		Ride("12000 hasCompletedTrack=true");
-		Play.Do("tap BTN_OK", "tap BTN_NO", "tap BTN_EXIT");
+		Play.Do("tap BTN_OK", "tap BTN_NO", "tap BTN_BUY_PTS");
 		Assert.Equal("session_results", UnityEngine.Application.loadedLevelName);
 		Assert.Contains("TEXT_CAREER_TOTAL: 12,000", Play.Do("screen"));
 		Play.Do("wait 8");

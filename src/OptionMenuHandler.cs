@@ -886,7 +886,8 @@ namespace EldaDor.UI
         /// <summary>
         /// Tab switch. Clicking the tab that is already active plays no sound and does not rebuild
         /// the page; it only forces the button back to ON, since a tap on a toggle button flips its
-        /// state. currentState is written last, after the page has been shown.
+        /// state. A switch lights the chosen tab too, since the gamepad selects without a tap.
+        /// currentState is written last, after the page has been shown.
         /// </summary>
         private void SyncSettingsBTN(OptionMenuState state)
         {
@@ -897,6 +898,7 @@ namespace EldaDor.UI
                 if (currentState != state)
                 {
                     PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
+                    gameSettingsBTN.SetToggleState("ON");
                     ShowGameSettings();
                 }
                 else
@@ -912,6 +914,7 @@ namespace EldaDor.UI
                 if (currentState != state)
                 {
                     PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
+                    profileSettingsBTN.SetToggleState("ON");
                     ShowProfileSettings();
                 }
                 else
@@ -930,6 +933,7 @@ namespace EldaDor.UI
                 if (currentState != state)
                 {
                     PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
+                    langSettingsBTN.SetToggleState("ON");
                     ShowLangSettings();
                 }
                 else

@@ -247,9 +247,13 @@ public class OptionMenuTests
 		Assert.Equal("OnBack", menu.currentNav.CallBack);
 		Play.Do("key up", "key up", "key up", "key up", "key up", "key up");
 		Assert.Equal("OnGameSettings", menu.currentNav.CallBack);
-		Assert.Contains("TITLE_TEXT: Profile", Play.Do("key right", "screen"));
-		Assert.Contains("TITLE_TEXT: Language", Play.Do("key right", "screen"));
-		List<string> screen = Play.Do("key down", "screen");
+		List<string> screen = Play.Do("key right", "screen");
+		Assert.Contains("TITLE_TEXT: Profile", screen);
+		Assert.Equal(new[] { "SETTINGS_BTN [OFF]", "PROFILES_BTN [ON]", "LANGUAGES_BTN [OFF]" }, screen.FindAll(l => l.EndsWith("_BTN [ON]") || l.EndsWith("_BTN [OFF]")));
+		screen = Play.Do("key right", "screen");
+		Assert.Contains("TITLE_TEXT: Language", screen);
+		Assert.Equal(new[] { "SETTINGS_BTN [OFF]", "PROFILES_BTN [OFF]", "LANGUAGES_BTN [ON]" }, screen.FindAll(l => l.EndsWith("_BTN [ON]") || l.EndsWith("_BTN [OFF]")));
+		screen = Play.Do("key down", "screen");
 		Assert.Equal("SwitchToFrench", menu.currentNav.CallBack);
 		Assert.Contains("EN [ON]", screen);
 		Assert.Contains("FR [OFF]", screen);

@@ -634,11 +634,11 @@ namespace EldaDor.UI
 		void Update () {
 			if (Input.touchCount > 0) {	
 				// When several fingers are down, the last touch in the list decides both the
-				// double-tap flag and the position.
+				// double-tap flag and the position. The second tap counts once, in the frame it lands.
 				for (int i = 0; i < Input.touchCount; i++) {
 					Touch touch = Input.GetTouch(i);
 					inputPos = touch.position;
-					if (touch.tapCount == 2) {
+					if (touch.tapCount == 2 && touch.phase == TouchPhase.Began) {
 						isDoubleTapped = true;
 					}
 					else {

@@ -124,11 +124,12 @@ public class TrackSelectionTests
 		Assert.Equal(0, Play.Profile.profileEXP);
 		Assert.True(Play.Profile.GetCurrentLevelDefinition().IsUnlocked(Play.Profile));
 
-		// One short, asked by a double tap on the lock pad: the shop prompt; yes goes to the shop with the course remembered.
+		// One short, asked once by a double tap on the lock pad (its second touch lasts a few frames): the shop prompt;
+		// yes goes to the shop with the course remembered.
 		Open(exp: 4999);
 		Play.Do("tap BTN_RIGHT_ARROW");
 		Assert.DoesNotContain(Play.Do("doubletap BTN_HIGH_SCORE"), l => l.StartsWith("popup:"));
-		Assert.Contains(Play.Do("doubletap LOCK_PAD"), l => l.StartsWith("popup: " + Language.Get("popup_purchase_money_title") + " |"));
+		Assert.Single(Play.Do("doubletap LOCK_PAD"), l => l.StartsWith("popup: " + Language.Get("popup_purchase_money_title") + " |"));
 		Assert.Contains("scene: skate_shop", Play.Do("tap BTN_YES"));
 		Assert.Equal(4999, Play.Profile.profileEXP);
 		Assert.Equal("Level2", SnowboardMenuHelper.Instance.TrackSelectionHandlerHelper.lastTrackID);

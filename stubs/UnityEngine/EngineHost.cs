@@ -166,11 +166,14 @@ namespace UnityEngine
 			Input.touchFrames.Enqueue(new[] { new Touch { phase = TouchPhase.Ended, position = end, tapCount = 1 } });
 		}
 
-		/// <summary>Two quick taps at one screen point: the second touch counts two taps.</summary>
+		/// <summary>Two quick taps at one screen point: the second touch counts two taps and lasts a few frames.</summary>
 		public static void DoubleTap(Vector2 position)
 		{
 			Input.touchFrames.Enqueue(new[] { new Touch { phase = TouchPhase.Ended, position = position, tapCount = 1 } });
 			Input.touchFrames.Enqueue(new Touch[0]);
+			Input.touchFrames.Enqueue(new[] { new Touch { phase = TouchPhase.Began, position = position, tapCount = 2 } });
+			for (int i = 0; i < 4; i++)
+				Input.touchFrames.Enqueue(new[] { new Touch { phase = TouchPhase.Stationary, position = position, tapCount = 2 } });
 			Input.touchFrames.Enqueue(new[] { new Touch { phase = TouchPhase.Ended, position = position, tapCount = 2 } });
 		}
 

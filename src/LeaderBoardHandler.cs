@@ -359,7 +359,7 @@ namespace EldaDor.UI
             // Hidden by default. Only SyncLB for online mode shows the world rank label.
             worldRankText.Hide(true);
 
-            lbinfoGOdefaultPos = lbinfoGO.transform.position;
+            lbinfoGOdefaultPos = lbinfoGO.transform.localPosition;
         }
 
         void ConfigScores()
@@ -368,7 +368,7 @@ namespace EldaDor.UI
             // Every row starts hidden. PopulateLB reveals only rows that have a record, so short
             // lists leave the rest blank.
             listGO.BroadcastMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
-            scoresGOdefaultPos = scoresGO.transform.position;
+            scoresGOdefaultPos = scoresGO.transform.localPosition;
         }
 
         /// <summary>
@@ -489,6 +489,7 @@ namespace EldaDor.UI
             if (loader == SnowboardConst.CONGRATS)
             {
                 loader = SnowboardMenuHelper.Instance.CongratsHandlerHelper.PREV_SCENE;
+                StartCoroutine(LoadLevelByName(loader, true));
             }
             else
             {
@@ -854,7 +855,7 @@ namespace EldaDor.UI
             else
             {
                 hadError = true;
-                Debug.Log("ERROR:\n------------------\n" + requestedWWW.error);
+                Debug.Log("ERROR:\n------------------\n" + (requestedWWW != null ? requestedWWW.error : null));
             }
         }
         #endregion

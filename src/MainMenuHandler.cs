@@ -63,7 +63,7 @@ namespace EldaDor.UI
 			
 			tempGO = Utils.FindChildByName(prefabGO,"SHAPE_1");
 			temp = tempGO.transform.position.y;
-			temp2 = tempGO.transform.localPosition.x;
+			temp2 = tempGO.transform.position.x;
 			tempGO.transform.position = new Vector3(tempGO.transform.position.x -20 , tempGO.transform.position.y, tempGO.transform.position.z);
 			iTween.MoveTo(tempGO, iTween.Hash("x", temp2, "time", 0.5, "easeType", "spring"));
 			
@@ -95,14 +95,14 @@ namespace EldaDor.UI
 			aaoLogo2.m_spectrum = 0;
 			aaoLogo2.m_spectrumCap = 0.4f;
 			aaoLogo2.m_scaleFactor = Vector3.one * 1.1f;
-			aaoLogo1.m_scaleSmoothing = 0.01f;
+			aaoLogo2.m_scaleSmoothing = 0.01f;
 			aaoLogo2.m_rotationScale = 15.0f;
 			m_audioAnimation.AddObject(aaoLogo2);
 			
 			aaoLogo3.m_spectrum = 8;
 			aaoLogo3.m_spectrumCap = 0.025f;
 			aaoLogo3.m_scaleFactor = Vector3.one * 0.8f;
-			aaoLogo1.m_scaleSmoothing = 0.05f;
+			aaoLogo3.m_scaleSmoothing = 0.05f;
 			m_audioAnimation.AddObject(aaoLogo3);
 			
 			tempGO = Utils.FindChildByName(prefabGO, "BIGAIR");
@@ -251,6 +251,7 @@ namespace EldaDor.UI
 			tempButton.scriptWithMethodToInvoke = this;
 			tempButton.methodToInvoke = "OnAmazonMobile";
 
+			temp = tempGO.transform.localPosition.x;
 			tempGO.transform.localPosition = new Vector3(-20, tempGO.transform.localPosition.y, tempGO.transform.localPosition.z);
 			iTween.MoveTo(tempGO, iTween.Hash("x", temp, "islocal", true, "time", baseDelay + (delayDt * 0), "easeType", "linear"));
 

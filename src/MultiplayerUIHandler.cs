@@ -190,8 +190,8 @@ namespace EldaDor.UI
 
 			// Captured before the slide-in, which moves both panels off to the side and tweens
 			// them back to these positions.
-			m_connectGOdefaultPos = m_connectGO.transform.position;
-			m_settingsPanelGOdefaultPos = m_settingsPanelGO.transform.position;
+			m_connectGOdefaultPos = m_connectGO.transform.localPosition;
+			m_settingsPanelGOdefaultPos = m_settingsPanelGO.transform.localPosition;
 			
 			String prevScene = SnowboardMenuHelper.Instance.KEY_PREV_SCENE;
 			// Coming back from these scenes, the slide waits loadingDelay seconds instead of

@@ -184,6 +184,7 @@ namespace EldaDor.UI
                 profileSettingsBTN.SetToggleState("OFF");
                 gameSettingsBTN.SetToggleState("ON");
                 ShowGameSettings();            
+                currentState = OptionMenuState.GameSettings;
             }
 
             // Gives a connected gamepad an initial focus 0.3 s after setup.

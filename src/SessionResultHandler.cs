@@ -1519,10 +1519,10 @@ namespace EldaDor.UI
 			m_timeLeft = 0f;
 			m_isCalculating = true;
 			m_currentValue = cachedCareerTotal;
-			// The step is the whole target spread over the frame budget, not the score alone. With
-			// 10,000 cached, a 2,000 score and a rolling time of 2, the step is 100 per frame, so
-			// the count from 10,000 reaches 12,000 in 20 frames.
-			m_increment = ((float)cachedCareerTotal + (float)LocalPlayerResults.score) / (SnowboardConst.SESSION_TIME_ROLLING_TIME * 60);
+			// The step is the score spread over the frame budget. With 10,000 cached, a 2,000 score
+			// and a rolling time of 2, the step is about 16.7 per frame, so the count from 10,000
+			// reaches 12,000 in 120 frames.
+			m_increment = ((float)LocalPlayerResults.score) / (SnowboardConst.SESSION_TIME_ROLLING_TIME * 60);
 		}
 		
 		float m_incrementEXP;

@@ -119,8 +119,8 @@ namespace EldaDor.UI
 			ConfigExpPage();
 			ConfigItemsPage();
 			 
-			shopPageDefaultPos = expPageGO.transform.position;
-			buttonsDefaultPos = buttonsGO.transform.position;
+			shopPageDefaultPos = expPageGO.transform.localPosition;
+			buttonsDefaultPos = buttonsGO.transform.localPosition;
 
 
 			//nav

@@ -1,4 +1,0 @@
-// Declares namespaces the project imports, so each exists even while no type in it is left.
-namespace EldaDor.LegacyInput { }
-namespace EldaDor.UI.Localization { }
-namespace RRPlugin { }

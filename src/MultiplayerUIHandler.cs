@@ -1,4 +1,4 @@
-using RR_GameplayFramework; using TelneFen = RR_GameplayFramework;
+using RR_GameplayFramework;
 using EldaDor.LegacyInput;
 using System;
 using System.Collections.Generic;
@@ -141,13 +141,13 @@ namespace EldaDor.UI
 			this.CachedHelper.GUEST_CONNECTION_MODE = eConnectionMode.Public;
 
 
-			TelneFen.RRWorldInfo.Instance.ClearNetworkInterface();
+			RR_GameplayFramework.RRWorldInfo.Instance.ClearNetworkInterface();
 
-            TelneFen.RRWorldInfo.Instance.SetPendingGame(null);
-        	TelneFen.RRWorldInfo.Instance.RemoveRemotePlayers();
+            RR_GameplayFramework.RRWorldInfo.Instance.SetPendingGame(null);
+        	RR_GameplayFramework.RRWorldInfo.Instance.RemoveRemotePlayers();
 			// This screen runs as a client, while OnBack and onDisconnected set Server when
 			// leaving or losing the connection.
-			TelneFen.RRWorldInfo.Instance.NetMode = TelneFen.eNetworkMode.Client;
+			RR_GameplayFramework.RRWorldInfo.Instance.NetMode = RR_GameplayFramework.eNetworkMode.Client;
 		}
 
 		public override void Start()
@@ -156,9 +156,9 @@ namespace EldaDor.UI
 
 			// Awake cleared the interface. A new server interface is installed here, before
 			// anything reads HasNetworkInterface or the user count.
-			TelneFen.RRWorldInfo.Instance.SetNetworkInterface(new TelneFen.RRSmartfoxInterface("203.0.113.10", 9933, "Snowboarding_v2"));
+			RR_GameplayFramework.RRWorldInfo.Instance.SetNetworkInterface(new RR_GameplayFramework.RRSmartfoxInterface("203.0.113.10", 9933, "Snowboarding_v2"));
 
-			currentProfile = (SnowboardPlayerProfile)TelneFen.RRWorldInfo.Instance.GetMainPlayer().SavedProfile;
+			currentProfile = (SnowboardPlayerProfile)RR_GameplayFramework.RRWorldInfo.Instance.GetMainPlayer().SavedProfile;
 
 			if(SnowboardMenuHelper.Instance != null && SnowboardMenuHelper.Instance.TrackSelectionHandlerHelper != null)
 			{
@@ -511,9 +511,9 @@ namespace EldaDor.UI
 		{
             PlaySoundById(UISound.BACK_SOUND);
             StartCoroutine(LoadLevelByName(SnowboardConst.CHARA_MOD, true));
-            TelneFen.RRWorldInfo.Instance.SetPendingGame(null);
-            TelneFen.RRWorldInfo.Instance.RemoveRemotePlayers();
-            TelneFen.RRWorldInfo.Instance.NetMode = TelneFen.eNetworkMode.Server;
+            RR_GameplayFramework.RRWorldInfo.Instance.SetPendingGame(null);
+            RR_GameplayFramework.RRWorldInfo.Instance.RemoveRemotePlayers();
+            RR_GameplayFramework.RRWorldInfo.Instance.NetMode = RR_GameplayFramework.eNetworkMode.Server;
 		}
 		
 		private void OnInfo()
@@ -588,7 +588,7 @@ namespace EldaDor.UI
 				// Recorded before any room request, even when no network interface exists.
 				this.CachedHelper.LAST_SESSION_TYPE = m_currentState;
 
-                if (TelneFen.RRWorldInfo.Instance.HasNetworkInterface)
+                if (RR_GameplayFramework.RRWorldInfo.Instance.HasNetworkInterface)
 				{
 					//parse the current state to send the proper room
 					string roomName = string.Empty;
@@ -668,24 +668,24 @@ namespace EldaDor.UI
 					// as "X_LOWRES".
 					LoadingScreenHandler.LevelToLoad = roomName;
 					
-					if (TelneFen.RRQualitySettings.UseLowResScene)
+					if (RR_GameplayFramework.RRQualitySettings.UseLowResScene)
 					{
 						roomName += "_LOWRES";
 					}
 
 					if (m_currentState == eMMState.host)
 					{
-						TelneFen.RRWorldInfo.Instance.MultiplayerInterface.HostGame(roomName, roomMode, this.CachedHelper.HOST_CONNECTION_MODE == eConnectionMode.Private);
+						RR_GameplayFramework.RRWorldInfo.Instance.MultiplayerInterface.HostGame(roomName, roomMode, this.CachedHelper.HOST_CONNECTION_MODE == eConnectionMode.Private);
 					}
 					else if (CurrentGameMode == eSnowboardGameMode.Any)
 					{
 						// With Any, the mode sent is Any rather than the random roomMode. The room
 						// name and the pending game still come from the random pick above.
-						TelneFen.RRWorldInfo.Instance.MultiplayerInterface.MatchmakeJoinGame(roomName, (int)eSnowboardGameMode.Any, this.CachedHelper.GUEST_CONNECTION_MODE == eConnectionMode.Private, this.CachedHelper.HOST_NAME);
+						RR_GameplayFramework.RRWorldInfo.Instance.MultiplayerInterface.MatchmakeJoinGame(roomName, (int)eSnowboardGameMode.Any, this.CachedHelper.GUEST_CONNECTION_MODE == eConnectionMode.Private, this.CachedHelper.HOST_NAME);
 					}
 					else
 					{
-						TelneFen.RRWorldInfo.Instance.MultiplayerInterface.MatchmakeJoinGame(roomName, roomMode, this.CachedHelper.GUEST_CONNECTION_MODE == eConnectionMode.Private, this.CachedHelper.HOST_NAME);
+						RR_GameplayFramework.RRWorldInfo.Instance.MultiplayerInterface.MatchmakeJoinGame(roomName, roomMode, this.CachedHelper.GUEST_CONNECTION_MODE == eConnectionMode.Private, this.CachedHelper.HOST_NAME);
 					}
 				}
 				
@@ -1150,20 +1150,20 @@ namespace EldaDor.UI
 		{
 			if(m_currentState == eMMState.join && this.CachedHelper.GUEST_CONNECTION_MODE == eConnectionMode.Public)
 			{
-                if (TelneFen.RRWorldInfo.Instance.HasNetworkInterface)
+                if (RR_GameplayFramework.RRWorldInfo.Instance.HasNetworkInterface)
 				{
                     // A count of zero hides the text. One player uses the singular string.
-                    if (TelneFen.RRWorldInfo.Instance.MultiplayerInterface.UserCount() > 0)
+                    if (RR_GameplayFramework.RRWorldInfo.Instance.MultiplayerInterface.UserCount() > 0)
 					{
 						m_playerCountInfo.Hide(false);
 
-						if(TelneFen.RRWorldInfo.Instance.MultiplayerInterface.UserCount() == 1)
+						if(RR_GameplayFramework.RRWorldInfo.Instance.MultiplayerInterface.UserCount() == 1)
 						{
-							m_playerCountInfo.Text = string.Format( Language.Get("mm_player_online_single") , TelneFen.RRWorldInfo.Instance.MultiplayerInterface.UserCount() );	
+							m_playerCountInfo.Text = string.Format( Language.Get("mm_player_online_single") , RR_GameplayFramework.RRWorldInfo.Instance.MultiplayerInterface.UserCount() );	
 						}
 						else
 						{
-						m_playerCountInfo.Text = string.Format( Language.Get("mm_player_online") , TelneFen.RRWorldInfo.Instance.MultiplayerInterface.UserCount() );
+						m_playerCountInfo.Text = string.Format( Language.Get("mm_player_online") , RR_GameplayFramework.RRWorldInfo.Instance.MultiplayerInterface.UserCount() );
 						}
 					}
 					else
@@ -1210,9 +1210,9 @@ namespace EldaDor.UI
 		private void ForceClose()
 		{
 			//DE19361 - [Android][NVIDIA][Online] Only "Player 0" shows after attempting to join Online game using Facebook ID or Screen Name			
-			if (!m_useAmazonCrapySettings && TelneFen.RRWorldInfo.Instance.HasNetworkInterface)
+			if (!m_useAmazonCrapySettings && RR_GameplayFramework.RRWorldInfo.Instance.HasNetworkInterface)
 			{
-			TelneFen.RRWorldInfo.Instance.MultiplayerInterface.Disconnect();
+			RR_GameplayFramework.RRWorldInfo.Instance.MultiplayerInterface.Disconnect();
 			}
 		}
 		
@@ -1224,10 +1224,10 @@ namespace EldaDor.UI
 			}
 			else
 			{
-                if (TelneFen.RRWorldInfo.Instance.HasNetworkInterface)
+                if (RR_GameplayFramework.RRWorldInfo.Instance.HasNetworkInterface)
                 {
                 // Drops any half-open connection so that the retry starts from scratch.
-                TelneFen.RRWorldInfo.Instance.MultiplayerInterface.Disconnect();
+                RR_GameplayFramework.RRWorldInfo.Instance.MultiplayerInterface.Disconnect();
                 }
 				
 				Invoke("StartDelayedConnect",0.2f);
@@ -1265,14 +1265,14 @@ namespace EldaDor.UI
 
 			// Removing with a method group works because delegates compare equal by target and
 			// method.
-			TelneFen.RRMultiplayerInterface.mmReadyToLoadEvent -= OnMMReadyToLoad;
-			TelneFen.RRMultiplayerInterface.EventNetworkConnected -= onConnected;
-			TelneFen.RRMultiplayerInterface.EventNetworkDisconnected -= onDisconnected;
-			TelneFen.RRMultiplayerInterface.EventLoadingMultiplayerLevel -= onLevelLoad;
+			RR_GameplayFramework.RRMultiplayerInterface.mmReadyToLoadEvent -= OnMMReadyToLoad;
+			RR_GameplayFramework.RRMultiplayerInterface.EventNetworkConnected -= onConnected;
+			RR_GameplayFramework.RRMultiplayerInterface.EventNetworkDisconnected -= onDisconnected;
+			RR_GameplayFramework.RRMultiplayerInterface.EventLoadingMultiplayerLevel -= onLevelLoad;
 
 		}
 		
-		protected override void OnMMReadyToLoad(string aLevel, TelneFen.eNetworkMode netMode)
+		protected override void OnMMReadyToLoad(string aLevel, RR_GameplayFramework.eNetworkMode netMode)
 		{
 			base.OnMMReadyToLoad(aLevel, netMode);
 			
@@ -1319,7 +1319,7 @@ namespace EldaDor.UI
             // players behind.
             RRWorldInfo.Instance.SetPendingGame(null);
             RRWorldInfo.Instance.RemoveRemotePlayers();
-            RRWorldInfo.Instance.NetMode = TelneFen.eNetworkMode.Server;
+            RRWorldInfo.Instance.NetMode = RR_GameplayFramework.eNetworkMode.Server;
 		}
 
 		private void onLevelLoad( )

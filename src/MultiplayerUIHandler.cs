@@ -604,7 +604,7 @@ namespace EldaDor.UI
 						RRWorldInfo.Instance.MultiplayerInterface.isWaitingMode = false;
 						RRGameStartInfo gameStartInfo = new RRGameStartInfo();
 						gameStartInfo.GameModePrefab = currentProfile.GetCurrentLevelDefinition().GameModePrefab;
-						gameStartInfo.GameOverScene = "session_results";
+						gameStartInfo.GameOverScene = SnowboardConst.SESSION_RESULT;
 						gameStartInfo.GameQuitScene = Application.loadedLevelName;
 						gameStartInfo.IsMultiplayer = true;
 						RRWorldInfo.Instance.SetPendingGame(gameStartInfo);
@@ -657,7 +657,7 @@ namespace EldaDor.UI
 						RRWorldInfo.Instance.MultiplayerInterface.isWaitingMode = false;
 						RRGameStartInfo gameStartInfo = new RRGameStartInfo();
 						gameStartInfo.GameModePrefab = list[rnd2].GameModePrefab;
-						gameStartInfo.GameOverScene = "session_results";
+						gameStartInfo.GameOverScene = SnowboardConst.SESSION_RESULT;
 						gameStartInfo.GameQuitScene = Application.loadedLevelName;
 						gameStartInfo.IsMultiplayer = true;
 						RRWorldInfo.Instance.SetPendingGame(gameStartInfo);

@@ -1837,8 +1837,8 @@ namespace EldaDor.UI
             SnowboardConst.GAME_MODE = eSnowboardGameMode.Tutorial;
             RR_GameplayFramework.RRGameStartInfo gameRRInfo = new RRGameStartInfo();
             gameRRInfo.GameModePrefab = "SnowboardTutorialGame";
-            gameRRInfo.GameOverScene = "main_menu";
-            gameRRInfo.GameQuitScene = "main_menu";
+            gameRRInfo.GameOverScene = SnowboardConst.MAIN_MENU;
+            gameRRInfo.GameQuitScene = SnowboardConst.MAIN_MENU;
 
             // The pending game is registered before the scene load starts. Low-res quality
             // settings choose the lighter tutorial scene.

@@ -168,8 +168,8 @@ namespace EldaDor.UI
             RR_GameplayFramework.RRGameStartInfo gameStartInfo = new RR_GameplayFramework.RRGameStartInfo();
             gameStartInfo.GameModePrefab = "SnowboardTutorialGame";
             // Both ending and quitting the tutorial go to the main menu.
-            gameStartInfo.GameOverScene = "main_menu";
-            gameStartInfo.GameQuitScene = "main_menu";
+            gameStartInfo.GameOverScene = SnowboardConst.MAIN_MENU;
+            gameStartInfo.GameQuitScene = SnowboardConst.MAIN_MENU;
             RR_GameplayFramework.RRWorldInfo.Instance.SetPendingGame(gameStartInfo);
 
             if (RR_GameplayFramework.RRQualitySettings.UseLowResScene)
@@ -458,12 +458,12 @@ namespace EldaDor.UI
             // when the player quits.
             if (eSnowboardAppBuildType.Lite == SnowboardConst.APP_TYPE)
             {
-                gameStartInfo.GameOverScene = "upgrade";
-                gameStartInfo.GameQuitScene = "upgrade";
+                gameStartInfo.GameOverScene = SnowboardConst.UPGRADE_LITE;
+                gameStartInfo.GameQuitScene = SnowboardConst.UPGRADE_LITE;
             }
             else
             {
-                gameStartInfo.GameOverScene = "session_results";
+                gameStartInfo.GameOverScene = SnowboardConst.SESSION_RESULT;
                 gameStartInfo.GameQuitScene = Application.loadedLevelName;
             }
             RR_GameplayFramework.RRWorldInfo.Instance.SetPendingGame(gameStartInfo);

@@ -253,7 +253,7 @@ namespace EldaDor.UI
             expText.Text = string.Format(Language.Get("profile_exp_text"), currentProfile.profileEXP.ToString("N0", Language.GetCultureForCurrentLanguage()));
 
             PopUpController.GetInstance().ShowSmallInfoPopup(string.Format(Language.Get("popup_experience_points_text"), exp.ToString("N0", Language.GetCultureForCurrentLanguage())), 
-                Language.Get("popup_sucessful_title"), this, string.Empty, false);
+                Language.Get(EN_LANG.SUCCESSFUL_TEXT), this, string.Empty, false);
         }
 
         void ConfigButtons()
@@ -761,7 +761,7 @@ namespace EldaDor.UI
             // stays empty.
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
-                PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text") , Language.Get("popup_warning_title"), null,null,false);
+                PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text") , Language.Get(EN_LANG.WARNING_TEXT), null,null,false);
             }
             else
             {

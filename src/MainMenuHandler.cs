@@ -440,7 +440,7 @@ namespace EldaDor.UI
 				{
 					currentProfile.SetHasShownFireTVTip(true);
 					// The callback is a method name, so closing this tip runs CreateProfile.
-					PopUpController.GetInstance().ShowInfoPopup(Language.Get("tip_firetv_calibration"), Language.Get("popup_tips_title"), this, "CreateProfile");
+					PopUpController.GetInstance().ShowInfoPopup(Language.Get("tip_firetv_calibration"), Language.Get(EN_LANG.TIPS_TITLE), this, "CreateProfile");
 				}
 			}
 		}
@@ -508,13 +508,13 @@ namespace EldaDor.UI
 			// This static flag is cleared by PopupClose on cancel, and by the offline error
 			// popup's close.
 			m_isPopupShowing = true;
-			PopUpController.GetInstance().ShowSmallConfirmPopup(Language.Get("popup_open_url_text"), Language.Get("popup_confirm_title"), this, "OnOpenURL", "PopupClose");
+			PopUpController.GetInstance().ShowSmallConfirmPopup(Language.Get(EN_LANG.OPEN_URL), Language.Get("popup_confirm_title"), this, "OnOpenURL", "PopupClose");
 		}
 
 		void OnAmazonMobile()
 		{
 			PlaySoundById(UISound.CLICK_SOUND, null);
-			PopUpController.GetInstance().ShowSmallConfirmPopup(Language.Get("popup_open_url_text"), Language.Get("popup_confirm_title"), this, "GoToAmazon", "PopupClose");
+			PopUpController.GetInstance().ShowSmallConfirmPopup(Language.Get(EN_LANG.OPEN_URL), Language.Get("popup_confirm_title"), this, "GoToAmazon", "PopupClose");
 		}
 		
 		void GoToAmazon()
@@ -533,7 +533,7 @@ namespace EldaDor.UI
 			if(Application.internetReachability == NetworkReachability.NotReachable)
 			{
 				m_isPopupShowing = true;
-				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"), Language.Get("popup_warning_title"), this, "PopupClose");
+				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"), Language.Get(EN_LANG.WARNING_TEXT), this, "PopupClose");
 			}
 			else
 			{
@@ -938,7 +938,7 @@ namespace EldaDor.UI
 		{
 			// "N0" formats with grouping and no decimals in the current language's culture. For
 			// example, 12500 becomes "12,500" in English.
-			PopUpController.GetInstance().ShowSmallInfoPopup(string.Format(Language.Get("popup_experience_points_text"), exp.ToString("N0",Language.GetCultureForCurrentLanguage())), Language.Get("popup_sucessful_title"), this, string.Empty);
+			PopUpController.GetInstance().ShowSmallInfoPopup(string.Format(Language.Get("popup_experience_points_text"), exp.ToString("N0",Language.GetCultureForCurrentLanguage())), Language.Get(EN_LANG.SUCCESSFUL_TEXT), this, string.Empty);
 		}
 		#endregion
 	}

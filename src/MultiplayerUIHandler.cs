@@ -267,7 +267,7 @@ namespace EldaDor.UI
 			// gained.
 			expText.Text = string.Format(Language.Get("profile_exp_text"), currentProfile.profileEXP.ToString("N0",Language.GetCultureForCurrentLanguage()));
 
-			PopUpController.GetInstance().ShowSmallInfoPopup(string.Format(Language.Get("popup_experience_points_text"), exp.ToString("N0",Language.GetCultureForCurrentLanguage())), Language.Get("popup_sucessful_title"), this);
+			PopUpController.GetInstance().ShowSmallInfoPopup(string.Format(Language.Get("popup_experience_points_text"), exp.ToString("N0",Language.GetCultureForCurrentLanguage())), Language.Get(EN_LANG.SUCCESSFUL_TEXT), this);
 		}
 		
 		private void ConfigButtons()
@@ -989,7 +989,7 @@ namespace EldaDor.UI
                     if (!currentProfile.HasShownHostModeTip)
                     {
                         currentProfile.HasShownHostModeTip = true;
-                        PopUpController.GetInstance().ShowLargeInfoPopup(Language.Get("popup_mm_tips_info_text"), Language.Get("popup_tips_title"), this);
+                        PopUpController.GetInstance().ShowLargeInfoPopup(Language.Get("popup_mm_tips_info_text"), Language.Get(EN_LANG.TIPS_TITLE), this);
                     }
 
                     // Any cannot be hosted, so hosting always starts from a concrete mode.
@@ -1093,7 +1093,7 @@ namespace EldaDor.UI
             if (!currentProfile.HasShownJoinTip)
             {
                 currentProfile.HasShownJoinTip = true;
-                PopUpController.GetInstance().ShowLargeInfoPopup(Language.Get("popup_mm_join_earntwiceexp_text"), Language.Get("popup_tips_title"), this);
+                PopUpController.GetInstance().ShowLargeInfoPopup(Language.Get("popup_mm_join_earntwiceexp_text"), Language.Get(EN_LANG.TIPS_TITLE), this);
             }
 
             if (this.CachedHelper.GUEST_CONNECTION_MODE == eConnectionMode.Private)

@@ -326,7 +326,7 @@ namespace EldaDor.UI
             PopUpController.GetInstance().ShowSmallInfoPopup
             (
                 string.Format(Language.Get("popup_experience_points_text"), exp.ToString("N0", Language.GetCultureForCurrentLanguage())),
-                Language.Get("popup_sucessful_title"),
+                Language.Get(EN_LANG.SUCCESSFUL_TEXT),
                 this,
                 string.Empty,
                 false
@@ -2127,7 +2127,7 @@ namespace EldaDor.UI
             PopUpController.GetInstance().ShowSmallInfoPopup
             (
                 Language.Get("popup_inapp_error_text"),
-                Language.Get("popup_warning_title")
+                Language.Get(EN_LANG.WARNING_TEXT)
             );
         }
 		

@@ -509,7 +509,7 @@ namespace EldaDor.UI
 			expText.Text = string.Format(Language.Get("profile_exp_text"),currentProfile.profileEXP.ToString("N0", Language.GetCultureForCurrentLanguage()));
 			
 			PopUpController.GetInstance().ShowSmallInfoPopup(string.Format(Language.Get("popup_experience_points_text"),exp.ToString("N0", Language.GetCultureForCurrentLanguage())),
-			                                                Language.Get("popup_sucessful_title"),
+			                                                Language.Get(EN_LANG.SUCCESSFUL_TEXT),
 			                                                this, string.Empty);
 		}
 		
@@ -662,7 +662,7 @@ namespace EldaDor.UI
 			PlaySoundById(UISound.CLICK_SOUND);
 			if (Application.internetReachability == NetworkReachability.NotReachable)
 			{
-				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"), Language.Get("popup_warning_title"));
+				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"), Language.Get(EN_LANG.WARNING_TEXT));
 			}
 			else
 			{
@@ -823,7 +823,7 @@ namespace EldaDor.UI
 			
 			if (Application.internetReachability == NetworkReachability.NotReachable)
 			{
-				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"), Language.Get("popup_warning_title"));
+				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"), Language.Get(EN_LANG.WARNING_TEXT));
 			}
 			else
 			{
@@ -849,7 +849,7 @@ namespace EldaDor.UI
 			
 			if (Application.internetReachability == NetworkReachability.NotReachable)
 			{
-				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"), Language.Get("popup_warning_title"));
+				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"), Language.Get(EN_LANG.WARNING_TEXT));
 			}
 			else
 			{

@@ -178,7 +178,7 @@ namespace EldaDor.UI
 
 			//little more reward
 			if(currentProfile.HasPurchasedFirstBundle == false)
-				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_shop_doubleexp_tip"),Language.Get("popup_tips_title"), null, null, false);
+				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_shop_doubleexp_tip"),Language.Get(EN_LANG.TIPS_TITLE), null, null, false);
 
 			UpdateItemButtonLocks();
 		}
@@ -310,7 +310,7 @@ namespace EldaDor.UI
 
 		public void HandleOfferWallFailed()
 		{
-			PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"), Language.Get("popup_failed_title"), null, null, false);
+			PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"), Language.Get(EN_LANG.FAILED_TEXT), null, null, false);
 		}
 
 
@@ -325,7 +325,7 @@ namespace EldaDor.UI
 		
 		private void ShowIAPErrorPopup()
 		{
-			PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"),Language.Get("popup_warning_title"), null, null, false);
+			PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"),Language.Get(EN_LANG.WARNING_TEXT), null, null, false);
 		}
 
 		#region UI stuff
@@ -366,7 +366,7 @@ namespace EldaDor.UI
 		{
 			UpdateCashGain(exp);
 			//override string.Empty to "OnBoardSelect" to have a back button on exp popup
-			PopUpController.GetInstance().ShowSmallInfoPopup(string.Format(Language.Get("popup_experience_points_text"), exp.ToString("N0", Language.GetCultureForCurrentLanguage())),Language.Get("popup_sucessful_title"), this, string.Empty, false);
+			PopUpController.GetInstance().ShowSmallInfoPopup(string.Format(Language.Get("popup_experience_points_text"), exp.ToString("N0", Language.GetCultureForCurrentLanguage())),Language.Get(EN_LANG.SUCCESSFUL_TEXT), this, string.Empty, false);
 		}
 
 		UIButton ConfigButton(GameObject root, string buttonName, string methodToInvoke)
@@ -803,7 +803,7 @@ namespace EldaDor.UI
 			RRPlugins.GetInstance().IAP.PurchaseProduct(productId, 1);
 		
 #else
-			PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_iap_unsuported_text"),Language.Get("popup_failed_title"), null, null, false);
+			PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_iap_unsuported_text"),Language.Get(EN_LANG.FAILED_TEXT), null, null, false);
 #endif
 		}
 
@@ -978,21 +978,21 @@ namespace EldaDor.UI
 				dicoPlugins.Add("ItemPurchased", productIdAnalytic);
 				RRPlugins.GetInstance().Analytics.LogEventWithParameters(KEYS.LocalyticsEventTags.Shop_ItemPurchased_NEW.ToString(), dicoPlugins);
 
-				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_item_doubleexp_text"),Language.Get("popup_sucessful_title"), null, null, false);
+				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_item_doubleexp_text"),Language.Get(EN_LANG.SUCCESSFUL_TEXT), null, null, false);
 			} else if (productId == PluginDatabase.Instance.GetProductDefinition(IAPKeys.ProductKeys.ANDROID_QUADEXP_GEN).ProductKey)
 			{
 				//Localytics Event ANALYTIC /EXPpurchased
 				dicoPlugins.Add("ItemPurchased", productIdAnalytic);
 				RRPlugins.GetInstance().Analytics.LogEventWithParameters(KEYS.LocalyticsEventTags.Shop_ItemPurchased_NEW.ToString(), dicoPlugins);
 
-				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_item_quadexp_text"),Language.Get("popup_sucessful_title"), null, null, false);
+				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_item_quadexp_text"),Language.Get(EN_LANG.SUCCESSFUL_TEXT), null, null, false);
 			} else if (productId == PluginDatabase.Instance.GetProductDefinition(IAPKeys.ProductKeys.ANDROID_UNLIMITEDEXP).ProductKey)
 			{
 				//Localytics Event ANALYTIC /EXPpurchased
 				dicoPlugins.Add("ItemPurchased", productIdAnalytic);
 				RRPlugins.GetInstance().Analytics.LogEventWithParameters(KEYS.LocalyticsEventTags.Shop_ItemPurchased_NEW.ToString(), dicoPlugins);
 
-				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_item_unlimitedexp_text"),Language.Get("popup_sucessful_title"), null, null, false);
+				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_item_unlimitedexp_text"),Language.Get(EN_LANG.SUCCESSFUL_TEXT), null, null, false);
 
 				//remove the unlimited EXP
 				ConfigProfile();
@@ -1002,21 +1002,21 @@ namespace EldaDor.UI
 				dicoPlugins.Add("ItemPurchased", productIdAnalytic);
 				RRPlugins.GetInstance().Analytics.LogEventWithParameters(KEYS.LocalyticsEventTags.Shop_ItemPurchased_NEW.ToString(), dicoPlugins);
 
-				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_item_unlocklocation_text"),Language.Get("popup_sucessful_title"), this, "CheckAchievementUnlock", false);
+				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_item_unlocklocation_text"),Language.Get(EN_LANG.SUCCESSFUL_TEXT), this, "CheckAchievementUnlock", false);
 			} else if (productId == PluginDatabase.Instance.GetProductDefinition(IAPKeys.ProductKeys.ANDROID_UNLOCKBOARDS).ProductKey)
 			{
 				//Localytics Event ANALYTIC /EXPpurchased
 				dicoPlugins.Add("ItemPurchased", productIdAnalytic);
 				RRPlugins.GetInstance().Analytics.LogEventWithParameters(KEYS.LocalyticsEventTags.Shop_ItemPurchased_NEW.ToString(), dicoPlugins);
 
-				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_item_unlockboards_text"),Language.Get("popup_sucessful_title"), this, "CheckAchievementUnlock", false);
+				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_item_unlockboards_text"),Language.Get(EN_LANG.SUCCESSFUL_TEXT), this, "CheckAchievementUnlock", false);
 			}  else if (productId == PluginDatabase.Instance.GetProductDefinition(IAPKeys.ProductKeys.ANDROID_UNLOCKCHARACTERS).ProductKey)
 			{
 				//Localytics Event ANALYTIC /EXPpurchased
 				dicoPlugins.Add("ItemPurchased", productIdAnalytic);
 				RRPlugins.GetInstance().Analytics.LogEventWithParameters(KEYS.LocalyticsEventTags.Shop_ItemPurchased_NEW.ToString(), dicoPlugins);
 
-				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_item_unlockriders_text"),Language.Get("popup_sucessful_title"), this, "CheckAchievementUnlock", false);
+				PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_item_unlockriders_text"),Language.Get(EN_LANG.SUCCESSFUL_TEXT), this, "CheckAchievementUnlock", false);
 			}
 
 			UpdateItemButtonLocks();
@@ -1129,7 +1129,7 @@ namespace EldaDor.UI
 		{
 			Debug.Log(GetType().Name + " -->> productPurchasedFail "); // DEBUG ONLY
 			CleanUpShop ();
-			PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"),Language.Get("popup_failed_title"), null, null, false);
+			PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"),Language.Get(EN_LANG.FAILED_TEXT), null, null, false);
 
 		}
 

@@ -222,7 +222,7 @@ namespace EldaDor.UI
             Debug.Log("Type: " + this.GetType().Name + " Scene: " + Application.loadedLevelName);
             UpdateCashGain(exp);
             PopUpController.GetInstance().ShowSmallInfoPopup(string.Format(Language.Get("popup_experience_points_text"), exp.ToString("N0", Language.GetCultureForCurrentLanguage())),
-                                                                           Language.Get("popup_sucessful_title"), this, string.Empty, false);
+                                                                           Language.Get(EN_LANG.SUCCESSFUL_TEXT), this, string.Empty, false);
         }
         #endregion
 
@@ -1033,7 +1033,7 @@ namespace EldaDor.UI
 
         public void HandleOfferWallFailed()
         {
-            PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"), Language.Get("popup_failed_title"));
+            PopUpController.GetInstance().ShowSmallInfoPopup(Language.Get("popup_inapp_error_text"), Language.Get(EN_LANG.FAILED_TEXT));
         }
         #endregion
         #region Ad

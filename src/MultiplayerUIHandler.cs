@@ -695,7 +695,7 @@ namespace EldaDor.UI
 				m_countDown = 20;
 				Invoke("OnPopupTextUpdate",0.00f);
 				
-				data =Language.Get("popup_connecting_wait_text") + "\n\n" + ((int)m_countDown).ToString("00");
+				data =Language.Get("popup_connecting_wait_text") + "\n\n" + m_countDown.ToString("00");
 				
 				PopUpController.GetInstance().ShowInfoPopup(data , Language.Get("text_please_wait") , null, null, true );
 				Invoke("TryAgainPopup", 20.00f);
@@ -711,7 +711,7 @@ namespace EldaDor.UI
 			m_countDown = 20;
 			Invoke("OnPopupTextUpdate",0.00f);
 			
-			data =Language.Get("popup_connecting_wait_text") + "\n\n" + ((int)m_countDown).ToString("00");
+			data =Language.Get("popup_connecting_wait_text") + "\n\n" + m_countDown.ToString("00");
 			
 			PopUpController.GetInstance().ShowInfoPopup(data , Language.Get("text_please_wait") , null, null, true );
 			Invoke("TryAgainPopup", 20.00f);
@@ -722,7 +722,7 @@ namespace EldaDor.UI
 		{
 			String data;	
 			
-			data = Language.Get("popup_connecting_wait_text") + "\n\n" + ((int)m_countDown).ToString("00");
+			data = Language.Get("popup_connecting_wait_text") + "\n\n" + m_countDown.ToString("00");
 
 			PopUpController.GetInstance().UpdateInfoText(data);
 

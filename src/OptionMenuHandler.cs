@@ -415,10 +415,10 @@ namespace EldaDor.UI
 
             AddNavButton(continueGO, null, new GameObject[] { ptsGO },
                 new GameObject[] { termsGO, howToPlayGO, fbGO, twitterGO, zhGO, mailGO }, null, "OnBack");
-            AddNavButton(((Component)buyPtsBTN).gameObject, new GameObject[] { continueGO }, null, new GameObject[] { rightLBSubmit, restoreGO, resetGO, jaGO }, null, "OnBuyPts");
-            AddNavButton(((Component)gameSettingsBTN).gameObject, null, new GameObject[] { ((Component)profileSettingsBTN).gameObject }, null, new GameObject[] { rightMusicGO }, "OnGameSettings");
-            AddNavButton(((Component)profileSettingsBTN).gameObject, new GameObject[] { ((Component)gameSettingsBTN).gameObject }, new GameObject[] { ((Component)langSettingsBTN).gameObject }, null, new GameObject[] { restoreGO, resetGO }, "OnProfileSetting");
-            AddNavButton(((Component)langSettingsBTN).gameObject, new GameObject[] { ((Component)profileSettingsBTN).gameObject }, null, null, new GameObject[] { frGO }, "OnLanguageSelection");
+            AddNavButton(buyPtsBTN.gameObject, new GameObject[] { continueGO }, null, new GameObject[] { rightLBSubmit, restoreGO, resetGO, jaGO }, null, "OnBuyPts");
+            AddNavButton(gameSettingsBTN.gameObject, null, new GameObject[] { profileSettingsBTN.gameObject }, null, new GameObject[] { rightMusicGO }, "OnGameSettings");
+            AddNavButton(profileSettingsBTN.gameObject, new GameObject[] { gameSettingsBTN.gameObject }, new GameObject[] { langSettingsBTN.gameObject }, null, new GameObject[] { restoreGO, resetGO }, "OnProfileSetting");
+            AddNavButton(langSettingsBTN.gameObject, new GameObject[] { profileSettingsBTN.gameObject }, null, null, new GameObject[] { frGO }, "OnLanguageSelection");
         }
 
         private void ConfigProfile()
@@ -443,7 +443,7 @@ namespace EldaDor.UI
             {
                 tmpBTNGO.SetActive(false);
 				fbGO = null;
-                ((Component)m_facebookExt).gameObject.SetActive(false);
+                m_facebookExt.gameObject.SetActive(false);
             }
 
             // The label reads disconnect when a session already exists; OnFaceBook changes it back
@@ -459,19 +459,19 @@ namespace EldaDor.UI
                 tmpBTNGO.SetActive(false);
             }
             
-            m_emailId = ((Component)profileLeftGO.transform.Find("PLAYER_EMAIL")).GetComponent<SpriteText>();
+            m_emailId = profileLeftGO.transform.Find("PLAYER_EMAIL").GetComponent<SpriteText>();
 
             // With no email yet, the prompt is shown, wrapping onto new lines. With an email, it
             // is shown uppercased and cut at the end.
             if ( string.IsNullOrEmpty( currentProfile.GetPlayerEmail()))
             {
-                ((Component)m_emailId).GetComponent<RRTextController>().m_wrapMode = RRTextController.eWrapMode.newline;
+                m_emailId.GetComponent<RRTextController>().m_wrapMode = RRTextController.eWrapMode.newline;
                 m_emailId.Text = Language.Get("profile_enter_email_text");
 
             }
             else
             {
-                ((Component)m_emailId).GetComponent<RRTextController>().m_wrapMode = RRTextController.eWrapMode.cutend;
+                m_emailId.GetComponent<RRTextController>().m_wrapMode = RRTextController.eWrapMode.cutend;
                 m_emailId.Text = currentProfile.GetPlayerEmail().ToUpper();
             }
 
@@ -495,7 +495,7 @@ namespace EldaDor.UI
             {
                 tmpBTNGO.SetActive(false);
                 twitterGO = null;
-                ((Component)m_twitterExt).gameObject.SetActive(false);
+                m_twitterExt.gameObject.SetActive(false);
             }
 
             if ( RRPlugins.GetInstance().Twitter.IsLoggedIn())
@@ -559,15 +559,15 @@ namespace EldaDor.UI
                 new GameObject[] { mailGO }, new GameObject[] { fbGO, continueGO }, "OnTwitter");
 
             AddNavButton(renameGO, null, new GameObject[] { resetGO },
-                new GameObject[] { ((Component)profileSettingsBTN).gameObject }, new GameObject[] { mailGO }, "ProfileRename");
+                new GameObject[] { profileSettingsBTN.gameObject }, new GameObject[] { mailGO }, "ProfileRename");
 
             AddNavButton(mailGO, null, new GameObject[] { resetGO },
                 new GameObject[] { renameGO }, new GameObject[] { twitterGO, continueGO }, "OnEmail");
 
             AddNavButton(resetGO, new GameObject[] { fbGO, twitterGO, mailGO }, new GameObject[] { restoreGO },
-                new GameObject[] { ((Component)profileSettingsBTN).gameObject }, new GameObject[] { ptsGO }, "ProfileResetData");
+                new GameObject[] { profileSettingsBTN.gameObject }, new GameObject[] { ptsGO }, "ProfileResetData");
 
-            AddNavButton(restoreGO, new GameObject[] { resetGO }, null, new GameObject[] { ((Component)profileSettingsBTN).gameObject },
+            AddNavButton(restoreGO, new GameObject[] { resetGO }, null, new GameObject[] { profileSettingsBTN.gameObject },
                 new GameObject[] { ptsGO }, "RestoreIAP");
 
         }		
@@ -843,19 +843,19 @@ namespace EldaDor.UI
 
         public void OnGameSettings()
         {
-            m_selectedTab = ((Component)gameSettingsBTN).gameObject;
+            m_selectedTab = gameSettingsBTN.gameObject;
             SyncSettingsBTN(OptionMenuState.GameSettings);
         }
 
         public void OnProfileSetting()
         {
-            m_selectedTab = ((Component)profileSettingsBTN).gameObject;
+            m_selectedTab = profileSettingsBTN.gameObject;
             SyncSettingsBTN(OptionMenuState.ProfileSettings);
         }
 
         public void OnLanguageSelection()
         {
-            m_selectedTab = ((Component)langSettingsBTN).gameObject;
+            m_selectedTab = langSettingsBTN.gameObject;
             SyncSettingsBTN(OptionMenuState.LangPage);
         }
 
@@ -2230,7 +2230,7 @@ namespace EldaDor.UI
                 string result = FormatEmailData(email.ToLower(), string.Empty);
                 ServerManager.INSTANCE.UpdateEmail(result, Callback);
                 
-                ((Component)m_emailId).GetComponent<RRTextController>().m_wrapMode = RRTextController.eWrapMode.cutend;
+                m_emailId.GetComponent<RRTextController>().m_wrapMode = RRTextController.eWrapMode.cutend;
                 
                 m_emailId.Text = email.ToUpper();
                 currentProfile.SetPlayerEmail( email );
@@ -2290,7 +2290,7 @@ namespace EldaDor.UI
         private void UpdateFBCallback( sServerResponse serverResp )
         {
             Debug.Log(serverResp.m_responseTime);
-            WWW www = (WWW)serverResp.m_resuestedWWW;
+            WWW www = serverResp.m_resuestedWWW;
             // A null or empty error string both count as success.
             if( www.error == null || www.error == string.Empty)
             {
@@ -2320,7 +2320,7 @@ namespace EldaDor.UI
         private void Callback( sServerResponse serverResp )
         {
             Debug.Log( serverResp.m_responseTime );
-            WWW www = ( WWW )serverResp.m_resuestedWWW;
+            WWW www = serverResp.m_resuestedWWW;
             // A null or empty error string both count as success; the server's reply text is only
             // logged.
             if ( www.error == null || www.error == string.Empty )
@@ -2519,9 +2519,9 @@ namespace EldaDor.UI
 
                                 if (currentStateBtn.HasState("HOVER"))
                                 {
-                                    GameObject tmpGO = ((Component)((Component)currentStateBtn).transform.FindChild("HOVER")).gameObject;
+                                    GameObject tmpGO = currentStateBtn.transform.FindChild("HOVER").gameObject;
                                       
-                                    GameObject tmpGO2 = ((Component)((Component)currentStateBtn).transform.FindChild("NORMAL")).gameObject;
+                                    GameObject tmpGO2 = currentStateBtn.transform.FindChild("NORMAL").gameObject;
 
                                     tmpGO.SetActive(true);
                                     tmpGO2.SetActive(false);  
@@ -2590,9 +2590,9 @@ namespace EldaDor.UI
                         if (tmpStateBtn.HasState("HOVER"))
                         {
                             tmpStateBtn.SetToggleState("HOVER");
-                            GameObject tmpGO = ((Component)((Component)tmpStateBtn).transform.FindChild("HOVER")).gameObject;
+                            GameObject tmpGO = tmpStateBtn.transform.FindChild("HOVER").gameObject;
 
-                            GameObject tmpGO2 = ((Component)((Component)tmpStateBtn).transform.FindChild("NORMAL")).gameObject;
+                            GameObject tmpGO2 = tmpStateBtn.transform.FindChild("NORMAL").gameObject;
 
                             tmpGO.SetActive(false);
                             tmpGO2.SetActive(true);

@@ -613,11 +613,11 @@ namespace EldaDor.UI
 					{
 						if (CurrentGameMode == eSnowboardGameMode.Any)
 						{
-							// The int overload of Random.Range excludes its upper bound, so num is
+							// The int overload of Random.Range excludes its upper bound, so pick is
 							// 0, 1 or 2 and the default case is never reached.
-							int num = UnityEngine.Random.Range(0,3);
+							int pick = UnityEngine.Random.Range(0,3);
 							
-							switch (num)
+							switch (pick)
 							{
 								case 0: 
 									roomMode = (int)eSnowboardGameMode.BigAir;
@@ -649,14 +649,14 @@ namespace EldaDor.UI
 						}
 
 						// This needs at least one level definition whose Type equals roomMode. An
-						// empty list has no valid index for list[rnd2].
-						int rnd2 = UnityEngine.Random.Range(0, list.Count);
+						// empty list has no valid index for list[levelIndex].
+						int levelIndex = UnityEngine.Random.Range(0, list.Count);
 
-						roomName = list[rnd2].SceneName;
+						roomName = list[levelIndex].SceneName;
 
 						RRWorldInfo.Instance.MultiplayerInterface.isWaitingMode = false;
 						RRGameStartInfo gameStartInfo = new RRGameStartInfo();
-						gameStartInfo.GameModePrefab = list[rnd2].GameModePrefab;
+						gameStartInfo.GameModePrefab = list[levelIndex].GameModePrefab;
 						gameStartInfo.GameOverScene = SnowboardConst.SESSION_RESULT;
 						gameStartInfo.GameQuitScene = Application.loadedLevelName;
 						gameStartInfo.IsMultiplayer = true;
@@ -801,11 +801,11 @@ namespace EldaDor.UI
 		{
 			PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
             int ind = CurrentLevelDefinition.Order;
-            int num1 = SnowboardGameDatabase.Instance.GetModeLevelCount(CurrentGameMode);
-			// Adding num1 before the modulo keeps the result non-negative. For example, Order 0
+            int levelCount = SnowboardGameDatabase.Instance.GetModeLevelCount(CurrentGameMode);
+			// Adding levelCount before the modulo keeps the result non-negative. For example, Order 0
 			// with 4 courses wraps to 3. Order must be the course's position within the current
 			// mode, and a mode with zero courses would divide by zero.
-			ind = (ind - 1 + num1) % num1;
+			ind = (ind - 1 + levelCount) % levelCount;
             m_currentTrack = SnowboardGameDatabase.Instance.GetOrderedLevelDefinition(ind, CurrentGameMode, false).ID;
 			SyncTrack();
 		}
@@ -814,9 +814,9 @@ namespace EldaDor.UI
 		{
             PlaySoundById(UISound.CHANGE_SELECTION_SOUND);
             int ind = CurrentLevelDefinition.Order;
-            int num1 = SnowboardGameDatabase.Instance.GetModeLevelCount(CurrentGameMode);
+            int levelCount = SnowboardGameDatabase.Instance.GetModeLevelCount(CurrentGameMode);
 			// Wraps from the last course back to 0. For example, Order 3 with 4 courses gives 0.
-			ind = (ind + 1) % num1;
+			ind = (ind + 1) % levelCount;
             m_currentTrack = SnowboardGameDatabase.Instance.GetOrderedLevelDefinition(ind, CurrentGameMode, false).ID;
 			SyncTrack();
 		}

@@ -1335,10 +1335,10 @@ namespace EldaDor.UI
 			
 			
             int challengeCount = SnowboardGameDatabase.Instance.GetLevelCountForProgress();
-			int chowCount = SnowboardGameDatabase.Instance.GetCharacterCountForProgress();
+			int characterCount = SnowboardGameDatabase.Instance.GetCharacterCountForProgress();
 			int objectiveCount = SnowboardGameDatabase.Instance.GetTotalObjectiveCount();
 			int outfitCount = SnowboardGameDatabase.Instance.GetOutfitCountForProgress(); 
-			int shopCount = SnowboardGameDatabase.Instance.GetBoardCountForProgress();  
+			int boardCount = SnowboardGameDatabase.Instance.GetBoardCountForProgress();  
 			
 			
 			
@@ -1351,8 +1351,8 @@ namespace EldaDor.UI
 			string locationTxt = "0/" + challengeCount.ToString();
 			// Characters and outfits share one line: 6 characters plus 20 outfits gives a total of
 			// 26.
-			string charTxt = "0/" + (chowCount + outfitCount).ToString();
-			string boardTxt = "0/" + shopCount.ToString();			
+			string charTxt = "0/" + (characterCount + outfitCount).ToString();
+			string boardTxt = "0/" + boardCount.ToString();			
 			
 			string progressTxt = "0%";
 
@@ -1376,8 +1376,8 @@ namespace EldaDor.UI
             achievementTxt = SnowboardGameDatabase.Instance.GetUnlockedAchievementCount(currentProfile).ToString() + "/" + achievementCount.ToString();
             objectiveTxt = SnowboardGameDatabase.Instance.GetTotalUnlockedObjectiveCount(currentProfile).ToString() + "/" + objectiveCount.ToString();
             locationTxt = unlockedChallengeCount  + "/" + challengeCount.ToString();
-            charTxt = ( SnowboardGameDatabase.Instance.GetUnlockedOutfitCountForProgress() + SnowboardGameDatabase.Instance.GetUnlockedCharacterCountForProgress() ).ToString() + "/" + ( chowCount + outfitCount ).ToString();
-            boardTxt = SnowboardGameDatabase.Instance.GetUnlockedBoardCountForProgress().ToString() + "/" + shopCount.ToString();
+            charTxt = ( SnowboardGameDatabase.Instance.GetUnlockedOutfitCountForProgress() + SnowboardGameDatabase.Instance.GetUnlockedCharacterCountForProgress() ).ToString() + "/" + ( characterCount + outfitCount ).ToString();
+            boardTxt = SnowboardGameDatabase.Instance.GetUnlockedBoardCountForProgress().ToString() + "/" + boardCount.ToString();
             progressTxt = currentProfile.GetProgress().ToString() + "%";
             
 

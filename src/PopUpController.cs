@@ -55,18 +55,18 @@ namespace EldaDor.UI
 		}
 
 		#region Popups
-		public void ShowInfoPopup(string text, string title, MonoBehaviour target, string callback, bool flag = false)
+		public void ShowInfoPopup(string text, string title, MonoBehaviour target, string callback, bool hideOkButton = false)
 		{
-			// flag: a notice the player cannot close (e.g. "please wait"), taken down by HidePopup.
+			// hideOkButton: a notice the player cannot close (e.g. "please wait"), taken down by HidePopup.
 			GameObject popup = Prepare("POPUP_INFO", title, text, target, callback, null);
-			Child(popup, "BTN_OK").SetActive(!flag);
+			Child(popup, "BTN_OK").SetActive(!hideOkButton);
 			Show(popup);
 		}
 
-		public void ShowSmallInfoPopup(string text, string title, MonoBehaviour target = null, string callback = null, bool flag = false)
+		public void ShowSmallInfoPopup(string text, string title, MonoBehaviour target = null, string callback = null, bool hideOkButton = false)
 		{
 			GameObject popup = Prepare("POPUP_SMALL_INFO", title, text, target, callback, null);
-			Child(popup, "BTN_OK").SetActive(!flag);
+			Child(popup, "BTN_OK").SetActive(!hideOkButton);
 			Show(popup);
 		}
 

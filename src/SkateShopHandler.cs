@@ -1077,8 +1077,8 @@ namespace EldaDor.UI
 		void SetItemButtonColor(GameObject rootGo, Color col)
 		{
 			//panel bg
-			UIButton buttonButtonIUI = rootGo.GetComponent<UIButton>();
-			buttonButtonIUI.renderer.material.color = col;
+			UIButton button = rootGo.GetComponent<UIButton>();
+			button.renderer.material.color = col;
 
 			GameObject buttonUIStates = rootGo.transform.Find("NORMAL").gameObject;
 			GameObject itemTitleText = buttonUIStates.transform.Find("TITLE").gameObject;

@@ -437,15 +437,15 @@ namespace EldaDor.UI
             analyticsParams.Add("BoardUsed", SnowboardGameDatabase.Instance.GetBoardDefinition(currentProfile.GetCurrentBoardID()).LocalyticName);
             RRPlugins.GetInstance().Analytics.LogEventWithParameters(KEYS.LocalyticsEventTags.Tracks_UserSelections.ToString() + "_" + currentProfile.GetCurrentLevelDefinition().LocalyticName, analyticsParams);
 
-            Dictionary<string, string> analyticsParams_1 = new Dictionary<string, string>();
-            analyticsParams_1.Add("CharacterUsed", SnowboardGameDatabase.Instance.GetCharacterDefinition(currentProfile.GetCurrentCharacterID()).LocalyticName);
-            analyticsParams_1.Add("OutfitUsed", SnowboardGameDatabase.Instance.GetCharacterDefinition(currentProfile.GetCurrentCharacterID()).Outfits[currentProfile.GetCharacterProgress(currentProfile.GetCurrentCharacterID()).outfitIndex].LocalyticName);
-            analyticsParams_1.Add("BoardUsed", SnowboardGameDatabase.Instance.GetBoardDefinition(currentProfile.GetCurrentBoardID()).LocalyticName);
-            RRPlugins.GetInstance().Analytics.LogEventWithParameters(KEYS.LocalyticsEventTags.Tracks_UserSelections.ToString() + "_AllTracks", analyticsParams_1);
+            Dictionary<string, string> allTracksParams = new Dictionary<string, string>();
+            allTracksParams.Add("CharacterUsed", SnowboardGameDatabase.Instance.GetCharacterDefinition(currentProfile.GetCurrentCharacterID()).LocalyticName);
+            allTracksParams.Add("OutfitUsed", SnowboardGameDatabase.Instance.GetCharacterDefinition(currentProfile.GetCurrentCharacterID()).Outfits[currentProfile.GetCharacterProgress(currentProfile.GetCurrentCharacterID()).outfitIndex].LocalyticName);
+            allTracksParams.Add("BoardUsed", SnowboardGameDatabase.Instance.GetBoardDefinition(currentProfile.GetCurrentBoardID()).LocalyticName);
+            RRPlugins.GetInstance().Analytics.LogEventWithParameters(KEYS.LocalyticsEventTags.Tracks_UserSelections.ToString() + "_AllTracks", allTracksParams);
 
-            Dictionary<string, string> analyticsParams_2 = new Dictionary<string, string>();
-            analyticsParams_2.Add("FavouriteTrack", currentProfile.GetCurrentLevelDefinition().LocalyticName);
-            RRPlugins.GetInstance().Analytics.LogEventWithParameters(KEYS.LocalyticsEventTags.Tracks_FavouriteTrack.ToString(), analyticsParams_2);
+            Dictionary<string, string> favouriteTrackParams = new Dictionary<string, string>();
+            favouriteTrackParams.Add("FavouriteTrack", currentProfile.GetCurrentLevelDefinition().LocalyticName);
+            RRPlugins.GetInstance().Analytics.LogEventWithParameters(KEYS.LocalyticsEventTags.Tracks_FavouriteTrack.ToString(), favouriteTrackParams);
 
             // Counted only until the first bundle is bought.
             if (!currentProfile.HasPurchasedFirstBundle)
@@ -716,8 +716,8 @@ namespace EldaDor.UI
         {
             foreach (GameObject go in SnowboardGameDatabase.Instance.AchievementDefinitions)
             {
-                RR_GameplayFramework.RRAchievement achiDescription = go.GetComponent<RR_GameplayFramework.RRAchievement>();
-                achiDescription.IsUnlocked(currentProfile);
+                RR_GameplayFramework.RRAchievement achievement = go.GetComponent<RR_GameplayFramework.RRAchievement>();
+                achievement.IsUnlocked(currentProfile);
             }
 
             SnowboardAchievementController.instance.GetAchievement();

@@ -120,7 +120,7 @@ namespace EldaDor.UI
 		/// Adds a control to the navigation graph: its neighbours to the left, right, up and down (each list in order
 		/// of preference; a neighbour that is missing or hidden is passed over) and the method OK calls.
 		/// </summary>
-		public void AddNavButton(GameObject owner, GameObject[] left, GameObject[] right, GameObject[] up, GameObject[] down, string callBack, NavigationAction a = NavigationAction.HighLightItem, NavigationAction b = NavigationAction.HighLightItem)
+		public void AddNavButton(GameObject owner, GameObject[] left, GameObject[] right, GameObject[] up, GameObject[] down, string callBack, NavigationAction selectAction = NavigationAction.HighLightItem, NavigationAction deselectAction = NavigationAction.HighLightItem)
 		{
 			if (owner == null)
 				return;
@@ -132,8 +132,8 @@ namespace EldaDor.UI
 			entry.up = up;
 			entry.down = down;
 			entry.CallBack = callBack;
-			entry.selectAction = a;
-			entry.deselectAction = b;
+			entry.selectAction = selectAction;
+			entry.deselectAction = deselectAction;
 			navButtonList.Add(entry);
 		}
 

@@ -347,7 +347,7 @@ namespace EldaDor.UI
             continueBTN = tmpBTN.GetComponent<UIButton>();
             continueBTN.scriptWithMethodToInvoke = this;
             continueBTN.methodToInvoke = "OnBack";
-            continueBTN.touchScaleFactor = new Vector3(2.0f,2.0f,1.0f);
+            continueBTN.touchScaleFactor = SnowboardConst.BACK_CONTINUE_BUTTON_SCALE;
 			GameObject continueGO = tmpBTN;
 			
 

@@ -713,7 +713,7 @@ namespace EldaDor.UI
 			///  BACK
 			/// 
 			button = ConfigButton(buttonsGO, "BTN_BACK", "OnBack");
-			button.touchScaleFactor = new Vector3(2.0f, 2.0f, 1.0f);
+			button.touchScaleFactor = SnowboardConst.BACK_CONTINUE_BUTTON_SCALE;
 			backBtn = button.gameObject;
 
 			//

@@ -241,7 +241,6 @@ public static class Host
 		EngineHost.Output("scene: " + Application.loadedLevelName);
 		foreach (GameObject go in EngineHost.Objects().Where(g => g.activeInHierarchy))
 		{
-			SpriteText text = go.GetComponent<SpriteText>();
 			UIStateToggleBtn toggle = go.GetComponent<UIStateToggleBtn>();
 			if (toggle != null)
 				EngineHost.Output(go.name + " [" + toggle.StateName + "]");

@@ -245,7 +245,6 @@ namespace EldaDor.UI
         protected override void UpdateProfileExpInfo(int exp)
         {
             GameObject txtGO = null;
-            SpriteText text = null;
 
             // Experience Points
             txtGO = Utils.FindChildByName(profileGO, "PTS");
@@ -702,11 +701,7 @@ namespace EldaDor.UI
 
         void SyncWithIndex()
         {
-            string title = string.Empty;
-
-            title = GetTitle();
-
-            lbTitleText.Text = title;
+            lbTitleText.Text = GetTitle();
             // Clears old rows before new data arrives. If a request fails or is ignored, the board
             // stays empty rather than showing another board's scores.
             listGO.BroadcastMessage("Hide", true, SendMessageOptions.DontRequireReceiver);
@@ -988,8 +983,7 @@ namespace EldaDor.UI
         /// </summary>
         void PopulateFakeLeaderboards()
         {
-            System.Collections.ArrayList records = new System.Collections.ArrayList();
-            records = SnowboardLocalLeaderboard.GetFakeScore(m_arLeaderboardIdList[currentIndex]);
+            System.Collections.ArrayList records = SnowboardLocalLeaderboard.GetFakeScore(m_arLeaderboardIdList[currentIndex]);
 
             PopulateLB(records);
         }

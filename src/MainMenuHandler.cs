@@ -4,7 +4,6 @@ using RR_GameplayFramework;
 using EldaDor;
 using EldaDor.LegacyInput;
 using System.Collections.Generic;
-using RR_BuildInfo;
 using System;
 using RRPlugin;
 
@@ -62,7 +61,6 @@ namespace EldaDor.UI
 			iTween.MoveTo(tempGO, iTween.Hash("y", temp, "islocal", true, "time", 0.5, "easeType", "spring"));
 			
 			tempGO = Utils.FindChildByName(prefabGO,"SHAPE_1");
-			temp = tempGO.transform.position.y;
 			temp2 = tempGO.transform.position.x;
 			tempGO.transform.position = new Vector3(tempGO.transform.position.x -20 , tempGO.transform.position.y, tempGO.transform.position.z);
 			iTween.MoveTo(tempGO, iTween.Hash("x", temp2, "time", 0.5, "easeType", "spring"));
@@ -161,7 +159,6 @@ namespace EldaDor.UI
 			tempButton.scriptWithMethodToInvoke = this;
 			tempButton.methodToInvoke = "OnLeaderBoard";
 			
-			temp = tempGO.transform.localPosition.x;
 			temp = tempGO.transform.localPosition.x;
 			tempGO.transform.localPosition = new Vector3(20, tempGO.transform.localPosition.y, tempGO.transform.localPosition.z);
 			iTween.MoveTo(tempGO, iTween.Hash("x", temp, "islocal", true, "time", baseDelay + (delayDt * 0), "easeType", "linear"));

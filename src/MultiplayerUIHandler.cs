@@ -259,7 +259,6 @@ namespace EldaDor.UI
 		protected override void UpdateProfileExpInfo(int exp)
 		{
 			GameObject tempGO = null;
-			SpriteText tempSpriteText = null;
 
 			tempGO = Utils.FindChildByName( m_profileGO , "PTS" );
 			expText = tempGO.GetComponent<SpriteText>();

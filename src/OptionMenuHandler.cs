@@ -316,7 +316,6 @@ namespace EldaDor.UI
         protected override void UpdateProfileExpInfo(int exp)
         {
             GameObject textGO = null;
-            SpriteText tmpSpriteText = null;
 
             textGO = Utils.FindChildByName(userProfileGO, "PTS");
             expText = textGO.GetComponent<SpriteText>();
@@ -341,7 +340,6 @@ namespace EldaDor.UI
         private void ConfigSharedBTN()
         {
             GameObject tmpBTN = null;
-            GameObject m_gameObject;
 
             tmpBTN = Utils.FindChildByName(buttonsGO, "BTN_BACK");
             continueBTN = tmpBTN.GetComponent<UIButton>();
@@ -376,39 +374,29 @@ namespace EldaDor.UI
 			
 			GameObject tmpGO;
 
-            m_gameObject = profileLeftGO.transform.FindChild("BTN_FB").gameObject;
-            GameObject fbGO = m_gameObject;
+            GameObject fbGO = profileLeftGO.transform.FindChild("BTN_FB").gameObject;
 
-            m_gameObject = langGO.transform.FindChild("ZH").gameObject;
-            GameObject zhGO = m_gameObject;
+            GameObject zhGO = langGO.transform.FindChild("ZH").gameObject;
 
-            m_gameObject = langGO.transform.FindChild("FR").gameObject;
-            GameObject frGO = m_gameObject;
+            GameObject frGO = langGO.transform.FindChild("FR").gameObject;
 
-            m_gameObject = langGO.transform.FindChild("JA").gameObject;
-            GameObject jaGO = m_gameObject;
+            GameObject jaGO = langGO.transform.FindChild("JA").gameObject;
 
             
             tmpGO = Utils.FindChildByName(gameOptionsGO, "MUSIC_FX");
-            m_gameObject = tmpGO.transform.Find("RIGHT").gameObject;
-            GameObject rightMusicGO = m_gameObject;
+            GameObject rightMusicGO = tmpGO.transform.Find("RIGHT").gameObject;
 
             tmpGO = Utils.FindChildByName(gameOptionsGO, "LB_AUTO_SUBMIT");
-            m_gameObject = tmpGO.transform.Find("RIGHT").gameObject;
-            GameObject rightLBSubmit = m_gameObject;
+            GameObject rightLBSubmit = tmpGO.transform.Find("RIGHT").gameObject;
  
-            m_gameObject = Utils.FindChildByName(profilesGO, "BTN_RESTORE");
-            GameObject restoreGO = m_gameObject;
+            GameObject restoreGO = Utils.FindChildByName(profilesGO, "BTN_RESTORE");
 			
-			m_gameObject = Utils.FindChildByName(profilesGO, "BTN_RESET");
-            GameObject resetGO = m_gameObject;
+			GameObject resetGO = Utils.FindChildByName(profilesGO, "BTN_RESET");
 			
 			
-			m_gameObject = Utils.FindChildByName(profilesGO, "BTN_MAIL");
-            GameObject mailGO = m_gameObject;
+			GameObject mailGO = Utils.FindChildByName(profilesGO, "BTN_MAIL");
 			
-			m_gameObject = Utils.FindChildByName(profilesGO, "BTN_TWITTER");
-            GameObject twitterGO = m_gameObject;
+			GameObject twitterGO = Utils.FindChildByName(profilesGO, "BTN_TWITTER");
 			
             GameObject howToPlayGO = Utils.FindChildByName(gameOptionsGO, "BTN_HOW_TO_PLAY");
             GameObject termsGO = Utils.FindChildByName(gameOptionsGO, "BTN_TERMS");
@@ -1884,8 +1872,6 @@ namespace EldaDor.UI
         private void mediaPlayerFinished(int count)
         {
 			Debug.Log("chose " + count + " songs");
-			
-            int currentValue = (int)currentProfile.GetMusicLevel();
         }
 
         

@@ -430,7 +430,6 @@ namespace EldaDor.UI
                 return;
             }
 
-            string strLocalyticTag = string.Empty;
             Dictionary<string, string> analyticsParams = new Dictionary<string, string>();
             analyticsParams.Add("CharacterUsed", SnowboardGameDatabase.Instance.GetCharacterDefinition(currentProfile.GetCurrentCharacterID()).LocalyticName);
             analyticsParams.Add("OutfitUsed", SnowboardGameDatabase.Instance.GetCharacterDefinition(currentProfile.GetCurrentCharacterID()).Outfits[currentProfile.GetCharacterProgress(currentProfile.GetCurrentCharacterID()).outfitIndex].LocalyticName);

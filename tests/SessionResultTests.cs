@@ -256,7 +256,6 @@ public class SessionResultTests
 		Play.Start(data: Play.Data);
 		Play.Profile.AddNewLevelPurchase("Level2");
 		Play.Profile.Save(UnityEngine.PlayerPrefs.GetString(SnowboardConst.encryptKey));
-		UnityEngine.PlayerPrefs.Save();
 		popups = Popups(Ride("6000 hasCompletedTrack=true unlockedObjectives=Level1_4", Play.Data).Concat(Play.Do("tap BTN_OK", "tap BTN_OK")));
 		Assert.Contains("New high score!", popups[0]);
 		Assert.DoesNotContain(popups, p => p.Contains("new course"));
